@@ -1,0 +1,6 @@
+// Stand-in for host namespaces that the library's files import but whose members they do not call: each marker
+// only makes its namespace exist.
+namespace VL.Lib.Animation { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
+namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
+namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
