@@ -11,7 +11,7 @@ using VL.Lib.Collections;
 
 namespace VL.AppServices
 {
-    public static class CompilationHelper
+    public static partial class CompilationHelper
     {
         /// <summary>Called when a default instance is asked for while it is being built: hands back that instance.</summary>
         public static T ReportRecursive<T>(T instanceBeingConstructed) => instanceBeingConstructed;

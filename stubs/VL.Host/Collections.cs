@@ -32,7 +32,7 @@ namespace VL.Lib.Collections
         public override string ToString() => $"Spread<{typeof(T).Name}> [{string.Join(", ", items)}]";
     }
 
-    public static class Spread
+    public static partial class Spread
     {
         public static Spread<T> Create<T>(IEnumerable<T> items) => items as Spread<T> ?? new Spread<T>(items?.ToArray() ?? Array.Empty<T>());
         public static Spread<T> ToSpread<T>(this IEnumerable<T> items) => Create(items);
@@ -74,7 +74,7 @@ namespace VL.Core.Utils
 {
     using VL.Lib.Collections;
 
-    public static class CollectionBuilders
+    public static partial class CollectionBuilders
     {
         /// <summary>A builder for the next value of a spread output; the earlier value is kept where the items stay equal.</summary>
         public static SpreadBuilder<T> GetBuilder<T>(Spread<T> previous, int capacity) => new SpreadBuilder<T>(previous, capacity);
@@ -83,7 +83,7 @@ namespace VL.Core.Utils
 
 namespace _VL_Collections_.Collections.Spread
 {
-    public static class _Operations_
+    public static partial class _Operations_
     {
         public static global::VL.Lib.Collections.Spread<T> CreateDefault<T>() => global::VL.Lib.Collections.Spread<T>.Empty;
     }
@@ -91,7 +91,7 @@ namespace _VL_Collections_.Collections.Spread
 
 namespace _VL_Collections_.Collections.Sequence
 {
-    public static class _Operations_
+    public static partial class _Operations_
     {
         public static System.Collections.Generic.IEnumerable<T> CreateDefault<T>() => System.Array.Empty<T>();
     }
@@ -99,7 +99,7 @@ namespace _VL_Collections_.Collections.Sequence
 
 namespace _VL_Collections_.Collections.Mutable.MutableArray
 {
-    public static class _Operations_
+    public static partial class _Operations_
     {
         public static void FromSequence<T>(System.Collections.Generic.IEnumerable<T> input, out T[] result) => result = System.Linq.Enumerable.ToArray(input);
     }

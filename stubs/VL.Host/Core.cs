@@ -162,6 +162,13 @@ namespace VL.AppServices.CompilerServices
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class ElementAttribute : Attribute
     {
+        public ElementAttribute(string persistentId = null, string name = null, uint tracingId = 0)
+        {
+            PersistentId = persistentId;
+            Name = name;
+            TracingId = tracingId;
+        }
+
         public uint TracingId { get; set; }
         public string DocumentId { get; set; }
         public string PersistentId { get; set; }

@@ -26,7 +26,7 @@ namespace VL.Lib.IO
 
 namespace _CoreLibBasics_.IO.Path
 {
-    public static class _Operations_
+    public static partial class _Operations_
     {
         public static void ToString(global::VL.Lib.IO.Path input, out string result) => result = input.ToString();
         public static void FileExists(global::VL.Lib.IO.Path input, out bool result) => result = System.IO.File.Exists(input.ToString());
