@@ -21,7 +21,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
     {
         bool _hasOutput;
         bool _lastEnabled;
-        CvImage _lastInput;
+        global::VL.OpenCV.CvImage _lastInput;
         Int2 _size;
         int _channels;
         string _format = "";
@@ -45,7 +45,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
         /// <param name="Channels_Out">Channels, meaning information about the pixel depth (values for mono, RGB or CMYK images).</param>
         /// <param name="Format_Out">Format like i.e. "CV_8UC3".</param>
         public ImageInfo Update(
-            CvImage Input_In,
+            global::VL.OpenCV.CvImage Input_In,
             [SerializedDefaultValue("True", false)]
             bool Enabled_In,
             out Int2 Size_Out,
@@ -55,7 +55,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
             // Recomputes when enabled toggles, the image differs by default equality, or nothing
             // has been computed yet; an unchanged image reuses the cached values without touching
             // its Mat.
-            if (!_hasOutput || _lastEnabled != Enabled_In || !EqualityComparer<CvImage>.Default.Equals(_lastInput, Input_In))
+            if (!_hasOutput || _lastEnabled != Enabled_In || !EqualityComparer<global::VL.OpenCV.CvImage>.Default.Equals(_lastInput, Input_In))
             {
                 // A null image and a disabled node give the same empty result: size (0, 0), zero
                 // channels and an empty format.

@@ -104,3 +104,34 @@ namespace _VL_Collections_.Collections.Mutable.MutableArray
         public static void FromSequence<T>(System.Collections.Generic.IEnumerable<T> input, out T[] result) => result = System.Linq.Enumerable.ToArray(input);
     }
 }
+
+namespace _VL_Collections_.Collections.Spread
+{
+    public static partial class _Operations_
+    {
+        public static void FromSequence<T>(System.Collections.Generic.IEnumerable<T> input, out global::VL.Lib.Collections.Spread<T> result)
+            => result = global::VL.Lib.Collections.Spread.Create(input);
+    }
+}
+
+namespace _VL_Collections_.Collections.Interfaces.IReadOnlyList
+{
+    public static partial class _Operations_
+    {
+        /// <summary>The item at the index, counted round the list both ways; the default value where the list is empty.</summary>
+        public static void GetSlice<T>(System.Collections.Generic.IReadOnlyList<T> input, T defaultValue, int index, out T result)
+        {
+            var count = input?.Count ?? 0;
+            result = count == 0 ? defaultValue : input[((index % count) + count) % count];
+        }
+    }
+}
+
+namespace VL.Core.CompilerServices
+{
+    public static partial class CollectionExtensions
+    {
+        public static System.ReadOnlySpan<T> AsSpan<T>(this global::VL.Lib.Collections.Spread<T> input)
+            => input is null ? default : new System.ReadOnlySpan<T>(input.items);
+    }
+}
