@@ -119,6 +119,7 @@ namespace _CoreLibBasics_.Primitive.Float64
         public static void OperatorGreater(double Input_In, double Input_2_In, out bool Result_Out) => Result_Out = Input_In > Input_2_In;
         public static void Zero(out double Zero_Out) => Zero_Out = 0d;
         public static void One(out double One_Out) => One_Out = 1d;
+        public static void ToFloat32(double Input_In, out float Output_Out) => Output_Out = (float)Input_In;
     }
 }
 
@@ -136,6 +137,12 @@ namespace _CoreLibBasics_.Primitive.Object
     public static partial class _Operations_
     {
         public static void OperatorEquals(object Input_In, object Input_2_In, out bool Result_Out) => Result_Out = Equals(Input_In, Input_2_In);
+
+        public static void IsAssigned(object Input_In, out bool Is_Assigned_Out, out bool Is_Not_Assigned_Out)
+        {
+            Is_Assigned_Out = Input_In != null;
+            Is_Not_Assigned_Out = Input_In == null;
+        }
     }
 }
 
