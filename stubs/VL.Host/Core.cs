@@ -35,9 +35,9 @@ namespace VL.Core
 
         public static NodeContext Create(AppHost appHost) => new NodeContext(null, "", "", false, appHost);
 
-        public NodeContext WithDefinitionId(string documentId, string persistentId) => new NodeContext(Parent, documentId, persistentId, IsImmutable, AppHost);
+        public NodeContext WithDefinitionId(string documentId, string definitionId) => new NodeContext(Parent, documentId, definitionId, IsImmutable, AppHost);
         public NodeContext WithDefinitionId(string patchId) => new NodeContext(Parent, DocumentId, patchId, IsImmutable, AppHost);
-        public NodeContext CreateSubContext(string documentId, string persistentId) => new NodeContext(this, documentId, persistentId, IsImmutable);
+        public NodeContext CreateSubContext(string documentId, string virtualIdentity) => new NodeContext(this, documentId, virtualIdentity, IsImmutable);
         public NodeContext WithIsImmutable(bool isImmutable) => new NodeContext(Parent, DocumentId, PersistentId, isImmutable, AppHost);
 
         public string Path => Parent is null ? PersistentId : Parent.Path + "/" + PersistentId;
@@ -109,6 +109,8 @@ namespace VL.Core
         REGEN = 16384,
         InstanceNeedsContext = 32768,
         HasState = 65536,
+        Create = 131072,
+        CreateDefault = 262144,
     }
 
     /// <summary>Base of every patched class: holds its node context and identity.</summary>
@@ -181,6 +183,7 @@ namespace VL.AppServices.CompilerServices
     public sealed class SerializedDefaultValueAttribute : Attribute
     {
         public SerializedDefaultValueAttribute(string value, bool isTypeOf) { Value = value; IsTypeOf = isTypeOf; }
+        public SerializedDefaultValueAttribute(string value) : this(value, false) { }
         public string Value { get; }
         public bool IsTypeOf { get; }
     }

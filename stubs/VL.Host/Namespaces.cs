@@ -4,3 +4,5 @@ namespace VL.Lib.Animation { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
+namespace VL.Lib.Animations { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
