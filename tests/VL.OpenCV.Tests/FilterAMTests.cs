@@ -1,0 +1,173 @@
+using System;
+using OpenCvSharp;
+using Stride.Core.Mathematics;
+using VL.OpenCV;
+using Xunit;
+using _VL_OpenCV_.OpenCV.Filter;
+
+namespace VL.OpenCV.Tests
+{
+    /// <summary>The nodes of src/Filter from A to M, run through Create/Update as the host does.</summary>
+    public class FilterAMTests
+    {
+        static byte Gray(CvImage image, int x, int y) => image.Mat.At<byte>(y, x);
+
+        /// <summary>A black 3 channel image with a white square from (8, 8) to (15, 15) where square is set.</summary>
+        static CvImage Scene(bool square)
+        {
+            var image = Host.Image(24, 24, 0, 0, 0);
+            if (square)
+                image.Mat[new Rect(8, 8, 8, 8)].SetTo(Scalar.All(255));
+            return image;
+        }
+
+        /// <summary>Learns a black background over the frames, then shows the square: gives the foreground mask.</summary>
+        static CvImage Foreground(int frames, Func<CvImage, CvImage> subtract)
+        {
+            for (int i = 0; i < frames; i++)
+                subtract(Scene(false));
+            return subtract(Scene(true));
+        }
+
+        [Fact]
+        public void ApplyColorMapColoursGrayValues()
+        {
+            var node = ApplyColorMap2.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 0), ColormapTypes.Autumn, true, out var output);
+            Assert.Equal(new Vec3b(0, 0, 255), Host.Pixel(output, 1, 1));
+        }
+
+        [Fact]
+        public void AverageWeighsTheLastFramesEqually()
+        {
+            var node = Average_RJ8O2K5BxXpOAMruaDRPSa.Create(Host.Context());
+            node.Update(Host.Image(4, 4, 100, 100, 100), 2, true, out var first);
+            Assert.Equal(new Vec3b(50, 50, 50), Host.Pixel(first, 0, 0));
+            node.Update(Host.Image(4, 4, 200, 200, 200), 2, true, out var second);
+            Assert.Equal(new Vec3b(150, 150, 150), Host.Pixel(second, 0, 0));
+            // The queue keeps two frames: the first one has dropped out.
+            node.Update(Host.Image(4, 4, 50, 50, 50), 2, true, out var third);
+            Assert.Equal(new Vec3b(125, 125, 125), Host.Pixel(third, 0, 0));
+
+            var input = Host.Image(4, 4, 1, 1, 1);
+            node.Update(input, 2, false, out var passed);
+            Assert.Same(input, passed);
+        }
+
+        [Fact]
+        public void BackgroundSubtractorsMarkTheNewSquare()
+        {
+            var gmg = BackgroundSubtractor_GMG_Dw2sY4uSBMEOzfvJrAbVnw.Create(Host.Context());
+            var knn = BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb.Create(Host.Context());
+            var mog = BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.Create(Host.Context());
+            var masks = new[]
+            {
+                Foreground(10, i => { gmg.Update(i, 5, 0.8f, true, out var o); return o; }),
+                Foreground(10, i => { knn.Update(i, 500, 400, true, true, out var o); return o; }),
+                Foreground(10, i => { mog.Update(i, 200, 0.7f, 5, 0, true, out var o); return o; }),
+            };
+            foreach (var mask in masks)
+            {
+                Assert.Equal(255, Gray(mask, 12, 12));
+                Assert.Equal(0, Gray(mask, 2, 2));
+            }
+        }
+
+        [Fact]
+        public void AndAndOrCombineTheBits()
+        {
+            BitwiseAndFilter.Create(Host.Context()).Update(Host.Gray(4, 4, 12), Host.Gray(4, 4, 10), true, out var and);
+            BitwiseOrFilter.Create(Host.Context()).Update(Host.Gray(4, 4, 12), Host.Gray(4, 4, 10), true, out var or);
+            Assert.Equal(8, Gray(and, 1, 1));
+            Assert.Equal(14, Gray(or, 1, 1));
+        }
+
+        [Fact]
+        public void BrightnessScalesAndContrastOffsetsInUnitsOf255()
+        {
+            var node = BrightnessAndContrast_IwUmi3NQFNfLoWgZ9j8QS3.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 10), 2, 0.2f, true, out var output);
+            Assert.Equal(71, Gray(output, 0, 0));
+        }
+
+        [Fact]
+        public void ConvertColorConvertsDirectlyOrThroughBgr()
+        {
+            var node = ConvertColor_JSn2cxdx92ZPCXLQXXtL13.Create(Host.Context());
+            node.Update(Host.Image(4, 4, 0, 0, 255), ColorConversionSourceCodes.BGR, ColorConversionTargetCodes.GRAY, 0, true, false, out var gray);
+            Assert.Equal(1, gray.Mat.Channels());
+            Assert.Equal(76, Gray(gray, 0, 0));
+
+            // OpenCV has no GRAY2HSV: the conversion goes GRAY -> BGR -> HSV.
+            node.Update(Host.Gray(4, 4, 100), ColorConversionSourceCodes.GRAY, ColorConversionTargetCodes.HSV, 0, true, false, out var hsv);
+            Assert.Equal(new Vec3b(0, 0, 100), Host.Pixel(hsv, 0, 0));
+        }
+
+        [Fact]
+        public void ConvertToChangesTheElementType()
+        {
+            var node = ConvertTo_NyAMjX7u466OJFAraD7Uk7.Create(Host.Context());
+            node.Update(Host.Image(4, 4, 10, 20, 30), VL.OpenCV.MatType.CV_32FC3, out var output);
+            Assert.Equal(OpenCvSharp.MatType.CV_32FC3, output.Mat.Type());
+            Assert.Equal(new Vec3f(10, 20, 30), output.Mat.At<Vec3f>(2, 2));
+        }
+
+        [Fact]
+        public void DifferenceIsAbsolute()
+        {
+            var node = Difference_UrvGLneiedXOzaxiIrESQb.Create(Host.Context());
+            node.Update(Host.Image(4, 4, 10, 50, 0), Host.Image(4, 4, 30, 20, 0), true, out var output);
+            Assert.Equal(new Vec3b(20, 30, 0), Host.Pixel(output, 3, 3));
+        }
+
+        [Fact]
+        public void BilateralSmoothsNoiseButKeepsEdges()
+        {
+            var input = Host.Gray(16, 8, 0);
+            input.Mat[new Rect(8, 0, 8, 8)].SetTo(Scalar.All(200));
+            input.Mat.Set<byte>(4, 12, 240);
+            var node = Bilateral_HuBiXg7btxeO6il7HmJoxY.Create(Host.Context());
+            node.Update(input, 5, 30, 30, BorderTypes.Reflect101, true, out var output);
+            Assert.InRange(Gray(output, 12, 4), 200, 230);
+            Assert.Equal(0, Gray(output, 7, 4));
+            Assert.InRange(Gray(output, 8, 1), 199, 201);
+        }
+
+        [Fact]
+        public void InRangeTestsEachPixelAgainstTheBoundImages()
+        {
+            var node = InRangeFilter.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 50), Host.Gray(4, 4, 40), Host.Gray(4, 4, 60), true, out var inside);
+            Assert.Equal(255, Gray(inside, 0, 0));
+            node.Update(Host.Gray(4, 4, 70), Host.Gray(4, 4, 40), Host.Gray(4, 4, 60), true, out var outside);
+            Assert.Equal(0, Gray(outside, 0, 0));
+
+            var input = Host.Gray(4, 4, 1);
+            node.Update(input, input, input, false, out var passed);
+            Assert.Same(input, passed);
+        }
+
+        [Fact]
+        public void InRange3ComponentsNeedsAllThreeInRange()
+        {
+            var node = InRange__3Components_A21QqXBMM46LHyfwlTxwFT.Create(Host.Context());
+            var input = Host.Image(4, 4, 10, 100, 200);
+            node.Update(input, 0, 90, 190, 20, 110, 210, true, out var inside);
+            Assert.Equal(255, Gray(inside, 0, 0));
+            node.Update(input, 0, 90, 190, 20, 110, 150, true, out var outside);
+            Assert.Equal(0, Gray(outside, 0, 0));
+        }
+
+        [Fact]
+        public void KernelIsTheStructuringElementAtLeastOnePixelWide()
+        {
+            var node = MorphologicalKernel.Create(Host.Context());
+            node.Update(MorphShapes.Ellipse, new Int2(5, 5), out var ellipse);
+            Assert.Equal(new Size(5, 5), ellipse.Mat.Size());
+            Assert.Equal(0, Gray(ellipse, 0, 0));
+            Assert.Equal(1, Gray(ellipse, 2, 2));
+            node.Update(MorphShapes.Rect, new Int2(0, -3), out var smallest);
+            Assert.Equal(new Size(1, 1), smallest.Mat.Size());
+        }
+    }
+}
