@@ -11,7 +11,6 @@ using VL.AppServices;
 using VL.AppServices.CompilerServices;
 using VL.AppServices.CompilerServices.Intrinsics;
 
-using _CoreLibBasics_ = global::VL.CoreLib.Basics;
 
 namespace _VL_OpenCV_.OpenCV.FaceRecognition
 {
