@@ -153,7 +153,7 @@ namespace VL.Core.CompilerServices
 {
     [AttributeUsage(AttributeTargets.All)] public sealed class NameAttribute : Attribute { public NameAttribute(string name) { Name = name; } public string Name { get; } }
     [AttributeUsage(AttributeTargets.All)] public sealed class SmellAttribute : Attribute { public SmellAttribute(SymbolSmell smell) { Smell = smell; } public SymbolSmell Smell { get; } }
-    [AttributeUsage(AttributeTargets.All)] public sealed class ShowCategoryAttribute : Attribute { public ShowCategoryAttribute(bool show) { Show = show; } public bool Show { get; } }
+    [AttributeUsage(AttributeTargets.All)] public sealed class ShowCategoryAttribute : Attribute { public ShowCategoryAttribute(bool shown) { Show = shown; } public bool Show { get; } }
     [AttributeUsage(AttributeTargets.All)] public sealed class CreateNewAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class CreateDefaultAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class CategoryAttribute : Attribute { public CategoryAttribute(string category) { Category = category; } public string Category { get; } }
