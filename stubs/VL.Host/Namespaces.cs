@@ -5,3 +5,5 @@ namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
+namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
