@@ -6,3 +6,5 @@ namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Animations { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
+namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
