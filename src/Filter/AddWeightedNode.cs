@@ -168,7 +168,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
 				? (global::System.Collections.Generic.EqualityComparer<global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<bool, float, float, global::VL.OpenCV.CvImage, float, global::VL.OpenCV.CvImage>, global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(__cache__, __cache_ULXGhOTNirJP0M093LVCRL) 
 					? __this__ 
 					: new AddWeightedNode(this){__cache_ULXGhOTNirJP0M093LVCRL = __cache__})
-				: (__cache_ULXGhOTNirJP0M093LVCRL = __cache__, __this__);
+				: (__cache_ULXGhOTNirJP0M093LVCRL = __cache__, __this__).Item2;
 		}
 
 
@@ -233,7 +233,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
 				? (global::System.Collections.Generic.EqualityComparer<global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<bool, float, float, global::VL.OpenCV.CvImage, float, global::VL.OpenCV.CvImage>, global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(__cache_ULXGhOTNirJP0M093LVCRL, this.__cache_ULXGhOTNirJP0M093LVCRL)
 					? __this__ 
 					: new AddWeightedNode(this){__cache_ULXGhOTNirJP0M093LVCRL = __cache_ULXGhOTNirJP0M093LVCRL})
-				: (this.__cache_ULXGhOTNirJP0M093LVCRL = __cache_ULXGhOTNirJP0M093LVCRL, __this__); 
+				: (this.__cache_ULXGhOTNirJP0M093LVCRL = __cache_ULXGhOTNirJP0M093LVCRL, __this__).Item2; 
 		}
 		
 		protected override object __ReadProperty__(string key) 

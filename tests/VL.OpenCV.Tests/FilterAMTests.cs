@@ -169,5 +169,75 @@ namespace VL.OpenCV.Tests
             node.Update(MorphShapes.Rect, new Int2(0, -3), out var smallest);
             Assert.Equal(new Size(1, 1), smallest.Mat.Size());
         }
+    
+
+        [Fact]
+        public void FrameDelayGivesThePreviousFrameAndHoldsWhenDisabled()
+        {
+            var node = FrameDelay_C.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 10), true, out var first);
+            Assert.Equal(10, Gray(first, 0, 0));
+            node.Update(Host.Gray(4, 4, 20), true, out var second);
+            Assert.Equal(10, Gray(second, 0, 0));
+            node.Update(Host.Gray(4, 4, 30), false, out var held);
+            Assert.Equal(20, Gray(held, 0, 0));
+        }
+
+        [Fact]
+        public void FrameDifferenceIsTheChangeSinceThePreviousFrame()
+        {
+            var node = FrameDifference.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 10), true, out var first);
+            Assert.Equal(0, Gray(first, 0, 0));
+            node.Update(Host.Gray(4, 4, 30), true, out var second);
+            Assert.Equal(20, Gray(second, 0, 0));
+            var input = Host.Gray(4, 4, 5);
+            node.Update(input, false, out var passed);
+            Assert.Same(input, passed);
+        }
+
+        [Fact]
+        public void AddWeightedMapsGammaFromUnitsTo255()
+        {
+            var node = AddWeightedNode.Create(Host.Context());
+            node.Update(Host.Gray(4, 4, 100), 0.5f, Host.Gray(4, 4, 200), 0.5f, 0.2f, true, out var output);
+            Assert.Equal(201, Gray(output, 0, 0));
+        }
+
+        [Fact]
+        public void ErodeShrinksTheSquareByOnePixelAnIteration()
+        {
+            var node = Erode_D8fj8GrXUFOMOmvUlFy3jD.Create(Host.Context());
+            node.Update(Scene(true), 1, new Int2(3, 3), MorphShapes.Rect, BorderTypes.Constant, true, out var eroded);
+            Assert.Equal(new Vec3b(0, 0, 0), Host.Pixel(eroded, 8, 8));
+            Assert.Equal(new Vec3b(255, 255, 255), Host.Pixel(eroded, 9, 9));
+            // Negative iterations count as none.
+            node.Update(Scene(true), -3, new Int2(3, 3), MorphShapes.Rect, BorderTypes.Constant, true, out var unchanged);
+            Assert.Equal(new Vec3b(255, 255, 255), Host.Pixel(unchanged, 8, 8));
+        }
+
+        [Fact]
+        public void MorphologyExOpenRemovesSpecksAndKeepsTheSquare()
+        {
+            var input = Scene(true);
+            input.Mat.Set(2, 2, new Vec3b(255, 255, 255));
+            var node = MorphologyEx_BtfqxleJumiNas4TTvUlUw.Create(Host.Context());
+            node.Update(input, MorphTypes.Open, 0, new Int2(3, 3), MorphShapes.Rect, BorderTypes.Constant, true, out var output);
+            Assert.Equal(new Vec3b(0, 0, 0), Host.Pixel(output, 2, 2));
+            Assert.Equal(new Vec3b(255, 255, 255), Host.Pixel(output, 8, 8));
+        }
+
+        [Fact]
+        public void UnsharpMaskSharpensEdgesAndKeepsFlatAreas()
+        {
+            var input = Host.Gray(16, 4, 50);
+            input.Mat[new Rect(8, 0, 8, 4)].SetTo(Scalar.All(150));
+            var node = UnsharpMaskNode.Create(Host.Context());
+            node.Update(input, 1, 1.5f, 0.5f, 0, true, out var output);
+            Assert.Equal(50, Gray(output, 2, 1));
+            Assert.Equal(150, Gray(output, 13, 1));
+            Assert.True(Gray(output, 7, 1) < 50);
+            Assert.True(Gray(output, 8, 1) > 150);
+        }
     }
 }
