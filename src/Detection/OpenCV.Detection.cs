@@ -137,9 +137,6 @@ namespace _VL_OpenCV_.OpenCV.Detection
 	            yolo.SetInput(blob, InputBlobName);
 
 	            string[] outputNames = yolo.GetUnconnectedOutLayersNames();
-	            // With no unconnected output layers the name falls back to an empty string, and
-	            // the outputs spread below stays empty.
-	            string firstOutputName = outputNames.Length > 0 ? outputNames[0] : "";
 
 	            var builder = CollectionBuilders.GetBuilder(cache.Items, 16);
 	            Spread<Mat> outputs;
@@ -156,7 +153,8 @@ namespace _VL_OpenCV_.OpenCV.Detection
 	                // throws.
 	                outputs = builder.Commit();
 	            }
-	            yolo.Forward(outputs, firstOutputName);
+	            // Every output layer is asked for, so each Mat is filled (YOLOv3 has three).
+	            yolo.Forward(outputs, outputNames);
 
 	            result = outputs;
 	            // These outputs are stored as the cache for reuse on the next frame, and they are
