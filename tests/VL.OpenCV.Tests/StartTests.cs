@@ -62,6 +62,19 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void AdaptiveStructComputesTheGenericOperationsWithItsOwnOperators()
+        {
+            var adaptive = new __AdaptiveImplementations__AwLbD6sm3YSNSEVWaY0WST();
+            adaptive.Clamp_UnitRange(1.5f, out var high);
+            adaptive.Clamp_UnitRange(-0.2, out var low);
+            adaptive.Max(3, 7, out var max);
+            adaptive.Min(3f, 7f, out var min);
+            adaptive.CreateDefault(out System.Tuple<int, float, float> tuple);
+            Assert.Equal((1f, 0d, 7, 3f), (high, low, max, min));
+            Assert.Equal(System.Tuple.Create(0, 0f, 0f), tuple);
+        }
+
+        [Fact]
         public void BlurAveragesOverTheKernelAndClampsTheSizeToOne()
         {
             var input = Host.Gray(9, 1, 0);
