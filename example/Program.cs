@@ -21,6 +21,11 @@ static class Program
             Console.Error.WriteLine("Usage: VL.OpenCV.Example <input image> <output image>");
             return 2;
         }
+        if (!System.IO.File.Exists(args[0]))
+        {
+            Console.Error.WriteLine($"No image file {args[0]}");
+            return 1;
+        }
 
         var app = new AppHost();
         using (app.MakeCurrent())
