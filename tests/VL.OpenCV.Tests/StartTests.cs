@@ -99,6 +99,20 @@ namespace VL.OpenCV.Tests
             blur.Dispose();
         }
 
+        [Fact]
+        public void FrameDelayGivesTheLiveFrameFirstThenThePreviousOne()
+        {
+            var delay = FrameDelay_C.Create(Host.Context());
+            delay.Update(Host.Gray(2, 2, 10), true, out var first);
+            Assert.Equal(10, first.Mat.At<byte>(0, 0));
+            delay.Update(Host.Gray(2, 2, 20), true, out var second);
+            Assert.Equal(10, second.Mat.At<byte>(0, 0));
+            // Disabled, it keeps showing the frame stored last.
+            delay.Update(Host.Gray(2, 2, 30), false, out var held);
+            Assert.Equal(20, held.Mat.At<byte>(0, 0));
+            delay.Dispose();
+        }
+
         static byte[] Row(CvImage image)
         {
             var row = new byte[image.Mat.Cols];
