@@ -128,7 +128,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                 using (__fallback__.MakeCurrentIfNone())
                 {
                     var return_value = (CompareOperation);
-                    global::OpenCvSharp.Cv2.Compare(Arg_1_In_13, Arg_2_In_14, Arg_3_In_15, return_value);
+                    global::OpenCvSharp.Cv2.Compare(Arg_1_In_13, Arg_2_In_14, Arg_3_In_15, (global::OpenCvSharp.CmpTypes)return_value);
                     }
                 }, Input_In, Input_2_In, out var SubOutput_Out);
                 

@@ -97,7 +97,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                         // making the output mark pixels where the first input is greater than the
                         // second.
                         OpenCvSharp.CmpType __CompareId = __slot_LeOipELgrdmOeVjDySeFOL;
-                        OpenCvSharp.Cv2.Compare(__element__0, __element__1, __element__2, __CompareId);
+                        OpenCvSharp.Cv2.Compare(__element__0, __element__1, __element__2, (OpenCvSharp.CmpTypes)__CompareId);
                     }
                 }), Input_In, Input_2_In, out var Output);
                 

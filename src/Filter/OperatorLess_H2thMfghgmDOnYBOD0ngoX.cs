@@ -28,7 +28,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         /// </summary>
         [global::VL.Core.CompilerServices.CreateNewAttribute()]
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "UrQrN5oLTRdOnIv4xY9sBU", Name = "Create")]
-        [global::VL.Core.CompilerServices.ShowCategory(showCategory: true)]
+        [global::VL.Core.CompilerServices.ShowCategory(true)]
         [global::VL.Core.CompilerServices.SmellAttribute((global::VL.Core.SymbolSmell)8)]
         public static global::_VL_OpenCV_.OpenCV.Filter.OperatorLess_H2thMfghgmDOnYBOD0ngoX Create(global::VL.Core.NodeContext Node_Context)
         {
@@ -42,7 +42,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         /// </summary>
         [global::VL.Core.CompilerServices.CreateDefaultAttribute()]
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "CreateDefault")]
-        [global::VL.Core.CompilerServices.ShowCategory(showCategory: true)]
+        [global::VL.Core.CompilerServices.ShowCategory(true)]
         [global::VL.Core.CompilerServices.SmellAttribute((global::VL.Core.SymbolSmell)8)]
         public static global::_VL_OpenCV_.OpenCV.Filter.OperatorLess_H2thMfghgmDOnYBOD0ngoX CreateDefault()
         {
@@ -69,7 +69,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         /// Update OperatorLess (OpenCV)
         /// </summary>
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "Rxvj0A6JVlqMqmVjZwlfnq", Name = "Update")]
-        [global::VL.Core.CompilerServices.ShowCategory(showCategory: true)]
+        [global::VL.Core.CompilerServices.ShowCategory(true)]
         [global::VL.Core.CompilerServices.SmellAttribute((global::VL.Core.SymbolSmell)8)]
         public global::_VL_OpenCV_.OpenCV.Filter.OperatorLess_H2thMfghgmDOnYBOD0ngoX Update(global::VL.OpenCV.CvImage Input_In, global::VL.OpenCV.CvImage Input_2_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Apply_In, out global::VL.OpenCV.CvImage Output_Out)
         {
@@ -113,7 +113,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                 // with the LT slot writes 255 where the first image is less than the second and 0
                 // elsewhere. Whether the lambda runs when Apply is false is left to the filter
                 // node.
-                filter = filter.Update(Apply_In, (Arg_1_In_13, Arg_2_In_14, Arg_3_In_15) => { using (var __frame__ = __fallback___11.MakeCurrentIfNone()) { CmpType __defaultValue__ = __slot_U54XwEvumRPL1MsLwp48TS; Cv2.Compare(Arg_1_In_13, Arg_2_In_14, Arg_3_In_15, __defaultValue__); } }, Input_In, Input_2_In, out var __output__);
+                filter = filter.Update(Apply_In, (Arg_1_In_13, Arg_2_In_14, Arg_3_In_15) => { using (var __frame__ = __fallback___11.MakeCurrentIfNone()) { CmpType __defaultValue__ = __slot_U54XwEvumRPL1MsLwp48TS; Cv2.Compare(Arg_1_In_13, Arg_2_In_14, Arg_3_In_15, (CmpTypes)__defaultValue__); } }, Input_In, Input_2_In, out var __output__);
                 // In an immutable context the state object is never changed in place. A new
                 // FilterState copy is made only when the filter node returned a different
                 // instance; otherwise the existing state is reused.

@@ -7,6 +7,7 @@ using VL.AppServices.CompilerServices;
 using VL.AppServices.CompilerServices.Intrinsics;
 using VL.Core;
 using VL.Core.CompilerServices;
+using OnOpenControl = _CoreLibBasics_.Control.OnOpenControl;
 using CvImage = VL.OpenCV.CvImage;
 using MatcherInputs = System.ValueTuple<int, int, int, int, int, int, int, System.ValueTuple<int, int, int, OpenCvSharp.StereoSGBMMode, VL.OpenCV.CvImage, VL.OpenCV.CvImage>>;
 using MatcherOutputs = System.ValueTuple<VL.OpenCV.CvImage>;

@@ -27,7 +27,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
 
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "TwyZCtqnFagPyzMIEBVXbA", Name = "Create")]
         [VL.Core.CompilerServices.CreateNewAttribute()]
-        [VL.Core.CompilerServices.ShowCategoryAttribute(value: true)]
+        [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [VL.Core.CompilerServices.SmellAttribute(VL.Core.SymbolSmell.Internal)]
         public static XorFilter Create(VL.Core.NodeContext Node_Context)
         {
@@ -38,7 +38,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "CreateDefault")]
         [VL.Core.CompilerServices.CreateDefaultAttribute()]
-        [VL.Core.CompilerServices.ShowCategoryAttribute(value: true)]
+        [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [VL.Core.CompilerServices.SmellAttribute(VL.Core.SymbolSmell.Internal)]
         public static XorFilter CreateDefault()
         {
@@ -64,7 +64,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         public VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool Apply, VL.OpenCV.CvImage Input_In, VL.OpenCV.CvImage Input_2_In), System.ValueTuple<VL.OpenCV.CvImage>> __cache_QxeHRvXWd6nNfkVkq527FO;
         
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "VxcRZPqRR6BNlMOYtiuXo7", Name = "Update")]
-        [VL.Core.CompilerServices.ShowCategoryAttribute(value: true)]
+        [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [VL.Core.CompilerServices.SmellAttribute(VL.Core.SymbolSmell.Internal)]
         public XorFilter Update(VL.OpenCV.CvImage Input_In, VL.OpenCV.CvImage Input_2_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Apply_In, out VL.OpenCV.CvImage Output_Out)
         {

@@ -55,7 +55,7 @@ namespace _VL_OpenCV_.OpenCV.Filter.Transform_Perspective
         _VL_Collections_.Collections.Mutable.MutableArray._Operations_.SetItem(_c23, 7, _c24, out double[] _c25);
         _VL_Collections_.Collections.Spread._Operations_.GetItem(_c8, 15, out float _c26);
         _VL_Collections_.Collections.Mutable.MutableArray._Operations_.SetItem(_c25, 8, _c26, out double[] _c27);
-        Output_Out = new global::OpenCvSharp.Mat(3, 3, global::OpenCvSharp.MatType.CV_64FC1, _c27, 0L);
+        Output_Out = global::OpenCvSharp.Mat.FromPixelData(3, 3, global::OpenCvSharp.MatType.CV_64FC1, _c27, 0L);
       }
       else
       {
