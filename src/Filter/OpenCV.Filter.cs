@@ -1,4 +1,3 @@
-using CVFunctions;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -17,8 +16,6 @@ using VL.Lib.IO.Notifications;
 using VL.Lib.IO.Video;
 using Stride.Core.Mathematics;
 using OpenCV = _VL_OpenCV_.OpenCV;
-using Videohandling;
-using Buffer = CVFunctions.Buffer;
 #pragma warning disable
 namespace _VL_OpenCV_.OpenCV.Filter
 {
@@ -146,8 +143,8 @@ namespace _VL_OpenCV_.OpenCV.Filter
                 using var _ = Host.MakeCurrentIfNone();
                 // A Scalar built from one value applies the same bound to every channel, so a
                 // multi-channel pixel passes only if all its channels lie within the bounds.
-                OpenCvSharp.Scalar lower = new OpenCvSharp.Scalar(MinRange);
-                OpenCvSharp.Scalar upper = new OpenCvSharp.Scalar(MaxRange);
+                OpenCvSharp.Scalar lower = OpenCvSharp.Scalar.All(MinRange);
+                OpenCvSharp.Scalar upper = OpenCvSharp.Scalar.All(MaxRange);
                 // InRange writes 255 where the source lies within lower..upper inclusive and 0
                 // elsewhere; if lower is above upper, no pixel passes.
                 OpenCvSharp.Cv2.InRange(Arg_1_In_25, lower, upper, Arg_2_In_26);

@@ -286,7 +286,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
         Output_Out = Output_Out_41;
         // An immutable context returns a new node whenever the cache instance changed and leaves
         // this one untouched; otherwise the cache is stored in this instance.
-        return Node_Context.IsImmutable ? (this.__cache_Mzf8khkIpHSPz8KasnnF8P?.Equals(cache) ?? false ? this : new Resize_Scale_TEbfTgczAHyMJE0IqUfOVL(this){__cache_Mzf8khkIpHSPz8KasnnF8P = cache}) : (this.__cache_Mzf8khkIpHSPz8KasnnF8P = cache, this);
+        return Node_Context.IsImmutable ? (this.__cache_Mzf8khkIpHSPz8KasnnF8P?.Equals(cache) ?? false ? this : new Resize_Scale_TEbfTgczAHyMJE0IqUfOVL(this){__cache_Mzf8khkIpHSPz8KasnnF8P = cache}) : (this.__cache_Mzf8khkIpHSPz8KasnnF8P = cache, this).Item2;
       }
       #endregion patch
 
@@ -321,7 +321,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
           // In an immutable context a new node is made only when the cache differs by reference;
           // in a mutable context the field is assigned in place.
           return 
-            (this.@__GetContext__().IsImmutable ? (__cache_Mzf8khkIpHSPz8KasnnF8P == @this.__cache_Mzf8khkIpHSPz8KasnnF8P ? @this : new Resize_Scale_TEbfTgczAHyMJE0IqUfOVL(this) { __cache_Mzf8khkIpHSPz8KasnnF8P = __cache_Mzf8khkIpHSPz8KasnnF8P }) : (this.__cache_Mzf8khkIpHSPz8KasnnF8P = __cache_Mzf8khkIpHSPz8KasnnF8P, this));
+            (this.@__GetContext__().IsImmutable ? (__cache_Mzf8khkIpHSPz8KasnnF8P == @this.__cache_Mzf8khkIpHSPz8KasnnF8P ? @this : new Resize_Scale_TEbfTgczAHyMJE0IqUfOVL(this) { __cache_Mzf8khkIpHSPz8KasnnF8P = __cache_Mzf8khkIpHSPz8KasnnF8P }) : (this.__cache_Mzf8khkIpHSPz8KasnnF8P = __cache_Mzf8khkIpHSPz8KasnnF8P, this).Item2);
       }
 
       protected override object? __ReadProperty__(string key)

@@ -146,7 +146,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                         // A new detector is built on every recompute. The null MatType values
                         // leave the type choice to the detector, and the border mode comes from
                         // the static BorderType.
-                        RidgeDetectionFilter.Create(default(MatType?), DxSelected, DySelected, KsizeSelected, default(MatType?), Scale_In, Delta_In, BorderType).GetRidgeFilteredImage(input, output);
+                        RidgeDetectionFilter.Create(default(OpenCvSharp.MatType?), DxSelected, DySelected, KsizeSelected, default(OpenCvSharp.MatType?), Scale_In, Delta_In, BorderType).GetRidgeFilteredImage(input, output);
                     }
                 }, Input_In, out var filtered);
                 // In an immutable context the state is copied before being changed, so earlier

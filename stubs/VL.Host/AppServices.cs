@@ -32,7 +32,7 @@ namespace VL.AppServices
             }
         }
 
-        /// <summary>Reads a pin's serialized default value: enums by name, numbers, and vectors as comma separated components.</summary>
+        /// <summary>Reads a pin's serialized default value: enums by name, numbers, vectors as comma separated components, and spreads as comma separated items.</summary>
         public static T Deserialize<T>(string value, bool isDefaultConstructor, string nodeDocumentId = null, string definitionPersistentId = null)
             => (T)Deserialize(typeof(T), value);
 
@@ -45,6 +45,13 @@ namespace VL.AppServices
             if (type.IsPrimitive)
                 return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             var parts = value.Split(',').Select(p => p.Trim()).ToArray();
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(global::VL.Lib.Collections.Spread<>))
+            {
+                var items = Array.CreateInstance(type.GetGenericArguments()[0], value.Trim().Length == 0 ? 0 : parts.Length);
+                for (var i = 0; i < items.Length; i++)
+                    items.SetValue(Deserialize(items.GetType().GetElementType(), parts[i]), i);
+                return typeof(global::VL.Lib.Collections.Spread).GetMethod("Create").MakeGenericMethod(items.GetType().GetElementType()).Invoke(null, new object[] { items });
+            }
             var ctor = type.GetConstructors().First(c => c.GetParameters().Length == parts.Length && c.GetParameters().All(p => p.ParameterType.IsPrimitive));
             var args = ctor.GetParameters().Select((p, i) => Convert.ChangeType(parts[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             return ctor.Invoke(args);

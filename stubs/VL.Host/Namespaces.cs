@@ -8,3 +8,4 @@ namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
 namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Notifications { internal static class NamespaceMarker { } }
 namespace VL.Model { internal static class NamespaceMarker { } }
+namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
