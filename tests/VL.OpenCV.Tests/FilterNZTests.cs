@@ -98,7 +98,7 @@ namespace VL.OpenCV.Tests
             Assert.Equal(new[] { Row(3, 6), Row(2, 5), Row(1, 4) }, Values(once));
             node.Update(Corners, 2, true, out var twice);
             Assert.Equal(new[] { Row(6, 5, 4), Row(3, 2, 1) }, Values(twice));
-            node.Update(Corners, -1, true, out var back);
+            node.Update(Corners, 3, true, out var back);
             Assert.Equal(new[] { Row(4, 1), Row(5, 2), Row(6, 3) }, Values(back));
             node.Update(Corners, 4, true, out var round);
             Assert.Same(Corners, round);
