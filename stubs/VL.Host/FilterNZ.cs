@@ -1,4 +1,4 @@
-// Stand-in for the host's CoreLib operations that the filters N..Z call (_CoreLibBasics_ integer, Int2, 3D matrix,
+// Stand-in for the host's CoreLib operations that the filters N..Z call (_CoreLibBasics_ integer, 3D matrix,
 // IDisposable, _VL_Collections_ spread and mutable array operations): the host program that loads this library is
 // not available here. Called members only, each doing the real computation.
 using VL.Lib.Collections;
@@ -12,16 +12,6 @@ namespace _CoreLibBasics_.Primitive.Integer32
 
         /// <summary>The remainder of the division, counted round so that it has the sign of the divisor (-1 MOD 4 = 3).</summary>
         public static void MOD(int Input_In, int Input_2_In, out int Output_Out) => Output_Out = ((Input_In % Input_2_In) + Input_2_In) % Input_2_In;
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.Int2
-{
-    using Int2 = global::Stride.Core.Mathematics.Int2;
-
-    public static partial class _Operations_
-    {
-        public static void Int2_Split(Int2 Input_In, out int X_Out, out int Y_Out) { X_Out = Input_In.X; Y_Out = Input_In.Y; }
     }
 }
 

@@ -9,3 +9,5 @@ namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Notifications { internal static class NamespaceMarker { } }
 namespace VL.Model { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
+namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
