@@ -178,5 +178,72 @@ namespace VL.OpenCV.Tests
             var values = Values(output);
             Assert.All(Enumerable.Range(5, 10), x => Assert.Equal(1, values.Count(r => r[x] == 255)));
         }
+
+        [Fact]
+        public void ScalarCompareNodesMapTheThresholdFromUnitRangeTo255()
+        {
+            var input = Gray(Row(50, 128, 255));
+            OperatorGreater_Scalar_L0K8mJzTqTUP4YRePfqLGP.Create(Host.Context()).Update(input, 0.5f, true, out var greater);
+            OperatorLess_Scalar_Q0SivW7lZ7XPfgu61bsxar.Create(Host.Context()).Update(input, 0.5f, true, out var less);
+            OperatorEquals_Scalar_CxdVqjRLHofPVwLgLvhnqn.Create(Host.Context()).Update(input, 1f, true, out var equal);
+            Assert.Equal(new byte[] { 0, 255, 255 }, Values(greater)[0]);
+            Assert.Equal(new byte[] { 255, 0, 0 }, Values(less)[0]);
+            Assert.Equal(new byte[] { 0, 0, 255 }, Values(equal)[0]);
+        }
+
+        [Fact]
+        public void InRangeScalarMarksValuesBetweenTheBoundsInEveryChannel()
+        {
+            var node = InRange_Scalar_KUAFWyTY2JXLvCkvyWOBHN.Create(Host.Context());
+            node.Update(Gray(Row(50, 100, 200)), 0.25f, 0.75f, true, out var gray);
+            Assert.Equal(new byte[] { 0, 255, 0 }, Values(gray)[0]);
+            node.Update(Host.Image(2, 2, 100, 150, 180), 0.25f, 0.75f, true, out var colour);
+            Assert.Equal(255, colour.Mat.At<byte>(1, 1));
+        }
+
+        [Fact]
+        public void ResizeScaleMultipliesTheSize()
+        {
+            var node = Resize_Scale_TEbfTgczAHyMJE0IqUfOVL.Create(Host.Context());
+            node.Update(Host.Image(8, 6, 1, 2, 3), new Vector2(0.5f, 2), InterpolationFlags.Nearest, true, out var output);
+            Assert.Equal((4, 12), (output.Width, output.Height));
+            node.Update(Host.Image(8, 6, 1, 2, 3), new Vector2(0.01f, 1), InterpolationFlags.Nearest, true, out var thin);
+            Assert.Equal((1, 6), (thin.Width, thin.Height));
+        }
+
+        [Fact]
+        public void ThresholdAtHalfSplitsAt128()
+        {
+            var node = Threshold_QCE7TLmXaeMLhgQfVn7RrO.Create(Host.Context());
+            node.Update(Gray(Row(100, 200)), 0.5f, ThresholdTypes.Binary, true, out var output);
+            Assert.Equal(new byte[] { 0, 255 }, Values(output)[0]);
+        }
+
+        [Fact]
+        public void CannyFindsTheBorderOfASquareAndMakesAnEvenApertureOdd()
+        {
+            var square = new Mat(20, 20, OpenCvSharp.MatType.CV_8UC1, Scalar.Black);
+            square[new Rect(5, 5, 10, 10)].SetTo(Scalar.White);
+            var node = Canny_AsgLm6m85htLLuMUrxCZPD.Create(Host.Context());
+            node.Update(new CvImage(square), 100, 40, 3, true, out var three);
+            var edges = Values(three);
+            Assert.Equal(0, edges[10][10]);
+            Assert.Contains(edges[10], v => v == 255);
+            node.Update(new CvImage(square), 100, 40, 4, true, out var four);
+            Assert.Equal(edges, Values(four));
+        }
+
+        [Fact]
+        public void RidgeMarksTheMiddleOfADarkLineAndTakesTheDefaultForAnUnknownKsize()
+        {
+            var line = new Mat(15, 15, OpenCvSharp.MatType.CV_8UC1, Scalar.White);
+            line.Col(7).SetTo(Scalar.Black);
+            var node = Ridge_CHclekIfPhIMNeqsqNONY1.Create(Host.Context());
+            node.Update(new CvImage(line), 1, 1, 3, 1, 0, true, out var output);
+            var expected = Enumerable.Range(0, 15).Select(x => x == 7 ? (byte)255 : (byte)0).ToArray();
+            Assert.Equal(expected, Values(output)[7]);
+            node.Update(new CvImage(line), 1, 1, 4, 1, 0, true, out var unknownKsize);
+            Assert.Equal(Values(output), Values(unknownKsize));
+        }
     }
 }
