@@ -62,6 +62,19 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void AdaptiveStructComputesTheGenericOperationsWithItsOwnOperators()
+        {
+            var adaptive = new __AdaptiveImplementations__AwLbD6sm3YSNSEVWaY0WST();
+            adaptive.Clamp_UnitRange(1.5f, out var high);
+            adaptive.Clamp_UnitRange(-0.2, out var low);
+            adaptive.Max(3, 7, out var max);
+            adaptive.Min(3f, 7f, out var min);
+            adaptive.CreateDefault(out System.Tuple<int, float, float> tuple);
+            Assert.Equal((1f, 0d, 7, 3f), (high, low, max, min));
+            Assert.Equal(System.Tuple.Create(0, 0f, 0f), tuple);
+        }
+
+        [Fact]
         public void BlurAveragesOverTheKernelAndClampsTheSizeToOne()
         {
             var input = Host.Gray(9, 1, 0);
@@ -84,6 +97,20 @@ namespace VL.OpenCV.Tests
             blur.Update(input, new Int2(3, 3), false, out var output);
             Assert.Same(input, output);
             blur.Dispose();
+        }
+
+        [Fact]
+        public void FrameDelayGivesTheLiveFrameFirstThenThePreviousOne()
+        {
+            var delay = FrameDelay_C.Create(Host.Context());
+            delay.Update(Host.Gray(2, 2, 10), true, out var first);
+            Assert.Equal(10, first.Mat.At<byte>(0, 0));
+            delay.Update(Host.Gray(2, 2, 20), true, out var second);
+            Assert.Equal(10, second.Mat.At<byte>(0, 0));
+            // Disabled, it keeps showing the frame stored last.
+            delay.Update(Host.Gray(2, 2, 30), false, out var held);
+            Assert.Equal(20, held.Mat.At<byte>(0, 0));
+            delay.Dispose();
         }
 
         static byte[] Row(CvImage image)
