@@ -197,6 +197,21 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void FrameDifferenceFilterEqualsSkipsARepeatedFrame()
+        {
+            foreach (var filterSame in new[] { true, false })
+            {
+                var node = FrameDifference_FilterEquals_IKGNiYMBdVLNoaZrgYZ0PE.Create(Host.Context());
+                var second = Host.Gray(4, 4, 30);
+                node.Update(Host.Gray(4, 4, 10), filterSame, true, out _);
+                node.Update(second, filterSame, true, out var changed);
+                Assert.Equal(20, Gray(changed, 0, 0));
+                node.Update(second, filterSame, true, out var repeated);
+                Assert.Equal(filterSame ? 20 : 0, Gray(repeated, 0, 0));
+            }
+        }
+
+        [Fact]
         public void AddWeightedMapsGammaFromUnitsTo255()
         {
             var node = AddWeightedNode.Create(Host.Context());
@@ -214,6 +229,18 @@ namespace VL.OpenCV.Tests
             // Negative iterations count as none.
             node.Update(Scene(true), -3, new Int2(3, 3), MorphShapes.Rect, BorderTypes.Constant, true, out var unchanged);
             Assert.Equal(new Vec3b(255, 255, 255), Host.Pixel(unchanged, 8, 8));
+        }
+
+        [Fact]
+        public void MedianBlurMakesTheKernelOdd()
+        {
+            var input = Host.Gray(16, 16, 0);
+            input.Mat[new Rect(6, 6, 3, 3)].SetTo(Scalar.All(255));
+            var node = MedianBlur2.Create(Host.Context());
+            node.Update(input, 4, true, out var three);
+            Assert.Equal(255, Gray(three, 7, 7));
+            node.Update(input, 6, true, out var five);
+            Assert.Equal(0, Gray(five, 7, 7));
         }
 
         [Fact]
