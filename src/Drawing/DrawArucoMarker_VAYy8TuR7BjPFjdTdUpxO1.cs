@@ -6,8 +6,8 @@ using VL.AppServices;
 using VL.AppServices.CompilerServices;
 using VL.Core;
 using VL.Core.CompilerServices;
-using MarkerInputs = System.ValueTuple<OpenCvSharp.Aruco.PredefinedDictionaryName, int, int, int, OpenCvSharp.Mat>;
-using MarkerCache = VL.AppServices.CompilerServices.Intrinsics.CacheManager<System.ValueTuple<OpenCvSharp.Aruco.PredefinedDictionaryName, int, int, int, OpenCvSharp.Mat>, System.ValueTuple<VL.OpenCV.CvImage>>;
+using MarkerInputs = System.ValueTuple<OpenCvSharp.Aruco.PredefinedDictionaryType, int, int, int, OpenCvSharp.Mat>;
+using MarkerCache = VL.AppServices.CompilerServices.Intrinsics.CacheManager<System.ValueTuple<OpenCvSharp.Aruco.PredefinedDictionaryType, int, int, int, OpenCvSharp.Mat>, System.ValueTuple<VL.OpenCV.CvImage>>;
 
 namespace _VL_OpenCV_.OpenCV.Drawing
 {
@@ -70,7 +70,7 @@ namespace _VL_OpenCV_.OpenCV.Drawing
         [Element(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "NaneD4gTOQPQU9HsGfljOs", Name = "Update")]
         [ShowCategory(true)]
         [Smell(SymbolSmell.Internal)]
-        public DrawArucoMarker_VAYy8TuR7BjPFjdTdUpxO1 Update(PredefinedDictionaryName Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, out VL.OpenCV.CvImage Output_Out)
+        public DrawArucoMarker_VAYy8TuR7BjPFjdTdUpxO1 Update(PredefinedDictionaryType Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, out VL.OpenCV.CvImage Output_Out)
         {
             NodeContext context = __GetContext__();
 
