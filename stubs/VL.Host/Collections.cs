@@ -9,7 +9,7 @@ namespace VL.Lib.Collections
 {
     /// <summary>An immutable list. Two spreads are equal where they hold equal items in the same order.</summary>
     [Serializable]
-    public sealed class Spread<T> : IReadOnlyList<T>, IEquatable<Spread<T>>
+    public sealed class Spread<T> : IReadOnlyList<T>, ICollection, IEquatable<Spread<T>>
     {
         public static readonly Spread<T> Empty = new Spread<T>(Array.Empty<T>());
 
@@ -20,6 +20,9 @@ namespace VL.Lib.Collections
         public int Count => items.Length;
         public T this[int index] => items[index];
         public bool IsEmpty => items.Length == 0;
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => items;
+        void ICollection.CopyTo(Array array, int index) => items.CopyTo(array, index);
 
         public SpreadBuilder<T> ToBuilder() => new SpreadBuilder<T>(this);
 

@@ -4,3 +4,4 @@ namespace VL.Lib.Animation { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
