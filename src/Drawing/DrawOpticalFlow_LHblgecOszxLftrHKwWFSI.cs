@@ -114,14 +114,12 @@ namespace _VL_OpenCV_.OpenCV.Drawing
                         // order, so y comes first. The flow image must be at least as large as the
                         // input, because sampling points come from the input's size.
                         OpenCvSharp.Point2f flow = flowMat.At<OpenCvSharp.Point2f>(y, x);
-                        // Each flow component is rounded to a whole pixel before scaling, so
-                        // sub-pixel motion under 0.5 gives a zero-length line even with a large
-                        // Line Length. Example: flow 0.4 with length 10 gives 0, but 0.6 gives 10.
-                        global::_CoreLibBasics_.Primitive.Float32._Operations_.Round(flow.X, out int roundedX);
-                        global::_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply((float)roundedX, Line_Length_In, out float scaledX);
+                        // Each flow component is scaled by Line Length before it becomes a pixel
+                        // position, so sub-pixel motion still shows. Example: flow 0.4 with
+                        // length 10 gives a line 4 pixels long.
+                        global::_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(flow.X, Line_Length_In, out float scaledX);
                         global::_CoreLibBasics_.Primitive.Float64._Operations_.OperatorPlus((double)x, (double)scaledX, out double endX);
-                        global::_CoreLibBasics_.Primitive.Float32._Operations_.Round(flow.Y, out int roundedY);
-                        global::_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply((float)roundedY, Line_Length_In, out float scaledY);
+                        global::_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(flow.Y, Line_Length_In, out float scaledY);
                         global::_CoreLibBasics_.Primitive.Float64._Operations_.OperatorPlus((double)y, (double)scaledY, out double endY);
                         var end = new OpenCvSharp.Point(endX, endY);
                         var start = new OpenCvSharp.Point(x, y);

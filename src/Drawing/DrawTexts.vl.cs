@@ -120,6 +120,7 @@ namespace _VL_OpenCV_.OpenCV.Drawing
                     var lineType_0 = Line_Type_In;
                     _VL_Collections_.Collections._Operations_.SpreadMax(-1, positions_0, out var i_0);
                     _VL_Collections_.Collections._Operations_.SpreadMax(i_0, color_0, out i_0);
+                    _VL_Collections_.Collections._Operations_.SpreadMax(i_0, texts_0, out i_0);
                     var tMax_0 = 0;
                     _CoreLibBasics_.Math.Ranges.Generic._Operations_.Max<int, __AdaptiveImplementations__AwLbD6sm3YSNSEVWaY0WST>(thickness_0, tMax_0, out var thickness_01);
                     var mat_0 = clonedImage_0;

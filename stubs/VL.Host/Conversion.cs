@@ -86,9 +86,6 @@ namespace _CoreLibBasics_.Primitive.Float32
         /// <summary>Truncates toward zero.</summary>
         public static void ToInt32(float Input_In, out int Output_Out) => Output_Out = (int)Input_In;
 
-        /// <summary>Rounds to the nearest integer, halves away from zero.</summary>
-        public static void Round(float Input_In, out int Output_Out) => Output_Out = (int)System.Math.Round(Input_In, MidpointRounding.AwayFromZero);
-
         public static void ToString_Format(float Input_In, string Format_In, out string Output_Out) => Output_Out = Input_In.ToString(Format_In, CultureInfo.InvariantCulture);
     }
 }
