@@ -115,7 +115,6 @@ namespace _CoreLibBasics_._2D.Vector2
 {
     public static partial class _Operations_
     {
-        public static global::Stride.Core.Mathematics.Vector2 CreateDefault() => default;
         public static void X(global::Stride.Core.Mathematics.Vector2 Input_In, out float X_Out) => X_Out = Input_In.X;
         public static void Y(global::Stride.Core.Mathematics.Vector2 Input_In, out float Y_Out) => Y_Out = Input_In.Y;
     }

@@ -1,5 +1,5 @@
-// Stand-in for the host's spread operations (_VL_Collections_: SpreadMax, Sequence, Spread, SpreadBuilder nodes, and the
-// builder that VL.Core.Utils.CollectionBuilders hands out). The host program is not available here. Called members
+// Stand-in for the host's spread operations (_VL_Collections_: SpreadMax, Sequence, Spread, and the builder that
+// VL.Core.Utils.CollectionBuilders hands out). The host program is not available here. Called members
 // only, each doing the real work.
 using System.Collections;
 using System.Collections.Generic;
@@ -38,28 +38,6 @@ namespace _VL_Collections_.Collections.Spread
         /// <summary>The last items of the spread, at most count of them.</summary>
         public static void TakeLast<T>(Spread<T> Input_In, int Count_In, out Spread<T> Output_Out)
             => Output_Out = global::VL.Lib.Collections.Spread.Create(Input_In.Skip(System.Math.Max(0, Input_In.Count - Count_In)));
-    }
-}
-
-namespace _VL_Collections_.Collections.Builder.SpreadBuilder
-{
-    using global::VL.Lib.Collections;
-
-    public static partial class _Operations_
-    {
-        public static SpreadBuilder<T> CreateDefault<T>() => new SpreadBuilder<T>();
-
-        public static void Add<T>(SpreadBuilder<T> Input_In, T Item_In, out SpreadBuilder<T> Output_Out)
-        {
-            Input_In.Add(Item_In);
-            Output_Out = Input_In;
-        }
-
-        public static void ToSpread<T>(SpreadBuilder<T> Input_In, out SpreadBuilder<T> Output_Out, out Spread<T> Result_Out)
-        {
-            Output_Out = Input_In;
-            Result_Out = Input_In.ToSpread();
-        }
     }
 }
 
