@@ -4,10 +4,10 @@ namespace VL.Lib.Animation { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
-namespace VL.Core.Import { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
 namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Notifications { internal static class NamespaceMarker { } }
 namespace VL.Model { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
 namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
