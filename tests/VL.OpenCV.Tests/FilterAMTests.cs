@@ -113,6 +113,26 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void CropCutsTheRoiClippedToTheImage()
+        {
+            var input = Host.Image(8, 6, 0, 0, 0);
+            input.Mat.Set(2, 3, new Vec3b(1, 2, 3));
+            var node = Crop_CfpRtCWeyreMngIpt2M5oj.Create(Host.Context());
+            node.Update(input, new RectangleF(2, 1, 3, 2), true, out var cropped, out var success);
+            Assert.True(success);
+            Assert.Equal(new Size(3, 2), cropped.Mat.Size());
+            Assert.Equal(new Vec3b(1, 2, 3), Host.Pixel(cropped, 1, 1));
+
+            node.Update(input, new RectangleF(6, 4, 10, 10), true, out var clipped, out _);
+            Assert.Equal(new Size(2, 2), clipped.Mat.Size());
+
+            // An empty ROI, or one outside the image, crops nothing: the input passes through.
+            node.Update(input, new RectangleF(20, 20, 4, 4), true, out var passed, out var outside);
+            Assert.False(outside);
+            Assert.Same(input, passed);
+        }
+
+        [Fact]
         public void DifferenceIsAbsolute()
         {
             var node = Difference_UrvGLneiedXOzaxiIrESQb.Create(Host.Context());
