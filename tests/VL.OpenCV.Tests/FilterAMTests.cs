@@ -192,6 +192,22 @@ namespace VL.OpenCV.Tests
     
 
         [Fact]
+        public void InsertPastesTheSourceIntoACopyAtThePosition()
+        {
+            var input = Host.Image(8, 8, 0, 0, 0);
+            var node = Insert_LfcgLq2XD6DMRTe2ZVGUR8.Create(Host.Context());
+            node.Update(input, Host.Image(2, 2, 10, 20, 30), new Vector2(3.7f, 2.2f), true, out var output);
+            Assert.Equal(new Vec3b(10, 20, 30), Host.Pixel(output, 3, 2));
+            Assert.Equal(new Vec3b(10, 20, 30), Host.Pixel(output, 4, 3));
+            Assert.Equal(new Vec3b(0, 0, 0), Host.Pixel(output, 5, 2));
+            Assert.Equal(new Vec3b(0, 0, 0), Host.Pixel(input, 3, 2));
+
+            // A source of another type leaves the copy as it was.
+            node.Update(input, Host.Gray(2, 2, 99), new Vector2(0, 0), true, out var other);
+            Assert.Equal(new Vec3b(0, 0, 0), Host.Pixel(other, 0, 0));
+        }
+
+        [Fact]
         public void FrameDelayGivesThePreviousFrameAndHoldsWhenDisabled()
         {
             var node = FrameDelay_C.Create(Host.Context());
