@@ -66,7 +66,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
       [Element(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "IvB2kk9CWbnMAzhIGDtyr0", Name = "Update")]
       [ShowCategory(true)]
       [Smell(SymbolSmell.Internal)]
-      public MarkerWriter_VUzF5ILKWcOMqVwuhVi7oW Update(VL.Lib.IO.Path File_Name_In, OpenCvSharp.Aruco.PredefinedDictionaryName Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, [SerializedDefaultValue("False", false)] bool Write_In, out bool Result_Out)
+      public MarkerWriter_VUzF5ILKWcOMqVwuhVi7oW Update(VL.Lib.IO.Path File_Name_In, OpenCvSharp.Aruco.PredefinedDictionaryType Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, [SerializedDefaultValue("False", false)] bool Write_In, out bool Result_Out)
       {
         _CoreLibBasics_.IO.Path._Operations_.ToString(File_Name_In, out string filePath);
         // Side_Pixels_In must be above zero; this one check gates both the file write and the

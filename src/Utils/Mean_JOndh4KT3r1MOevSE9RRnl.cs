@@ -58,7 +58,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
         [VL.AppServices.CompilerServices.Element(Name="Update", DocumentId="AwLbD6sm3YSNSEVWaY0WST", PersistentId="PDi0YTzoyYbMPAqMlCuKJW")]
         [VL.Core.CompilerServices.ShowCategory(true)]
         [VL.Core.CompilerServices.Smell((VL.Core.SymbolSmell)8)]
-        public Mean_JOndh4KT3r1MOevSE9RRnl Update(CvImage Input_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("True", false)]  bool Enabled_In, out Spread<float> Mean_Out, out Spread<float> Standard_Deviation_Out)
+        public Mean_JOndh4KT3r1MOevSE9RRnl Update(global::VL.OpenCV.CvImage Input_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("True", false)]  bool Enabled_In, out Spread<float> Mean_Out, out Spread<float> Standard_Deviation_Out)
         {
             var Node_Context = __GetContext__();
             Spread<float> mean;

@@ -65,7 +65,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "ImIgZwNFUtmOLOcU439OT2", Name = "Update")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [VL.Core.CompilerServices.SmellAttribute((VL.Core.SymbolSmell)8)]
-        public MinMaxLoc Update(CvImage Input_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Vector2 Min_Loc_Out, out Vector2 Max_Loc_Out, out float Min_Val_Out, out float Max_Val_Out)
+        public MinMaxLoc Update(global::VL.OpenCV.CvImage Input_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Vector2 Min_Loc_Out, out Vector2 Max_Loc_Out, out float Min_Val_Out, out float Max_Val_Out)
         {
             NodeContext context = base.__GetContext__();
             ResultCache cache = __cache_R2lOu17K4qBLWHXudkSdcN;
@@ -77,7 +77,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
                 cache = new ResultCache(new ValueTuple<float, float, Vector2, Vector2>(0f, 0f, _CoreLibBasics_._2D.Vector2._Operations_.CreateDefault(), _CoreLibBasics_._2D.Vector2._Operations_.CreateDefault()));
             }
 
-            ValueTuple<bool, CvImage> inputs = new ValueTuple<bool, CvImage>(Enabled_In, Input_In);
+            ValueTuple<bool, global::VL.OpenCV.CvImage> inputs = new ValueTuple<bool, global::VL.OpenCV.CvImage>(Enabled_In, Input_In);
             ValueTuple<float, float, Vector2, Vector2> outputs = cache.Outputs;
 
             // Everything below runs only when Enabled or the input image differs from the last

@@ -65,7 +65,7 @@ __instanceBeingConstructed__ = null;
 /// </summary>
 [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "Pa9JGz75zxbMI5ZP8gFd9v", Name = "Update")]
 [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-public PipetSpreadNode Update(CvImage Input_In, IEnumerable<Vector2> Positions_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Spread<Spread<float>> Output_Out)
+public PipetSpreadNode Update(global::VL.OpenCV.CvImage Input_In, IEnumerable<Vector2> Positions_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Spread<Spread<float>> Output_Out)
 {
 var context = __GetContext__();
 var state = VL.AppServices.CompilationHelper.Restore<SpreadState>(State, context);
