@@ -1,0 +1,72 @@
+// Stand-in for host parts the Utils nodes call: the nested builder type of VL.Core.Utils.CollectionBuilders and
+// CoreLib operations (_CoreLibBasics_ integer and vector ops, IDisposable.Dispose, _VL_Collections_ spread ops).
+// The host program that loads this library is not available here. Called members only.
+
+namespace VL.Core.Utils
+{
+    using VL.Lib.Collections;
+
+    public static partial class CollectionBuilders
+    {
+        /// <summary>The builder GetBuilder hands out, named as its callers name it.</summary>
+        public struct SpreadBuilder<T>
+        {
+            readonly Lib.Collections.SpreadBuilder<T> builder;
+
+            SpreadBuilder(Lib.Collections.SpreadBuilder<T> builder) { this.builder = builder; }
+
+            public static implicit operator SpreadBuilder<T>(Lib.Collections.SpreadBuilder<T> builder) => new SpreadBuilder<T>(builder);
+
+            public void Add(T item) => builder.Add(item);
+            public Spread<T> Commit() => builder.Commit();
+        }
+    }
+}
+
+namespace _CoreLibBasics_.Primitive.Integer32
+{
+    public static partial class _Operations_
+    {
+        public static void OperatorEquals(int Input_In, int Input_2_In, out bool Result_Out) => Result_Out = Input_In == Input_2_In;
+    }
+}
+
+namespace _CoreLibBasics_._2D.Vector2
+{
+    public static partial class _Operations_
+    {
+        public static global::Stride.Core.Mathematics.Vector2 CreateDefault() => default;
+    }
+}
+
+namespace _CoreLibBasics_.Primitive.IDisposable
+{
+    public static partial class _Operations_
+    {
+        /// <summary>Disposes the instance (where there is one) and passes it on.</summary>
+        public static void Dispose(System.IDisposable Input_In, out System.IDisposable Output_Out)
+        {
+            Input_In?.Dispose();
+            Output_Out = Input_In;
+        }
+    }
+}
+
+namespace _VL_Collections_.Collections.Spread
+{
+    using global::VL.Lib.Collections;
+
+    public static partial class _Operations_
+    {
+        /// <summary>The spread with the item added at its end.</summary>
+        public static void Add<T>(Spread<T> Input_In, T Item_In, out Spread<T> Output_Out)
+        {
+            var builder = (Input_In ?? Spread<T>.Empty).ToBuilder();
+            builder.Add(Item_In);
+            Output_Out = builder.ToSpread();
+        }
+
+        /// <summary>The spread of the values given to the node's pin group.</summary>
+        public static void FromValue<T>(Spread<T> Input_In, out Spread<T> Output_Out) => Output_Out = Input_In ?? Spread<T>.Empty;
+    }
+}
