@@ -92,17 +92,17 @@ namespace _VL_OpenCV_.OpenCV.Utils
         // second reference to that same object, not a copy.
         image = image.Update(out OpenCvSharp.Mat imageMat);
         OpenCvSharp.Mat markerMat = imageMat;
-        bool saved;
-        if (shouldWrite)
-        saved = markerMat.SaveImage(filePath, paramArray);
-        else
-        saved = false;
         var dictionary = OpenCvSharp.Aruco.CvAruco.GetPredefinedDictionary(Dictionary_In);
         // The OutputArray wraps markerMat, so GenerateImageMarker fills that existing Mat in
         // place. For example, side 250 gives a 250x250 image including the border bits.
         OutputArray output = (OutputArray)markerMat;
         if (sizeIsPositive)
         dictionary.GenerateImageMarker(Id_In, Side_Pixels_In, output, Border_Bits_In);
+        bool saved;
+        if (shouldWrite)
+        saved = markerMat.SaveImage(filePath, paramArray);
+        else
+        saved = false;
         // Result_Out reports only the return value of SaveImage for this call. It is false
         // whenever no write was attempted.
         Result_Out = saved;

@@ -60,11 +60,7 @@ namespace _VL_Collections_.Collections.Spread
     {
         /// <summary>The spread with the item added at its end.</summary>
         public static void Add<T>(Spread<T> Input_In, T Item_In, out Spread<T> Output_Out)
-        {
-            var builder = (Input_In ?? Spread<T>.Empty).ToBuilder();
-            builder.Add(Item_In);
-            Output_Out = builder.ToSpread();
-        }
+            => Output_Out = Spread.Create(System.Linq.Enumerable.Append(Input_In ?? Spread<T>.Empty, Item_In));
 
         /// <summary>The spread of the values given to the node's pin group.</summary>
         public static void FromValue<T>(Spread<T> Input_In, out Spread<T> Output_Out) => Output_Out = Input_In ?? Spread<T>.Empty;
