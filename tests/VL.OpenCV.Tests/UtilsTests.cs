@@ -40,6 +40,8 @@ namespace VL.OpenCV.Tests
             var node = FindNonZero.Create(Host.Context());
             node.Update(GrayWith(8, 6, 0, (3, 5, 9), (7, 1, 9)), true, out var points);
             Assert.Equal(new[] { new Vector2(7, 1), new Vector2(3, 5) }, points.ToArray());
+            node.Update(Host.Gray(2, 2, 1), false, out var disabled);
+            Assert.Empty(disabled);
             node.Dispose();
         }
 
@@ -108,6 +110,8 @@ namespace VL.OpenCV.Tests
             node.Update(image, true, out var mean, out var deviation);
             Assert.Equal(new[] { 20f, 20f, 20f }, mean.ToArray());
             Assert.Equal(new[] { 10f, 0f, 10f }, deviation.ToArray());
+            node.Update(image, false, out mean, out deviation);
+            Assert.Empty(mean.Concat(deviation));
             node.Dispose();
         }
 
