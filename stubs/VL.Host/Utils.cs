@@ -1,5 +1,5 @@
 // Stand-in for host parts the Utils nodes call: the nested builder type of VL.Core.Utils.CollectionBuilders and
-// CoreLib operations (_CoreLibBasics_ integer and vector ops, IDisposable.Dispose, _VL_Collections_ spread ops).
+// CoreLib operations (_CoreLibBasics_ integer ops, IDisposable.Dispose, _VL_Collections_ spread ops).
 // The host program that loads this library is not available here. Called members only.
 
 namespace VL.Core.Utils
@@ -28,14 +28,6 @@ namespace _CoreLibBasics_.Primitive.Integer32
     public static partial class _Operations_
     {
         public static void OperatorEquals(int Input_In, int Input_2_In, out bool Result_Out) => Result_Out = Input_In == Input_2_In;
-    }
-}
-
-namespace _CoreLibBasics_._2D.Vector2
-{
-    public static partial class _Operations_
-    {
-        public static global::Stride.Core.Mathematics.Vector2 CreateDefault() => default;
     }
 }
 
