@@ -1,5 +1,5 @@
 // Stand-in for host parts the Utils nodes call: the nested builder type of VL.Core.Utils.CollectionBuilders and
-// CoreLib operations (_CoreLibBasics_ integer ops, IDisposable.Dispose, _VL_Collections_ spread ops).
+// the _VL_Collections_ spread operations Add and FromValue.
 // The host program that loads this library is not available here. Called members only.
 
 namespace VL.Core.Utils
@@ -19,27 +19,6 @@ namespace VL.Core.Utils
 
             public void Add(T item) => builder.Add(item);
             public Spread<T> Commit() => builder.Commit();
-        }
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.Integer32
-{
-    public static partial class _Operations_
-    {
-        public static void OperatorEquals(int Input_In, int Input_2_In, out bool Result_Out) => Result_Out = Input_In == Input_2_In;
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.IDisposable
-{
-    public static partial class _Operations_
-    {
-        /// <summary>Disposes the instance (where there is one) and passes it on.</summary>
-        public static void Dispose(System.IDisposable Input_In, out System.IDisposable Output_Out)
-        {
-            Input_In?.Dispose();
-            Output_Out = Input_In;
         }
     }
 }
