@@ -80,7 +80,7 @@ namespace VL.Core.Utils
     public static partial class CollectionBuilders
     {
         /// <summary>A builder for the next value of a spread output; the earlier value is kept where the items stay equal.</summary>
-        public static Lib.Collections.SpreadBuilder<T> GetBuilder<T>(Spread<T> previous, int capacity) => new Lib.Collections.SpreadBuilder<T>(previous, capacity);
+        public static SpreadBuilder<T> GetBuilder<T>(Spread<T> previous, int capacity) => new SpreadBuilder<T>(previous, capacity);
     }
 }
 

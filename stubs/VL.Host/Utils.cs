@@ -1,27 +1,5 @@
-// Stand-in for host parts the Utils nodes call: the nested builder type of VL.Core.Utils.CollectionBuilders and
-// the _VL_Collections_ spread operations Add and FromValue.
+// Stand-in for host parts the Utils nodes call: the _VL_Collections_ spread operations Add and FromValue.
 // The host program that loads this library is not available here. Called members only.
-
-namespace VL.Core.Utils
-{
-    using VL.Lib.Collections;
-
-    public static partial class CollectionBuilders
-    {
-        /// <summary>The builder GetBuilder hands out, named as its callers name it.</summary>
-        public struct SpreadBuilder<T>
-        {
-            readonly Lib.Collections.SpreadBuilder<T> builder;
-
-            SpreadBuilder(Lib.Collections.SpreadBuilder<T> builder) { this.builder = builder; }
-
-            public static implicit operator SpreadBuilder<T>(Lib.Collections.SpreadBuilder<T> builder) => new SpreadBuilder<T>(builder);
-
-            public void Add(T item) => builder.Add(item);
-            public Spread<T> Commit() => builder.Commit();
-        }
-    }
-}
 
 namespace _VL_Collections_.Collections.Spread
 {
