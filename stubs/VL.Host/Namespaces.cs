@@ -11,3 +11,4 @@ namespace VL.Model { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
 namespace VL.Core.Import { internal static class NamespaceMarker { } }
 namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Video { internal static class NamespaceMarker { } }

@@ -154,5 +154,37 @@ namespace VL.OpenCV.Tests
             GetChannelNode.Create(Host.Context()).Update(image, 2, out var red);
             Assert.Equal((1, (byte)30), (red.Mat.Channels(), red.Mat.At<byte>(3, 3)));
         }
+
+        static readonly Vector2[] Corners = { new Vector2(10, 10), new Vector2(90, 10), new Vector2(50, 80) };
+
+        [Fact]
+        public void DelaunayGivesTheTriangleOfThreePoints()
+        {
+            var node = Delaunay_MjbBaKHcNoOLpWGnYnI2LF.Create(Host.Context());
+            node.Update(Corners, new RectangleF(0, 0, 100, 100), true, out var triangles);
+            Assert.Equal(Corners, Assert.Single(triangles).ToArray());
+
+            // Points outside the rectangle are refused; disabled gives nothing.
+            Assert.Throws<OpenCVException>(() => node.Update(new[] { new Vector2(150, 10) }, new RectangleF(0, 0, 100, 100), true, out _));
+            node.Update(Corners, new RectangleF(0, 0, 100, 100), false, out triangles);
+            Assert.Empty(triangles);
+        }
+
+        [Fact]
+        public void DelaunayEdgesHoldTheSidesOfTheTriangle()
+        {
+            DelaunayEdges.Create(Host.Context()).Update(Corners, new RectangleF(0, 0, 100, 100), true, out var start, out var end);
+            // Edges to the subdivision's outer vertices come too: 3 sides and 6 of those.
+            var sides = start.Zip(end, (a, b) => (a, b)).Where(e => Corners.Contains(e.a) && Corners.Contains(e.b));
+            Assert.Equal(9, start.Count);
+            Assert.Equal(3, sides.Count());
+        }
+
+        [Fact]
+        public void MeanRgbaGivesTheMeanColour()
+        {
+            MeanRgba.Create(Host.Context()).Update(Host.Image(4, 4, 51, 102, 255), out var colour);
+            Assert.Equal(new Color4(1, 0.4f, 0.2f, 1), colour);
+        }
     }
 }
