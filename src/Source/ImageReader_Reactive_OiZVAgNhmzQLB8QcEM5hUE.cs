@@ -140,9 +140,8 @@ namespace _VL_OpenCV_.OpenCV.Source
             
             VL.Lib.Reactive.AsyncTask<VL.OpenCV.CvImage> local_aT_OH0Dm372fK6LXlFiC7sX7v = this.ImageTask;
             
-            // launch and cancel are always false, so Output_Out is driven only by the task body's
-            // own reload test above.
-            bool local_launch_muDILbCJRv3LndaVyIUdCF = false;
+            // The task is launched when the output is outdated (first frame or Load).
+            bool local_launch_muDILbCJRv3LndaVyIUdCF = outputOutdated;
             
             bool local_cancel_oNJq4d8ZfqGPSYk84beuFL = false;
             
