@@ -19,6 +19,44 @@ namespace VL.OpenCV.Tests
             public T Next(int timeout = 10000) => values.TryTake(out var v, timeout) ? v : throw new TimeoutException();
         }
 
+        /// <summary>Writes a small video: the frames are gray with the levels 0, 20, 40, ...</summary>
+        static string WriteVideo(int frames, double fps)
+        {
+            var file = Host.TempFile(".avi");
+            using (var writer = new VideoWriter(file, FourCC.MJPG, fps, new Size(32, 24)))
+                for (int i = 0; i < frames; i++)
+                    using (var frame = new Mat(24, 32, OpenCvSharp.MatType.CV_8UC3, Scalar.All(i * 20)))
+                        writer.Write(frame);
+            return file;
+        }
+
+        static int Level(CvImage image) => Host.Pixel(image, 16, 12).Item0;
+
+        [Fact]
+        public void VideoReaderPlaysTheFileFrameByFrameAndRewinds()
+        {
+            var file = WriteVideo(5, 10);
+            var reader = VideoReader.Create(Host.Context());
+            var levels = new System.Collections.Generic.List<int>();
+            bool finished = false;
+            for (int i = 0; i < 6; i++)
+            {
+                reader.Update(file, false, true, out var image, out var fps, out var duration, out var position, out finished);
+                Assert.Equal(10, fps);
+                Assert.Equal(0.5f, duration, 3);
+                levels.Add(Level(image));
+            }
+            Assert.Equal(new[] { 0, 20, 40, 60, 80, 80 }, levels.ConvertAll(l => (l + 5) / 10 * 10));
+            Assert.True(finished);
+
+            reader.Update(file, true, true, out var first, out _, out _, out _, out finished);
+            Assert.False(finished);
+            Assert.InRange(Level(first), 0, 5);
+            reader.Update(file, false, false, out var paused, out _, out _, out _, out _);
+            Assert.Same(first, paused);
+            reader.Dispose();
+        }
+
         [Fact]
         public void ImageReaderReactiveDeliversTheFileImageOnATask()
         {
