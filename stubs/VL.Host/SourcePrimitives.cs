@@ -9,6 +9,5 @@ namespace _CoreLibBasics_.Primitive.Float64
     {
         /// <summary>The whole part of the number (truncated toward zero).</summary>
         public static void ToInt32(double Input_In, out int Output_Out) => Output_Out = (int)Input_In;
-        public static void ToFloat32(double Input_In, out float Output_Out) => Output_Out = (float)Input_In;
     }
 }
