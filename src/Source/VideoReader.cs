@@ -182,7 +182,8 @@ namespace _VL_OpenCV_.OpenCV.Source
                 // Position is reported in seconds: PosMsec is divided by this slot's 1000, so a
                 // capture at 2500 ms gives 2.5.
                 var localdouble = __slot_EseTo9buJUkO1sx6MxaM11;
-                var ReadSuccess = Cap_Out.Read(Mat);
+                // Grab first: a failed Read would empty the shared Mat that the last frame wraps.
+                var ReadSuccess = Cap_Out.Grab() && Cap_Out.Retrieve(Mat);
                 global::VL.OpenCV.CvImage ReadImage;
                 if (ReadSuccess)
                 {

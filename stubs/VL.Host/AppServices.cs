@@ -78,11 +78,15 @@ namespace VL.AppServices.CompilerServices.Intrinsics
 
         public bool InputsChanged(TInputs inputs) => !hasInputs || !EqualityComparer<TInputs>.Default.Equals(this.inputs, inputs);
 
-        /// <summary>Stores the inputs, the state and the outputs of a run. Immutable contexts get a new manager.</summary>
+        /// <summary>
+        /// Stores the inputs, the state and the outputs of a run. Immutable contexts get a new manager. The callers
+        /// hand their "dispose cached outputs" flag as <paramref name="recompute"/> (the flag that guards their
+        /// DisposeOutputs call): it does not make the next run recompute.
+        /// </summary>
         public CacheManager<TInputs, TOutputs> Update(TInputs inputs, bool immutable, bool recompute, object recomputeResult, TOutputs outputs)
         {
             var target = immutable ? new CacheManager<TInputs, TOutputs>(this) : this;
-            target.hasInputs = !recompute;
+            target.hasInputs = true;
             target.inputs = inputs;
             target.State = recomputeResult;
             target.Outputs = outputs;
@@ -90,12 +94,7 @@ namespace VL.AppServices.CompilerServices.Intrinsics
         }
 
         /// <summary>No run: the stored inputs already equal these.</summary>
-        public CacheManager<TInputs, TOutputs> Update(TInputs inputs, bool immutable, bool recompute)
-        {
-            if (recompute)
-                hasInputs = false;
-            return this;
-        }
+        public CacheManager<TInputs, TOutputs> Update(TInputs inputs, bool immutable, bool recompute) => this;
 
         public void DisposeOutputs()
         {
