@@ -18,7 +18,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
         [VL.Core.CompilerServices.SmellAttribute((VL.Core.SymbolSmell) (8))]
         public static SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU Create(VL.Core.NodeContext Node_Context)
         {
-            Node_Context = Node_Context.WithDefinitionId(patchId: "P:AwLbD6sm3YSNSEVWaY0WST", nodeId: "K7rAIhPOhF0OidrucZjBYU");
+            Node_Context = Node_Context.WithDefinitionId("P:AwLbD6sm3YSNSEVWaY0WST", "K7rAIhPOhF0OidrucZjBYU");
             var instance = new SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU(Node_Context, NewIdentity());
             return instance.__Create__(Node_Context);
         }
@@ -35,7 +35,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
                 return VL.AppServices.CompilationHelper.ReportRecursive(__instanceBeingConstructed__);
             try
             {
-                return (__instanceBeingConstructed__ = new SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU(context: VL.Core.NodeContext.CurrentRoot.WithDefinitionId(patchId: "P:AwLbD6sm3YSNSEVWaY0WST", nodeId: "K7rAIhPOhF0OidrucZjBYU"), identity: NewIdentity())).__CreateDefault__();
+                return (__instanceBeingConstructed__ = new SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU(context: VL.Core.NodeContext.CurrentRoot.WithDefinitionId("P:AwLbD6sm3YSNSEVWaY0WST", "K7rAIhPOhF0OidrucZjBYU"), identity: NewIdentity())).__CreateDefault__();
             }
             finally
             {

@@ -276,3 +276,12 @@ namespace _VL_Reactive_.Reactive.Observable
         public static IObservable<T> CreateDefault<T>() => global::System.Reactive.Linq.Observable.Never<T>();
     }
 }
+
+namespace _VL_Reactive_.Reactive.Scheduler
+{
+    public static partial class _Operations_
+    {
+        /// <summary>The scheduler that runs work at once on the calling thread.</summary>
+        public static global::System.Reactive.Concurrency.IScheduler CreateDefault() => global::System.Reactive.Concurrency.Scheduler.Immediate;
+    }
+}
