@@ -188,14 +188,15 @@ namespace _VL_OpenCV_.OpenCV.Source {
                 global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> gi;
                 // The AsyncLoop is created lazily, only on the first enabled call, so a node that
                 // starts disabled never opens a loop.
-                if ((gb == null)) {
+                // The loop is started when it is made (it never started with constant false).
+                gg = gb == null;
+                if (gg) {
                     gb = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0();
                     global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> gk = gb.__p_L0gQ3zMqeMbNygz1dBUWv6;
                     global::_VL_Reactive_.Reactive.AsyncLoop._Operations_.Create_H<object, VL.OpenCV.CvImage>(nc_10.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "L0qM9iGolUgIzuh1yAWBs6"), out gk);
                     gb.__p_L0gQ3zMqeMbNygz1dBUWv6 = gk;
                 }
                 gi = gb.__p_L0gQ3zMqeMbNygz1dBUWv6;
-                gg = false;
                 gh = false;
                 __fallback___15 = VL.Core.AppHost.Current;
                 // The loop runs its init and step delegates off the calling thread, so the app

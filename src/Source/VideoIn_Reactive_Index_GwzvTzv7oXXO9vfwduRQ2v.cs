@@ -120,7 +120,9 @@ namespace _VL_OpenCV_.OpenCV.Source
             {
                 // A null restore means either the first enabled frame or a state whose loop holder
                 // was never stored. Only in that case is a new AsyncLoop created.
-                if (i_0 == null)
+                // The loop is started when it is made (it never started with constant false).
+                var __start__ = i_0 == null;
+                if (__start__)
                 {
                     i_0 = new __NwB5MlAEyTiNo6uMjk4FDY();
                     VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> __p_KZgxZyr9T8vMlGFM0wvbyu_out_22 = i_0.__p_KZgxZyr9T8vMlGFM0wvbyu;
@@ -195,7 +197,7 @@ namespace _VL_OpenCV_.OpenCV.Source
                         return global::System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(fx_7, __p_WbevTx236XHN0gcZuI7sCl_out_22, false);
                     }
                     
-                }, false, false, out __auto_16, out Image_Out_out_21, out bool __loop_)
+                }, __start__, false, out __auto_16, out Image_Out_out_21, out bool __loop_)
                 
                 ;
                 // This uses the same copy-on-change rule for the loop holder. The holder is
