@@ -74,5 +74,21 @@ namespace VL.OpenCV.Tests
             }
             reader.Dispose();
         }
+
+        [Fact]
+        public void ToImageAndFromImageRoundTripAnImageInBothChannelOrders()
+        {
+            var toImage = _VL_OpenCV_.OpenCV.Conversion.ToImage_AwUGhDWpwS2MznOnC4KGMk.Create(Host.Context());
+            toImage.Update(Host.Image(4, 3, 10, 20, 30), VL.Lib.Basics.Imaging.PixelFormat.R8G8B8A8, out var image);
+            Assert.Equal(4, image.Info.Width);
+            using (var data = image.GetData())
+                Assert.Equal(new byte[] { 30, 20, 10, 255 }, data.Bytes.Slice(0, 4).ToArray());
+
+            var fromImage = _VL_OpenCV_.OpenCV.Conversion.FromImage_PkAcmTAm33lNoCHir3ioSH.Create(Host.Context());
+            fromImage.Update(image, out var back);
+            Assert.Equal(3, back.Height);
+            Assert.Equal(new Vec4b(10, 20, 30, 255), back.Mat.At<Vec4b>(2, 3));
+            fromImage.Dispose();
+        }
     }
 }
