@@ -6,6 +6,9 @@ using VL.AppServices.CompilerServices;
 using VL.Lib.Collections;
 using VL.OpenCV;
 using VL.Lib.IO;
+using VideoPlayerReactive = _VL_OpenCV_.OpenCV.Source.VideoPlayer_CKH3yV0V7qxLAgSKkQ7GId;
+using CvImageOperations = _VL_OpenCV_.OpenCV.Utils.CvImage._Operations_;
+using HoldLatestCopyOperations = _VL_OpenCV_.OpenCV.Utils.HoldLatestCopy._Operations_;
 
 namespace VL.OpenCV
 {
@@ -33,7 +36,7 @@ namespace VL.OpenCV
             var initialImage = CvImageOperations.CreateDefault();
             // Seeded with a default image so Update has an Image to return before the first frame
             // arrives.
-            HoldLatestCopyOperations.Create(holdContext, initialImage, out player.SampledFrames);
+            HoldLatestCopyOperations.Create_H(holdContext, initialImage, out player.SampledFrames);
 
             player.ReactivePlayer = VideoPlayerReactive.Create(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "FxbidqTutxnLYm8imbCXoe"));
             return player;
