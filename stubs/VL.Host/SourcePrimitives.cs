@@ -12,16 +12,6 @@ namespace _CoreLibBasics_.Primitive.Float64
     }
 }
 
-namespace _CoreLibBasics_.IO.Path
-{
-    public static partial class _Operations_
-    {
-        /// <summary>Whether a file or a directory is at the path.</summary>
-        public static void Exists(global::VL.Lib.IO.Path Input_In, out bool Exists_Out)
-            => Exists_Out = System.IO.File.Exists(Input_In.ToString()) || System.IO.Directory.Exists(Input_In.ToString());
-    }
-}
-
 namespace _VL_CoreLib_Experimental_.Control.Parallel
 {
     public static partial class _Operations_
@@ -51,34 +41,6 @@ namespace _CoreLibBasics_.Control
         public void Dispose() { }
     }
 
-    /// <summary>Changed: tells whether the value differs from the one of the last update (and, if asked, on the first update).</summary>
-    public sealed class Changed_A8JGbead2bxNdnPybiEqVS<T> : IDisposable
-    {
-        T last;
-        bool first;
-
-        public static Changed_A8JGbead2bxNdnPybiEqVS<T> Create<TAdaptive>(global::VL.Core.NodeContext Node_Context, bool Changed_On_Create_In)
-            where TAdaptive : struct, global::_CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
-        {
-            default(TAdaptive).CreateDefault(out var initial);
-            return new Changed_A8JGbead2bxNdnPybiEqVS<T> { last = initial, first = Changed_On_Create_In };
-        }
-
-        public static Changed_A8JGbead2bxNdnPybiEqVS<T> CreateDefault<TAdaptive>()
-            where TAdaptive : struct, global::_CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
-            => Create<TAdaptive>(null, false);
-
-        public Changed_A8JGbead2bxNdnPybiEqVS<T> Update(T Value_In, out bool Changed_Out, out bool Unchanged_Out)
-        {
-            Changed_Out = first || !System.Collections.Generic.EqualityComparer<T>.Default.Equals(Value_In, last);
-            Unchanged_Out = !Changed_Out;
-            first = false;
-            last = Value_In;
-            return this;
-        }
-
-        public void Dispose() { }
-    }
 }
 
 namespace _CoreLibBasics_.Primitive
@@ -117,31 +79,11 @@ namespace _CoreLibBasics_.Primitive.Tuple__3_Items
     }
 }
 
-namespace _CoreLibBasics_.Primitive.Int2
-{
-    public static partial class _Operations_
-    {
-        public static void Int2_Split(global::Stride.Core.Mathematics.Int2 Input_In, out int X_Out, out int Y_Out)
-        {
-            X_Out = Input_In.X;
-            Y_Out = Input_In.Y;
-        }
-    }
-}
-
 namespace _CoreLibBasics_.Primitive.String
 {
     public static partial class _Operations_
     {
         /// <summary>The number of characters; 0 for no string.</summary>
         public static void Length(string Input_In, out int Length_Out) => Length_Out = Input_In?.Length ?? 0;
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.Integer32
-{
-    public static partial class _Operations_
-    {
-        public static void OperatorEquals(int Input_In, int Input_2_In, out bool Result_Out) => Result_Out = Input_In == Input_2_In;
     }
 }

@@ -81,8 +81,10 @@ namespace VL.OpenCV.Tests
             var toImage = _VL_OpenCV_.OpenCV.Conversion.ToImage_AwUGhDWpwS2MznOnC4KGMk.Create(Host.Context());
             toImage.Update(Host.Image(4, 3, 10, 20, 30), VL.Lib.Basics.Imaging.PixelFormat.R8G8B8A8, out var image);
             Assert.Equal(4, image.Info.Width);
+            var bytes = new byte[4];
             using (var data = image.GetData())
-                Assert.Equal(new byte[] { 30, 20, 10, 255 }, data.Bytes.Slice(0, 4).ToArray());
+                System.Runtime.InteropServices.Marshal.Copy(data.Pointer, bytes, 0, 4);
+            Assert.Equal(new byte[] { 30, 20, 10, 255 }, bytes);
 
             var fromImage = _VL_OpenCV_.OpenCV.Conversion.FromImage_PkAcmTAm33lNoCHir3ioSH.Create(Host.Context());
             fromImage.Update(image, out var back);
