@@ -17,7 +17,7 @@ namespace _VL_OpenCV_.OpenCV.Source
         Image_AK3NNsyYrtRMtVZGgcceBl Image;
         _CoreLibBasics_.Control.TogEdge_GJoUlOOEtqiM4g67HVecyr ShowProperties = _CoreLibBasics_.Control.TogEdge_GJoUlOOEtqiM4g67HVecyr.CreateDefault();
 
-        public static VideoInInternal_C Create(NodeContext Node_Context, VideoInputDevice Device_In, VideoCaptureAPIs Preferred_API_In, int Width_In, int Height_In,
+        public static VideoInInternal_C Create(NodeContext Node_Context, VL.OpenCV.VideoInputDevice Device_In, VideoCaptureAPIs Preferred_API_In, int Width_In, int Height_In,
             int FPS_In, string FourCC_In, VideoAccelerationType Video_Acceleration_In, int Hardware_Device_Index_In)
         {
             VideoInInfo.GetDeviceIndexAndBackend(Device_In, out var index, out var backend);
@@ -58,7 +58,7 @@ namespace _VL_OpenCV_.OpenCV.Source
         public void Dispose()
         {
             Capture?.Dispose();
-            Image?.Dispose();
+            Image?.Dispose_();
         }
     }
 }

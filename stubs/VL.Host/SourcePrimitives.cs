@@ -1,5 +1,5 @@
-// Stand-in for the host's CoreLib operations that the image and video source nodes call (number conversions, path
-// checks, edges and change detection, a shared reference, tuples, thread sleep): the host program that loads this
+// Stand-in for the host's CoreLib operations that the image and video source nodes call (number conversions, edges,
+// a shared reference, tuples, thread sleep, string length, a spread's array): the host program that loads this
 // library is not available here. Called members only, each doing the real computation.
 using System;
 
@@ -85,5 +85,14 @@ namespace _CoreLibBasics_.Primitive.String
     {
         /// <summary>The number of characters; 0 for no string.</summary>
         public static void Length(string Input_In, out int Length_Out) => Length_Out = Input_In?.Length ?? 0;
+    }
+}
+
+namespace _VL_Collections_.Collections.Spread
+{
+    public static partial class _Operations_
+    {
+        /// <summary>The array that holds the spread's items (not a copy).</summary>
+        public static void GetInternalArray<T>(global::VL.Lib.Collections.Spread<T> Input_In, out T[] Result_Out) => Result_Out = Input_In?.items ?? System.Array.Empty<T>();
     }
 }
