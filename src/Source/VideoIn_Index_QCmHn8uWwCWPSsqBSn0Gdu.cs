@@ -14,7 +14,7 @@ namespace _VL_OpenCV_.OpenCV.Source
     [Serializable]
     public sealed class VideoIn_Index_QCmHn8uWwCWPSsqBSn0Gdu : IDisposable
     {
-        VideoInCore_IUOIZgh455BLvmwDumVCY6 Looped;
+        public VideoInCore_IUOIZgh455BLvmwDumVCY6 Looped;
         VideoInCore_Blocking_BTpXj3r9T1DOfAF3ZdzoBl Blocking;
 
         public static VideoIn_Index_QCmHn8uWwCWPSsqBSn0Gdu Create(NodeContext Node_Context) => new VideoIn_Index_QCmHn8uWwCWPSsqBSn0Gdu

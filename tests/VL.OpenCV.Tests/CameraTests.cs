@@ -118,5 +118,38 @@ namespace VL.OpenCV.Tests
             ((IDisposable)node).Dispose();
             Assert.False(loop.InProgress);
         }
+
+        [Fact]
+        public void VideoInReadsTheDeviceOnALoopOrBlockingAndHasNoFormatsWithoutIt()
+        {
+            var device = new VideoInputDevice("camera", NoDevice);
+            var node = VideoIn_DdzPqc2AFFkNL8bveGnyFi.Create(Host.Context());
+            node.Update(device, new Int2(64, 48), 30, "MJPG", false, true, false, true, out var output, out var formats);
+            Assert.Equal("", formats);
+            WaitFor(() => { node.Update(device, new Int2(64, 48), 30, "MJPG", false, true, false, true, out output, out _); return !ReferenceEquals(output, CvImage.Damon); });
+            Assert.Equal(new Vec3b(128, 128, 128), Host.Pixel(output, 0, 0));
+
+            node.Update(device, new Int2(64, 48), 30, "MJPG", false, true, true, true, out var blocking, out _);
+            Assert.False(node.Index.Looped.FrameLoop.InProgress);
+            Assert.Equal(1, blocking.Width);
+            node.Dispose();
+        }
+
+        [Fact]
+        public void VideoInBlockingReopensForAnotherDeviceAndGivesTheDefaultImageWithoutOne()
+        {
+            var node = VideoIn_Blocking_GA3EnW9tZSeMF0kRmTVPso.Create(Host.Context());
+            var device = new VideoInputDevice("camera", NoDevice);
+            node.Update(device, 640, 480, 30, "MJPG", false, VideoCaptureAPIs.DSHOW, VideoAccelerationType.None, 0, true, out var image, out var formats);
+            Assert.Same(CvImage.Damon, image);
+            Assert.Equal("", formats);
+            var camera = node.__cache_KP4lGPTXf2gMhIdKrMfbTa.Outputs.Item1;
+            node.Update(device, 640, 480, 30, "MJPG", true, VideoCaptureAPIs.DSHOW, VideoAccelerationType.None, 0, true, out _, out _);
+            Assert.Same(camera, node.__cache_KP4lGPTXf2gMhIdKrMfbTa.Outputs.Item1);
+            node.Update(new VideoInputDevice("other", NoDevice + 1), 640, 480, 30, "MJPG", false, VideoCaptureAPIs.DSHOW, VideoAccelerationType.None, 0, true, out _, out _);
+            Assert.NotSame(camera, node.__cache_KP4lGPTXf2gMhIdKrMfbTa.Outputs.Item1);
+            Assert.True(camera.Capture.IsDisposed);
+            node.Dispose_();
+        }
     }
 }

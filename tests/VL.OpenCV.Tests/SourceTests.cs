@@ -92,5 +92,62 @@ namespace VL.OpenCV.Tests
             Assert.Equal(new Vec4b(10, 20, 30, 255), back.Mat.At<Vec4b>(2, 3));
             fromImage.Dispose();
         }
+
+        [Fact]
+        public void CvImageArrayMakesAnImageOverTheArray()
+        {
+            var node = CvImage_Array_H8B0FM3KK2xOwjTmWT8TNM.Create(Host.Context());
+            var data = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+            node.Update(new Stride.Core.Mathematics.Int2(4, 2), VL.OpenCV.MatType.CV_8UC1, data, out var image);
+            Assert.Equal(4, image.Width);
+            Assert.Equal(2, image.Height);
+            Assert.Equal(OpenCvSharp.MatType.CV_8UC1, image.Mat.Type());
+            Assert.Equal(7, image.Mat.At<byte>(1, 2));
+        }
+
+        [Fact]
+        public void CvImageOfASpreadTakesTheSpreadsValues()
+        {
+            var node = CvImage_Sa8Hj9xi5LdLpamxVehBQg<float>.Create(Host.Context());
+            var data = VL.Lib.Collections.Spread.Create(new[] { 0.5f, 1.5f, 2.5f, 3.5f, 4.5f, 5.5f });
+            node.Update(new Stride.Core.Mathematics.Int2(2, 3), VL.OpenCV.MatType.CV_32FC1, data, out var image);
+            Assert.Equal(3, image.Height);
+            Assert.Equal(OpenCvSharp.MatType.CV_32FC1, image.Mat.Type());
+            Assert.Equal(5.5f, image.Mat.At<float>(2, 1));
+        }
+
+        /// <summary>A video source of the test: frames of one colour, pulled or pushed.</summary>
+        sealed class ColourSource : VL.Lib.Basics.Video.IVideoSource, VL.Lib.Basics.Video.IVideoPlayer
+        {
+            public readonly System.Reactive.Subjects.Subject<VL.Lib.Basics.Imaging.IImage> Pushed = new System.Reactive.Subjects.Subject<VL.Lib.Basics.Imaging.IImage>();
+            public bool Push, Disposed;
+            public VL.Lib.Basics.Video.IVideoPlayer Start() => this;
+            public VL.Lib.Basics.Imaging.IImage GrabVideoFrame() => Frame(0, 0, 200);
+            public IObservable<VL.Lib.Basics.Imaging.IImage> Frames => Push ? Pushed : null;
+            public void Dispose() => Disposed = true;
+            public static VL.Lib.Basics.Imaging.IImage Frame(double b, double g, double r) => Converters.ToImage(Host.Image(2, 2, b, g, r), VL.Lib.Basics.Imaging.PixelFormat.B8G8R8, true);
+        }
+
+        [Fact]
+        public void VideoSourceToCvImagePullsOrTakesPushedFramesAndFallsBack()
+        {
+            var node = VideoSourceToCvImage_R231iKH8a8BMhyh0f9zMYe.Create(Host.Context());
+            var fallback = Host.Image(1, 1, 9, 9, 9);
+            node.Update(null, fallback, true, out var none);
+            Assert.Same(fallback, none);
+
+            var pulled = new ColourSource();
+            node.Update(pulled, fallback, true, out var frame);
+            Assert.Equal(new Vec3b(0, 0, 200), Host.Pixel(frame, 1, 1));
+
+            var pushing = new ColourSource { Push = true };
+            node.Update(pushing, fallback, true, out var beforePush);
+            Assert.True(pulled.Disposed);
+            Assert.Same(fallback, beforePush);
+            pushing.Pushed.OnNext(ColourSource.Frame(50, 0, 0));
+            node.Update(pushing, fallback, true, out var pushed);
+            Assert.Equal(new Vec3b(50, 0, 0), Host.Pixel(pushed, 0, 0));
+            node.Dispose_();
+        }
     }
 }
