@@ -30,7 +30,7 @@ namespace VL.OpenCV.Tests
             return file;
         }
 
-        static int Level(CvImage image) => Host.Pixel(image, 16, 12).Item0;
+        static int Level(CvImage image) => Host.Pixel(image, 0, 0).Item0;
 
         [Fact]
         public void VideoReaderPlaysTheFileFrameByFrameAndRewinds()
@@ -148,6 +148,50 @@ namespace VL.OpenCV.Tests
             node.Update(pushing, fallback, true, out var pushed);
             Assert.Equal(new Vec3b(50, 0, 0), Host.Pixel(pushed, 0, 0));
             node.Dispose_();
+        }
+
+        /// <summary>Updates the player every 10 ms until the condition holds on its outputs (at most 10 s).</summary>
+        static void Play(VideoPlayer player, string file, bool loop, Func<CvImage, int, float, bool, bool> until)
+        {
+            for (int i = 0; i < 1000; i++, System.Threading.Thread.Sleep(10))
+            {
+                player.Update(file, false, 1, loop, false, true, out var image, out var fps, out var finished, out var duration, out _);
+                if (until(image, fps, duration, finished))
+                    return;
+            }
+            throw new TimeoutException();
+        }
+
+        [Fact]
+        public void VideoPlayerPlaysTheFileAtItsFrameRateAndFinishes()
+        {
+            var file = WriteVideo(5, 10);
+            var player = VideoPlayer.Create(Host.Context());
+            var levels = new System.Collections.Generic.HashSet<int>();
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            Play(player, file, false, (image, fps, duration, finished) =>
+            {
+                levels.Add((Level(image) + 5) / 10 * 10);
+                if (finished)
+                {
+                    Assert.Equal(10, fps);
+                    Assert.Equal(0.5f, duration, 3);
+                }
+                return finished;
+            });
+            Assert.InRange(clock.ElapsedMilliseconds, 400, 5000);
+            Assert.Subset(levels, new System.Collections.Generic.HashSet<int> { 0, 20, 40, 60, 80 });
+            player.Dispose();
+        }
+
+        [Fact]
+        public void VideoPlayerWithLoopStartsAgainWhenFinished()
+        {
+            var file = WriteVideo(3, 20);
+            var player = VideoPlayer.Create(Host.Context());
+            Play(player, file, true, (image, fps, duration, finished) => finished);
+            Play(player, file, true, (image, fps, duration, finished) => Level(image) < 5);
+            player.Dispose();
         }
     }
 }
