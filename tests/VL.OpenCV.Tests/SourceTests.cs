@@ -193,5 +193,19 @@ namespace VL.OpenCV.Tests
             Play(player, file, true, (image, fps, duration, finished) => Level(image) < 5);
             player.Dispose();
         }
+
+        [Fact]
+        public void CvImageRgbaMakesAnImageOfTheSizeTypeAndColour()
+        {
+            var node = CvImage_RGBA_HN0761t5rA6M3s28TmLlRx.Create(Host.Context());
+            node.Update(new Stride.Core.Mathematics.Int2(6, 4), VL.OpenCV.MatType.CV_8UC4, new Stride.Core.Mathematics.Color4(1, 0, 0.2f, 1), out var image);
+            Assert.Equal(6, image.Width);
+            Assert.Equal(4, image.Height);
+            Assert.Equal(OpenCvSharp.MatType.CV_8UC4, image.Mat.Type());
+            Assert.Equal(new Vec4b(51, 0, 255, 255), image.Mat.At<Vec4b>(3, 5));
+
+            node.Update(new Stride.Core.Mathematics.Int2(6, 4), VL.OpenCV.MatType.CV_8UC4, new Stride.Core.Mathematics.Color4(1, 0, 0.2f, 1), out var same);
+            Assert.Same(image, same);
+        }
     }
 }
