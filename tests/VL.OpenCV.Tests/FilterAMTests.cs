@@ -154,6 +154,19 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void GammaMapsEveryValueThroughThePowerCurve()
+        {
+            var input = Host.Gray(256, 1, 0);
+            for (int i = 0; i < 256; i++)
+                input.Mat.Set(0, i, (byte)i);
+            var node = Gamma_LIsDbAH6T2OO4MvOo1nwi8.Create(Host.Context());
+            node.Update(input, 2, true, out var output);
+            Assert.Equal(64, Gray(output, 128, 0));
+            Assert.Equal(0, Gray(output, 0, 0));
+            Assert.Equal(255, Gray(output, 255, 0));
+        }
+
+        [Fact]
         public void InRangeTestsEachPixelAgainstTheBoundImages()
         {
             var node = InRangeFilter.Create(Host.Context());
