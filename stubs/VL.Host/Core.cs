@@ -180,8 +180,8 @@ namespace VL.AppServices.CompilerServices
     [AttributeUsage(AttributeTargets.All)]
     public sealed class SerializedDefaultValueAttribute : Attribute
     {
-        public SerializedDefaultValueAttribute(string value, bool isTypeOf) { Value = value; IsTypeOf = isTypeOf; }
+        public SerializedDefaultValueAttribute(string value, bool isDefaultConstructor = false) { Value = value; IsDefaultConstructor = isDefaultConstructor; }
         public string Value { get; }
-        public bool IsTypeOf { get; }
+        public bool IsDefaultConstructor { get; }
     }
 }
