@@ -109,6 +109,7 @@ namespace VL.Core
         REGEN = 16384,
         InstanceNeedsContext = 32768,
         HasState = 65536,
+        Managed = 131072,
     }
 
     /// <summary>Base of every patched class: holds its node context and identity.</summary>

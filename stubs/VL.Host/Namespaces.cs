@@ -4,3 +4,5 @@ namespace VL.Lib.Animation { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Threading { internal static class NamespaceMarker { } }
+namespace VL.Core.CompilerServices.Reflection { internal static class NamespaceMarker { } }
