@@ -6,3 +6,4 @@ namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Threading { internal static class NamespaceMarker { } }
 namespace VL.Core.CompilerServices.Reflection { internal static class NamespaceMarker { } }
+namespace VL.Core.Operations { internal static class NamespaceMarker { } }
