@@ -7,3 +7,4 @@ namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Threading { internal static class NamespaceMarker { } }
 namespace VL.Core.CompilerServices.Reflection { internal static class NamespaceMarker { } }
 namespace VL.Core.Operations { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
