@@ -98,9 +98,12 @@ namespace VL.Lang.PublicAPI
 
         public static ISolution CurrentSolution { get => current; internal set => current = value; }
 
-        /// <summary>Closes the document the node is in; gives the solution after that (the same where it was closed already).</summary>
+        /// <summary>
+        /// Closes the document the node is in (documents here hold nothing to save): gives the solution without it, the
+        /// current one where nothing closed. The host makes it current later, between frames.
+        /// </summary>
         public static ISolution CloseDocumentOfNode(global::VL.Core.UniqueId nodeId, bool save)
-            => ((Solution)current).CloseDocument(nodeId.DocumentId).Confirm(global::VL.Model.SolutionUpdateKind.Default);
+            => ((Solution)current).CloseDocument(nodeId.DocumentId);
     }
 }
 
