@@ -414,7 +414,7 @@ namespace _VL_OpenCV_.OpenCV.Conversion
                         var ConvertColor_3_ = arguments2_.__p_PZAB5vOfWpyOHTZBbjVJFX;
                         // The arguments ask for a 4-channel result from BGR to BGRA. With a
                         // 3-channel 640x480 input, the result is a 640x480 matrix with 4 channels.
-                        ConvertColor_3_ = ConvertColor_3_.Update(Input_In, inlined__slot_AnLWGhzCQzwNMcP4EW4E7q__, inlined__slot_Q0jLVztgJQZPjMqYPkCTEY__, 4, true, out var CvImage_Out_2_);
+                        ConvertColor_3_ = ConvertColor_3_.Update(Input_In, inlined__slot_AnLWGhzCQzwNMcP4EW4E7q__, inlined__slot_Q0jLVztgJQZPjMqYPkCTEY__, 4, true, false, out var CvImage_Out_2_);
                         cvImage_Out_1_ = CvImage_Out_2_;
                         if (nodeContext.IsImmutable)
                         {
