@@ -8,3 +8,9 @@ namespace VL.Lib.Basics.Threading { internal static class NamespaceMarker { } }
 namespace VL.Core.CompilerServices.Reflection { internal static class NamespaceMarker { } }
 namespace VL.Core.Operations { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
+namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
+namespace VL.Lib.IO.Notifications { internal static class NamespaceMarker { } }
+namespace VL.Model { internal static class NamespaceMarker { } }
+namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
+namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }

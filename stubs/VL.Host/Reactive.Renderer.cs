@@ -1,6 +1,6 @@
 // Stand-in for the host's reactive library (VL.Lib.Reactive ForEach region and EventBridge, the _VL_Reactive_
-// operations Throttle, ObserveOn, CurrentSynchronizationContext, EventPattern.EventArgs) and the CoreLib TimeSpan and
-// Dispose operations, as far as the Renderer node calls them: the host program is not available here. Called members
+// operations Throttle, ObserveOn, CurrentSynchronizationContext, EventPattern.EventArgs), as far
+// as the Renderer node calls them: the host program is not available here. Called members
 // only, over System.Reactive.
 using System;
 using System.Reactive.Concurrency;
@@ -144,26 +144,5 @@ namespace _VL_Reactive_.Reactive.EventPattern
     {
         public static void EventArgs<TSender, TEventArgs>(System.Reactive.EventPattern<TSender, TEventArgs> input, out TEventArgs eventArgs)
             => eventArgs = input.EventArgs;
-    }
-}
-
-namespace _CoreLibBasics_.System.TimeSpan
-{
-    public static partial class _Operations_
-    {
-        public static void FromSeconds(double seconds, out global::System.TimeSpan result) => result = global::System.TimeSpan.FromSeconds(seconds);
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.IDisposable
-{
-    public static partial class _Operations_
-    {
-        /// <summary>Disposes the instance (where there is one) and hands it on.</summary>
-        public static void Dispose(global::System.IDisposable input, out global::System.IDisposable output)
-        {
-            input?.Dispose();
-            output = input;
-        }
     }
 }

@@ -15,7 +15,7 @@ namespace VL.OpenCV
     /// on the thread that made it and paints when that thread's messages are pumped. Moving or resizing it is reported
     /// on BoundsChanged.
     /// </summary>
-    public class Renderer : Form
+    public sealed class Renderer : Form
     {
         readonly Subject<System.Drawing.Rectangle> boundsChanged = new Subject<System.Drawing.Rectangle>();
         CvImage image;
