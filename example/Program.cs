@@ -1,5 +1,6 @@
 // The start: plays the host's part and no more. It makes the app, runs the library's initializer, creates the
-// application class, then a small patch ImageReader -> Blur -> ImageWriter, updates it for a few frames and disposes it.
+// application class, then a small patch ImageReader -> Blur -> ImageWriter and Renderer, updates it for a few frames
+// and disposes it. The Renderer is a window: under Xvfb, run it with DESKTOP_SESSION=kde.
 // Usage: mono VL.OpenCV.Example.exe <input image> <output image>
 using System;
 using OpenCvSharp;
@@ -9,7 +10,9 @@ using VL.Core.CompilerServices;
 using _VL_OpenCV_;
 using _VL_OpenCV_.__auto;
 using _VL_OpenCV_.OpenCV.Filter;
+using _VL_OpenCV_.OpenCV.Sink;
 using _VL_OpenCV_.OpenCV.Source;
+using VL.OpenCV;
 using ImageWriter = _VL_OpenCV_.OpenCV.Sink._Operations_;
 
 static class Program
@@ -30,6 +33,7 @@ static class Program
             var application = VL_OpenCVApplication_CMLYhndmcwzNeadNqmM7qq.Create(root);
             var reader = ImageReader.Create(root.CreateSubContext("Example", "ImageReader"));
             var blur = Blur_GauFekTu4pyPO2eQnPR83e.Create(root.CreateSubContext("Example", "Blur"));
+            var renderer = Renderer_Vh8Admc1X7JNlT49Zm1ydu.Create(System.Drawing.Rectangle.Empty, false, root.CreateSubContext("Example", "Renderer"));
 
             var saved = false;
             for (int frame = 0; frame < 3; frame++)
@@ -39,8 +43,12 @@ static class Program
                 blur = blur.Update(image, new Int2(20, 20), true, out var blurred);
                 // The host saves once, on the last frame.
                 ImageWriter.ImageWriter(blurred, args[1], frame == 2, out saved);
+                renderer = renderer.Update(blurred, "VL.OpenCV example", RendererMode.AspectRatioScale, true, true, true);
+                // The host's main thread pumps the window's messages between frames.
+                System.Windows.Forms.Application.DoEvents();
             }
 
+            renderer.Dispose_();
             blur.Dispose();
             reader.Dispose();
             application.Dispose();
