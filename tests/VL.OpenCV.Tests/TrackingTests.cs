@@ -30,6 +30,32 @@ layer { name: ""scale"" type: ""Concat"" bottom: ""lo"" bottom: ""hi"" top: ""sc
         }
 
         [Fact]
+        public void KcfTrackerFollowsAMovingSquare()
+        {
+            var node = TrackerKcfNode.Create(Host.Context());
+            var roi = new RectangleF(20, 30, 30, 30);
+            node.Update(Square(20, 30), roi, false, true, out var before, out var trackedBefore);
+            Assert.False(trackedBefore);
+
+            node.Update(Square(20, 30), roi, true, true, out var initial, out var initialTracked);
+            Assert.Equal(roi, initial);
+            RectangleF rectangle = default;
+            bool tracked = false;
+            for (int step = 1; step <= 10; step++)
+                node.Update(Square(20 + 4 * step, 30 + 2 * step), roi, false, true, out rectangle, out tracked);
+            // OpenCV's KCF learns on its first frame after Initialize, so the box trails the square by one step.
+            Assert.True(tracked);
+            Assert.InRange(rectangle.X, 55, 61);
+            Assert.InRange(rectangle.Y, 47, 51);
+            Assert.Equal(30, rectangle.Width);
+
+            // Not enabled: the square moves on, the box stays.
+            node.Update(Square(100, 70), roi, false, false, out var kept, out _);
+            Assert.Equal(rectangle, kept);
+            node.Dispose();
+        }
+
+        [Fact]
         public void GoturnTrackerRunsAModelOfItsOwnFromTheWorkingDirectory()
         {
             var node = Tracker_GOTURN_UNR5aTFlQuYLM2stVQL1a8.Create(Host.Context());
