@@ -1,5 +1,5 @@
-// Stands in for OpenCvSharp.Extensions.BitmapConverter from the OpenCvSharp4.Extensions package (not served here).
-// Holds only the members that src/ calls.
+// Stands in for OpenCvSharp.Extensions.BitmapConverter (package OpenCvSharp4.Extensions, not served here): the
+// conversion of an 8-bit Mat to a System.Drawing.Bitmap, the one member the library calls.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -9,18 +9,13 @@ namespace OpenCvSharp.Extensions
 {
     public static class BitmapConverter
     {
-        /// <summary>
-        /// A new Bitmap of the pixel format holding a copy of the 8-bit Mat's pixels; the Mat's channel count must fit
-        /// the format (1: 8bpp indexed, given a gray palette; 3: 24bpp; 4: 32bpp).
-        /// </summary>
+        /// <summary>Copies the pixels of an 8-bit Mat (1, 3 or 4 channels, in OpenCV's BGR(A) order) into a new bitmap of the format.</summary>
         public static Bitmap ToBitmap(Mat src, PixelFormat pf)
         {
-            if (src is null) throw new ArgumentNullException(nameof(src));
-            int bytes = Image.GetPixelFormatSize(pf) / 8;
-            if (src.Depth() != MatType.CV_8U || src.Channels() != bytes || bytes == 2)
-                throw new ArgumentException($"A {src.Type()} Mat does not fit the pixel format {pf}.");
+            if (src.Depth() != MatType.CV_8U || Image.GetPixelFormatSize(pf) != 8 * src.Channels())
+                throw new ArgumentException($"A Mat of type {src.Type()} does not fit the pixel format {pf}.");
             var bitmap = new Bitmap(src.Width, src.Height, pf);
-            if (bytes == 1)
+            if (pf == PixelFormat.Format8bppIndexed)
             {
                 var palette = bitmap.Palette;
                 for (int i = 0; i < 256; i++)
@@ -30,7 +25,7 @@ namespace OpenCvSharp.Extensions
             var data = bitmap.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.WriteOnly, pf);
             try
             {
-                var row = new byte[src.Width * bytes];
+                var row = new byte[src.Width * src.Channels()];
                 for (int y = 0; y < src.Height; y++)
                 {
                     Marshal.Copy(src.Ptr(y), row, 0, row.Length);
