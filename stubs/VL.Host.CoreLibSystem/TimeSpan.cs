@@ -1,0 +1,9 @@
+// Stand-in for the host's CoreLib TimeSpan operations (_CoreLibBasics_.System.TimeSpan): the host program is not
+// available here. Called members only.
+namespace _CoreLibBasics_.System.TimeSpan
+{
+    public static partial class _Operations_
+    {
+        public static void FromSeconds(double seconds, out global::System.TimeSpan result) => result = global::System.TimeSpan.FromSeconds(seconds);
+    }
+}
