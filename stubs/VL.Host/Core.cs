@@ -111,6 +111,7 @@ namespace VL.Core
         HasState = 65536,
         Create = 131072,
         CreateDefault = 262144,
+        Managed = 524288,
     }
 
     /// <summary>Base of every patched class: holds its node context and identity.</summary>
@@ -182,9 +183,8 @@ namespace VL.AppServices.CompilerServices
     [AttributeUsage(AttributeTargets.All)]
     public sealed class SerializedDefaultValueAttribute : Attribute
     {
-        public SerializedDefaultValueAttribute(string value, bool isTypeOf) { Value = value; IsTypeOf = isTypeOf; }
-        public SerializedDefaultValueAttribute(string value) : this(value, false) { }
+        public SerializedDefaultValueAttribute(string value, bool isDefaultConstructor = false) { Value = value; IsDefaultConstructor = isDefaultConstructor; }
         public string Value { get; }
-        public bool IsTypeOf { get; }
+        public bool IsDefaultConstructor { get; }
     }
 }
