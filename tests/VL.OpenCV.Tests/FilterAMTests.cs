@@ -192,6 +192,18 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void LutLooksUpEachChannelAndPadsTheTableWithBlack()
+        {
+            var colors = VL.Lib.Collections.Spread.Create(new[] { new Color4(1, 0, 0, 1), new Color4(0, 1, 0, 1) });
+            var node = LutFilter.Create(Host.Context());
+            node.Update(Host.Image(4, 4, 0, 1, 5), colors, true, out var output);
+            // Blue looks up entry 0 (red), green entry 1 (green), red entry 5 (padding).
+            Assert.Equal(new Vec3b(0, 255, 0), Host.Pixel(output, 0, 0));
+            node.Update(Host.Image(4, 4, 0, 0, 0), colors, true, out var red);
+            Assert.Equal(new Vec3b(0, 0, 255), Host.Pixel(red, 0, 0));
+        }
+
+        [Fact]
         public void KernelIsTheStructuringElementAtLeastOnePixelWide()
         {
             var node = MorphologicalKernel.Create(Host.Context());
