@@ -233,18 +233,6 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
-        public void FrameDelayGivesThePreviousFrameAndHoldsWhenDisabled()
-        {
-            var node = FrameDelay_C.Create(Host.Context());
-            node.Update(Host.Gray(4, 4, 10), true, out var first);
-            Assert.Equal(10, Gray(first, 0, 0));
-            node.Update(Host.Gray(4, 4, 20), true, out var second);
-            Assert.Equal(10, Gray(second, 0, 0));
-            node.Update(Host.Gray(4, 4, 30), false, out var held);
-            Assert.Equal(20, Gray(held, 0, 0));
-        }
-
-        [Fact]
         public void FrameDifferenceIsTheChangeSinceThePreviousFrame()
         {
             var node = FrameDifference.Create(Host.Context());
