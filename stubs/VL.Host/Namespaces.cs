@@ -12,7 +12,6 @@ namespace VL.Model { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Video { internal static class NamespaceMarker { } }
 namespace VL.Core.Import { internal static class NamespaceMarker { } }
 namespace VL.Lib.Introspection { internal static class NamespaceMarker { } }
-namespace VL.Lib.Basics.Video { internal static class NamespaceMarker { } }
 namespace VL.Lib.Collections.TransparentLookup { internal static class NamespaceMarker { } }
 namespace VL.Lib.Timing { internal static class NamespaceMarker { } }
 namespace VL.Core.Attributes { internal static class NamespaceMarker { } }

@@ -186,5 +186,12 @@ namespace VL.OpenCV.Tests
             MeanRgba.Create(Host.Context()).Update(Host.Image(4, 4, 51, 102, 255), out var colour);
             Assert.Equal(new Color4(1, 0.4f, 0.2f, 1), colour);
         }
+
+        [Fact]
+        public void SupportedVideoFormatsIndexIsEmptyWithoutThatCamera()
+        {
+            SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.Create(Host.Context()).Update(99, out var formats);
+            Assert.Equal("", formats);
+        }
     }
 }
