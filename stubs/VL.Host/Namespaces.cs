@@ -5,6 +5,9 @@ namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Animations { internal static class NamespaceMarker { } }
+namespace VL.Lib.Basics.Threading { internal static class NamespaceMarker { } }
+namespace VL.Core.CompilerServices.Reflection { internal static class NamespaceMarker { } }
+namespace VL.Core.Operations { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
 namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
 namespace VL.Lib.IO.Notifications { internal static class NamespaceMarker { } }
