@@ -95,7 +95,7 @@ namespace _VL_OpenCV_.OpenCV.FaceRecognition
             // The builder is seeded with the spread from the previous frame, so Commit can hand
             // back an equal spread when the images have not changed. The immutable-context check
             // below depends on that equality.
-            SpreadBuilder<global::OpenCvSharp.Mat> builder = global::VL.Core.Utils.CollectionBuilders.GetBuilder<global::OpenCvSharp.Mat>(__cp_TltSBqf6PDrM9A4pLf673A, 16);
+            global::VL.Core.Utils.CollectionBuilders.SpreadBuilder<global::OpenCvSharp.Mat> builder = global::VL.Core.Utils.CollectionBuilders.GetBuilder<global::OpenCvSharp.Mat>(__cp_TltSBqf6PDrM9A4pLf673A, 16);
             try
             {
                 foreach (VL.OpenCV.CvImage image in Training_Images_In)

@@ -244,7 +244,8 @@ namespace _VL_Reactive_.Reactive.AsyncTask
             Input_In.Update(Init_In, Body_In, Launch_In, Cancel_In);
             Output_Out = Input_In;
             On_Completed_Out = Input_In.Output;
-            In_Progress_Out = Input_In.InProgress;
+            // A run launched in this frame is in progress in this frame, however soon it ends.
+            In_Progress_Out = Launch_In || Input_In.InProgress;
         }
     }
 }

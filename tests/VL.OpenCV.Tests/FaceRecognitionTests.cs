@@ -101,5 +101,29 @@ namespace VL.OpenCV.Tests
             GetThreshold_I575bcLfWjFNW2EsoHzVne.Create(Host.Context()).Update(null, out var none);
             Assert.Equal(0f, none);
         }
+
+        [Fact]
+        public void UpdateTeachesATrainedRecognizerANewClassOnAWorkerTask()
+        {
+            var recognizer = Train("LBPH");
+            var update = FaceRecognizerUpdate_VIRdyJ8oaziOo4i0BB7r8H.Create(Host.Context());
+            var newClass = new[] { Face(0, 0), Face(0, 2) }.Select(f => new CvImage(f.Mat.Flip(FlipMode.X))).ToArray(); // bright in the lower half
+            update.Update(recognizer, newClass, new[] { 2, 2 }, false, out var output, out var updated);
+            Assert.Null(output);
+            Assert.False(updated);
+
+            update.Update(recognizer, newClass, new[] { 2, 2 }, true, out output, out updated);
+            var deadline = DateTime.Now.AddSeconds(10);
+            while (!updated && DateTime.Now < deadline)
+            {
+                System.Threading.Thread.Sleep(10);
+                update.Update(recognizer, newClass, new[] { 2, 2 }, false, out output, out updated);
+            }
+            Assert.True(updated);
+            Assert.Same(recognizer, output);
+            Assert.Equal(2, Predict(output, new CvImage(Face(0, 1).Mat.Flip(FlipMode.X))));
+            Assert.Equal(1, Predict(output, Face(1, 1)));
+            update.Dispose();
+        }
     }
 }
