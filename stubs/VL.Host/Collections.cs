@@ -24,7 +24,6 @@ namespace VL.Lib.Collections
         object ICollection.SyncRoot => items;
         void ICollection.CopyTo(Array array, int index) => items.CopyTo(array, index);
 
-        public SpreadBuilder<T> ToBuilder() => new SpreadBuilder<T>(this);
 
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)items).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
