@@ -129,5 +129,19 @@ namespace VL.OpenCV.Tests
             Ops.ToMat(image, copy);
             Assert.Equal(9, copy.At<byte>(2, 2));
         }
+
+        [Fact]
+        public void FromChannelsToColumnsMakesAColumnOfEachRowsChannels()
+        {
+            var mat = new Mat(2, 1, OpenCvSharp.MatType.CV_64FC3);
+            mat.Set(0, 0, new Vec3d(1, 2, 3));
+            mat.Set(1, 0, new Vec3d(4, 5, 6));
+            var node = FromChannelsToColumns_MPA1Aqd61AvO6xw6FiRJX0.Create(Host.Context());
+            node.Update(new CvImage(mat), out var columns);
+            Assert.Equal(2, columns.Count);
+            Assert.Equal(new OpenCvSharp.Size(1, 3), columns[1].Mat.Size());
+            Assert.Equal(new[] { 4.0, 5, 6 }, new[] { columns[1].Mat.At<double>(0, 0), columns[1].Mat.At<double>(1, 0), columns[1].Mat.At<double>(2, 0) });
+            node.Dispose();
+        }
     }
 }
