@@ -96,6 +96,7 @@ namespace _VL_Collections_.Collections.Sequence
     public static partial class _Operations_
     {
         public static System.Collections.Generic.IEnumerable<T> CreateDefault<T>() => System.Array.Empty<T>();
+        public static void IsEmpty<T>(System.Collections.Generic.IEnumerable<T> Input_In, out bool Result_Out) => Result_Out = !System.Linq.Enumerable.Any(Input_In);
     }
 }
 
