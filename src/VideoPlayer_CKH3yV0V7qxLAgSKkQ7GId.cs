@@ -17,6 +17,7 @@ namespace _VL_OpenCV_.OpenCV
     using System.Runtime.InteropServices;
     using System.Threading.Tasks;
     using OpenCvSharp;
+    using OpenCvSharp.Extensions;
     using Stride.Core.Mathematics;
     using VL.AppServices.CompilerServices;
     using VL.Core;
