@@ -97,7 +97,7 @@ namespace _VL_OpenCV_.OpenCV.Detection
         [VL.Core.CompilerServices.ShowCategory(true)]
         public MarkerDiamondDetector_B3NEWmdN8l9PGPnn6U0yqg Update(
             VL.OpenCV.CvImage Input_In
-        ,   OpenCvSharp.Aruco.PredefinedDictionaryName Dictionary_In
+        ,   OpenCvSharp.Aruco.PredefinedDictionaryType Dictionary_In
         ,   [VL.AppServices.CompilerServices.SerializedDefaultValue("True", false)] bool Enabled_In
         ,   float Square_Marker_Length_Rate_In
         ,   [VL.AppServices.CompilerServices.SerializedDefaultValue((string)null, false)] OpenCvSharp.InputArray Camera_Matrix_In
@@ -141,12 +141,9 @@ namespace _VL_OpenCV_.OpenCV.Detection
                 // Markers are found with the Parameters captured at creation, so a CreateDefault
                 // instance passes a default DetectorParameters here instead of the
                 // Subpix-configured one.
-                OpenCvSharp.Aruco.CvAruco.DetectMarkers(image, dictionary, out var markerCorners, out var markerIds, parameters, out var rejectedPoints);
-                IEnumerable<int> markerIdList = markerIds;
-
-                // Camera_Matrix_In and Dist_Coeffs_In default to null; both are handed straight to
-                // the diamond detector along with the marker length rate.
-                OpenCvSharp.Aruco.CvAruco.DetectCharucoDiamond(image, markerCorners, markerIdList, Square_Marker_Length_Rate_In, out var diamondCorners, out var diamondIds, Camera_Matrix_In, Dist_Coeffs_In);
+                using var diamondBoard = new OpenCvSharp.Aruco.CharucoBoard(3, 3, Square_Marker_Length_Rate_In, 1f, dictionary);
+                using var charucoDetector = new OpenCvSharp.Aruco.CharucoDetector(diamondBoard, Camera_Matrix_In, Dist_Coeffs_In, 2, false, true, parameters, null);
+                charucoDetector.DetectDiamonds(image, out var diamondCorners, out var diamondIds, out var markerCorners, out var markerIds);
 
                 var cornersLoop = state.MarkerPointsLoop ?? new VL.AppServices.CompilerServices.Intrinsics.ImmutableLifetimeManager(default(VL.Lib.Collections.Spread<object>));
                 var cornersIterator = cornersLoop.GetIterator(Node_Context);

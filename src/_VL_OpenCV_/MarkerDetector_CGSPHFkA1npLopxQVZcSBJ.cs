@@ -108,7 +108,7 @@ namespace _VL_OpenCV_
             [ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "OTqaPkpDEOYNW23O0sgiwB", Name = "Update")]
             [ShowCategoryAttribute(true)]
             [SmellAttribute(SymbolSmell.Obsolete)]
-            public MarkerDetector_CGSPHFkA1npLopxQVZcSBJ Update(global::VL.OpenCV.CvImage Input_In, OpenCvSharp.Aruco.PredefinedDictionaryName Dictionary_In, [SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Spread<Spread<Vector2>> Markers_Out, out Spread<int> IDs_Out, out Spread<Spread<Vector2>> Rejected_Areas_Out)
+            public MarkerDetector_CGSPHFkA1npLopxQVZcSBJ Update(global::VL.OpenCV.CvImage Input_In, OpenCvSharp.Aruco.PredefinedDictionaryType Dictionary_In, [SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out Spread<Spread<Vector2>> Markers_Out, out Spread<int> IDs_Out, out Spread<Spread<Vector2>> Rejected_Areas_Out)
             {
                 var node_context = __GetContext__();
                 // The parameter object is read once per call. It is shared, not copied, between
@@ -148,7 +148,8 @@ namespace _VL_OpenCV_
                     var convertColor = cachedNode3.ConvertColor.Update(Input_In, SourceFormat, targetFormat, outputBitDepth, true, false, out CvImage converted);
                     // Detection uses the parameters created in __Create__. After CreateDefault
                     // those parameters are not set up as they are in __Create__.
-                    CvAruco.DetectMarkers(converted.GetInputArray(), dictionary, out var markers, out var ids, detectorParameters, out var rejectedImgPts);
+                    using var detector = new ArucoDetector(dictionary, detectorParameters, new RefineParameters());
+                    detector.DetectMarkers(converted.GetInputArray(), out var markers, out var ids, out var rejectedImgPts);
                     // Per-marker states live in a lifetime manager that pairs the n-th detected
                     // marker with the n-th cached state. If this frame has fewer markers than the
                     // last, the surplus states are dropped on Commit. If it has more, new states
