@@ -144,6 +144,7 @@ namespace VL.Core
         protected PatchedObject() { }
         protected PatchedObject(NodeContext context, uint identity) : base(context, identity) { }
         protected PatchedObject(T other) : base(other) { }
+        protected PatchedObject(PatchedObject other) : base(other) { }
     }
 }
 
