@@ -45,7 +45,7 @@ namespace _CoreLibBasics_.Primitive.Float64
 {
     public static partial class _Operations_
     {
-        public static void PI(out double Pi_Out) => Pi_Out = System.Math.PI;
+        public static void PI(out double Pi_Out) => Pi_Out = global::System.Math.PI;
     }
 }
 
@@ -55,7 +55,7 @@ namespace _CoreLibBasics_.Primitive.String
     {
         public static void SplitToLines(string Input_In, bool Skip_Empty_In, out global::VL.Lib.Collections.Spread<string> Result_Out)
             => Result_Out = global::VL.Lib.Collections.Spread.Create((Input_In ?? "").Split(new[] { "\r\n", "\n", "\r" },
-                Skip_Empty_In ? System.StringSplitOptions.RemoveEmptyEntries : System.StringSplitOptions.None));
+                Skip_Empty_In ? global::System.StringSplitOptions.RemoveEmptyEntries : global::System.StringSplitOptions.None));
     }
 }
 
@@ -64,7 +64,7 @@ namespace _CoreLibBasics_.Primitive.Float32
     public static partial class _Operations_
     {
         public static void TryParse(string Input_In, out bool Success_Out, out float Result_Out)
-            => Success_Out = float.TryParse(Input_In, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out Result_Out);
+            => Success_Out = float.TryParse(Input_In, global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out Result_Out);
     }
 }
 
@@ -74,9 +74,9 @@ namespace _VL_Collections_.Collections.Spread
     {
         public static void SplitAt<T>(global::VL.Lib.Collections.Spread<T> Input_In, int Index_In, out global::VL.Lib.Collections.Spread<T> Left_Out, out global::VL.Lib.Collections.Spread<T> Right_Out)
         {
-            var index = System.Math.Max(0, System.Math.Min(Index_In, Input_In.Count));
-            Left_Out = global::VL.Lib.Collections.Spread.Create(System.Linq.Enumerable.Take(Input_In, index));
-            Right_Out = global::VL.Lib.Collections.Spread.Create(System.Linq.Enumerable.Skip(Input_In, index));
+            var index = global::System.Math.Max(0, global::System.Math.Min(Index_In, Input_In.Count));
+            Left_Out = global::VL.Lib.Collections.Spread.Create(global::System.Linq.Enumerable.Take(Input_In, index));
+            Right_Out = global::VL.Lib.Collections.Spread.Create(global::System.Linq.Enumerable.Skip(Input_In, index));
         }
     }
 }
@@ -93,7 +93,7 @@ namespace _CoreLibBasics_._3D.Matrix
         public static void Matrix_Join_Spread(global::VL.Lib.Collections.Spread<float> Input_In, out global::Stride.Core.Mathematics.Matrix Output_Out)
         {
             var v = new float[16];
-            for (int i = 0; i < System.Math.Min(16, Input_In.Count); i++)
+            for (int i = 0; i < global::System.Math.Min(16, Input_In.Count); i++)
                 v[i] = Input_In[i];
             Output_Out = new global::Stride.Core.Mathematics.Matrix(v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], v[8], v[9], v[10], v[11], v[12], v[13], v[14], v[15]);
         }

@@ -29,6 +29,6 @@ namespace _CoreLibBasics_.IO.Path
     public static partial class _Operations_
     {
         public static void ToString(global::VL.Lib.IO.Path input, out string result) => result = input.ToString();
-        public static void FileExists(global::VL.Lib.IO.Path input, out bool result) => result = System.IO.File.Exists(input.ToString());
+        public static void FileExists(global::VL.Lib.IO.Path input, out bool result) => result = global::System.IO.File.Exists(input.ToString());
     }
 }

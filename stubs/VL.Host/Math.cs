@@ -187,7 +187,7 @@ namespace _CoreLibBasics_.Control
         public static void Switch_Boolean<T>(bool Condition_In, T False_In, T True_In, out T Output_Out) => Output_Out = Condition_In ? True_In : False_In;
 
         /// <summary>The input at the index (counted round the list); the adaptive default where there is none.</summary>
-        public static void Switch<T, TAdaptive>(int Index_In, System.Collections.Generic.IReadOnlyList<T> Input_In, out T Output_Out) where TAdaptive : struct, _CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
+        public static void Switch<T, TAdaptive>(int Index_In, global::System.Collections.Generic.IReadOnlyList<T> Input_In, out T Output_Out) where TAdaptive : struct, _CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
         {
             default(TAdaptive).CreateDefault(out var fallback);
             _VL_Collections_.Collections.Interfaces.IReadOnlyList._Operations_.GetSlice(Input_In, fallback, Index_In, out Output_Out);

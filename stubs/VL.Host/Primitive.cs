@@ -27,7 +27,7 @@ namespace _CoreLibBasics_.Primitive.IDisposable
         /// <summary>Disposes the instance where it is disposable; tells whether it was.</summary>
         public static void TryDispose_Instance(object input, out bool success)
         {
-            var disposable = input as System.IDisposable;
+            var disposable = input as global::System.IDisposable;
             disposable?.Dispose();
             success = disposable != null;
         }
