@@ -62,7 +62,7 @@ namespace _VL_OpenCV_.OpenCV.Calibration
         [global::VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "G0MHAWf1StZLmNRzvZkbei", Name = "Update")]
         [global::VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [global::VL.Core.CompilerServices.SmellAttribute(VL.Core.SymbolSmell.Hidden)]
-        public CalibrateCamera_EKJ8dLAWtelP8NuHQGvtPZ Update(VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3> Object_Points_In, VL.Lib.Collections.Spread<VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector2>> Image_Points_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("1, 1", false)] global::Stride.Core.Mathematics.Int2 Image_Size_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("UseIntrinsicGuess", false)] global::OpenCvSharp.CalibrationFlags Flags_In, bool Do_In, out global::Intrinsics_C Intrinsics_Out, out VL.Lib.Collections.Spread<global::Extrinsics_C> Extrinsics_Out, out float Reprojection_Error_Out)
+        public CalibrateCamera_EKJ8dLAWtelP8NuHQGvtPZ Update(VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3> Object_Points_In, VL.Lib.Collections.Spread<VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector2>> Image_Points_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("1, 1", false)] global::Stride.Core.Mathematics.Int2 Image_Size_In, [VL.AppServices.CompilerServices.SerializedDefaultValue("UseIntrinsicGuess", false)] global::OpenCvSharp.CalibrationFlags Flags_In, bool Do_In, out Intrinsics_C Intrinsics_Out, out VL.Lib.Collections.Spread<Extrinsics_C> Extrinsics_Out, out float Reprojection_Error_Out)
         {
             var context = __GetContext__();
             _ = MatSpreadsNote;
@@ -101,7 +101,7 @@ namespace _VL_OpenCV_.OpenCV.Calibration
                 try
                 {
                     for (int i = 0; i < viewCount; i++)
-                        objectMatBuilder.Add(new Mat(1, objectPointCount, MatType.CV_32FC3, (global::System.Array)objectPoints, 0L));
+                        objectMatBuilder.Add(Mat.FromPixelData(1, objectPointCount, MatType.CV_32FC3, (global::System.Array)objectPoints, 0L));
                 }
                 finally
                 {
@@ -116,7 +116,7 @@ namespace _VL_OpenCV_.OpenCV.Calibration
                     {
                         global::_VL_Collections_.Collections.Mutable.MutableArray._Operations_.FromSequence<global::Stride.Core.Mathematics.Vector2>((IEnumerable<global::Stride.Core.Mathematics.Vector2>)view, out var imagePoints);
                         global::_VL_Collections_.Collections.Sequence._Operations_.Count<global::Stride.Core.Mathematics.Vector2>((IEnumerable<global::Stride.Core.Mathematics.Vector2>)imagePoints, out var imagePointCount);
-                        imageMatBuilder.Add(new Mat(1, imagePointCount, MatType.CV_32FC2, (global::System.Array)imagePoints, 0L));
+                        imageMatBuilder.Add(Mat.FromPixelData(1, imagePointCount, MatType.CV_32FC2, (global::System.Array)imagePoints, 0L));
                     }
                 }
                 finally
@@ -136,7 +136,7 @@ namespace _VL_OpenCV_.OpenCV.Calibration
                 global::_VL_Collections_.Collections.Mutable.MutableArray._Operations_.SetItem<double>(cameraValues, 4, halfHeight, out cameraValues);
                 global::_VL_Collections_.Collections.Mutable.MutableArray._Operations_.SetItem<double>(cameraValues, 5, halfHeight, out cameraValues);
                 global::_VL_Collections_.Collections.Mutable.MutableArray._Operations_.SetItem<double>(cameraValues, 8, HomogeneousScale, out cameraValues);
-                var cameraMatrix = new Mat(CameraMatrixSize, CameraMatrixSize, matType, (global::System.Array)cameraValues, 0L);
+                var cameraMatrix = Mat.FromPixelData(CameraMatrixSize, CameraMatrixSize, matType, (global::System.Array)cameraValues, 0L);
                 var distortionCoefficients = (Mat)Mat.Zeros(1, 5, matType);
                 
                 // Calculates reprojection error, intrinsics and extrinsics

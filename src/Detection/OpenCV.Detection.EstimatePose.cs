@@ -188,7 +188,7 @@ namespace _VL_OpenCV_.OpenCV.Detection
                 // written per corner set. Marker_Length_In sets the units of the translations:
                 // with the default 0.05, distances come out in the same unit the marker length is
                 // given in.
-                OpenCvSharp.Aruco.CvAruco.EstimatePoseSingleMarkers(cornerArrays, Marker_Length_In, cameraMatrixInput, distortionInput, rotationOutput, translationOutput, objectPointsOutput);
+                VL.OpenCV.Utils.EstimatePoseSingleMarkers(cornerArrays, Marker_Length_In, cameraMatrixInput, distortionInput, rotationMat, translationMat, objectPointsMat);
                 rotations = new VL.OpenCV.CvImage(rotationMat);
                 translations = new VL.OpenCV.CvImage(translationMat);
                 objectPoints = objectPointsMat;

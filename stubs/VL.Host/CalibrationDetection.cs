@@ -99,3 +99,58 @@ namespace _CoreLibBasics_._3D.Matrix
         }
     }
 }
+
+namespace VL.Core
+{
+    /// <summary>Named by using aliases (IntrinsicsWriter) only; no member is called.</summary>
+    public static partial class Buffer { }
+    public static partial class Stream { }
+}
+
+namespace _VL_Collections_.Collections.Spread
+{
+    public static partial class _Operations_
+    {
+        public static void Count<T>(global::VL.Lib.Collections.Spread<T> Input_In, out int Count_Out) => Count_Out = Input_In?.Count ?? 0;
+
+        /// <summary>The spread with the item appended.</summary>
+        public static void Add<T>(global::VL.Lib.Collections.Spread<T> Input_In, T Item_In, out global::VL.Lib.Collections.Spread<T> Output_Out)
+            => Output_Out = global::VL.Lib.Collections.Spread.Create(global::System.Linq.Enumerable.Append(Input_In ?? global::VL.Lib.Collections.Spread<T>.Empty, Item_In));
+    }
+}
+
+namespace _VL_Collections_.Collections.Sequence
+{
+    public static partial class _Operations_
+    {
+        public static void Count<T>(global::System.Collections.Generic.IEnumerable<T> Input_In, out int Count_Out) => Count_Out = global::System.Linq.Enumerable.Count(Input_In);
+    }
+}
+
+namespace _VL_Collections_.Collections.Mutable.MutableArray
+{
+    public static partial class _Operations_
+    {
+        /// <summary>A new array of the length, holding default values.</summary>
+        public static void Create<T>(global::VL.Core.NodeContext Node_Context, int Length_In, out T[] Output_Out) => Output_Out = new T[global::System.Math.Max(0, Length_In)];
+
+        /// <summary>Writes the item into the array (in place) and hands the array on.</summary>
+        public static void SetItem<T>(T[] Input_In, int Index_In, T Item_In, out T[] Output_Out)
+        {
+            Input_In[Index_In] = Item_In;
+            Output_Out = Input_In;
+        }
+    }
+}
+
+namespace _CoreLibBasics_.Primitive.Int2
+{
+    public static partial class _Operations_
+    {
+        public static void Int2_Split(global::Stride.Core.Mathematics.Int2 Input_In, out int X_Out, out int Y_Out)
+        {
+            X_Out = Input_In.X;
+            Y_Out = Input_In.Y;
+        }
+    }
+}

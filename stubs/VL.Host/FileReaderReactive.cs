@@ -1,8 +1,8 @@
 // Stand-in for the host's text file reading (FileReader (String Reactive), VL.Lib.Text.Encodings): the host
 // program that loads this library is not available here. Called members only, reading the file for real.
 using System;
-using System.Reactive.Subjects;
-using System.Threading.Tasks;
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
 using VL.Core;
 
 namespace VL.Lib.Text
@@ -30,10 +30,13 @@ namespace _CoreLibBasics_.Text.Encodings
 
 namespace _VL_CoreLib_IO_.IO
 {
-    /// <summary>Reads a text file in the background when Read is set; the text comes out of the observable.</summary>
+    /// <summary>
+    /// Reads a text file in the background when Read is set; the text comes out of the observable of that read, which
+    /// also hands it to subscribers that come after the read has finished.
+    /// </summary>
     public sealed class FileReader_String_Reactive_VTFPwrKqLPQOeQrp8g7eWh : IDisposable
     {
-        readonly Subject<string> text = new Subject<string>();
+        IObservable<string> text = Observable.Never<string>();
         volatile float progress;
         volatile bool error;
 
@@ -48,17 +51,13 @@ namespace _VL_CoreLib_IO_.IO
                 var file = File_Path_In.ToString();
                 var encoding = (Encoding_In ?? global::VL.Lib.Text.Encodings.UTF8).Encoding;
                 progress = 0;
-                Task.Run(() =>
+                text = Observable.Start(() =>
                 {
-                    try
-                    {
-                        var content = System.IO.File.ReadAllText(file, encoding);
-                        error = false;
-                        progress = 1;
-                        text.OnNext(content);
-                    }
-                    catch (Exception) { error = true; }
-                });
+                    var content = System.IO.File.ReadAllText(file, encoding);
+                    error = false;
+                    progress = 1;
+                    return content;
+                }, TaskPoolScheduler.Default).Catch<string, Exception>(e => { error = true; return Observable.Empty<string>(); });
             }
             Text_Out = text;
             Progress_Out = progress;
@@ -67,6 +66,6 @@ namespace _VL_CoreLib_IO_.IO
             return this;
         }
 
-        public void Dispose() => text.Dispose();
+        public void Dispose() { }
     }
 }

@@ -5,3 +5,7 @@ namespace VL.Lib.Basics.Resources { internal static class NamespaceMarker { } }
 namespace VL.Core.Diagnostics { internal static class NamespaceMarker { } }
 namespace VL.Core.Reactive { internal static class NamespaceMarker { } }
 namespace VL.Lib.Basics.Imaging { internal static class NamespaceMarker { } }
+namespace VL.Lib.Collections.Dictionary { internal static class NamespaceMarker { } }
+namespace VL.Lib.Mathematics { internal static class NamespaceMarker { } }
+namespace VL.Linq { internal static class NamespaceMarker { } }
+namespace VL.Core.Import { internal static class NamespaceMarker { } }
