@@ -78,7 +78,7 @@ namespace _VL_OpenCV_.OpenCV.Calibration
             var inputs = global::System.ValueTuple.Create();
             var outputs = cache.Outputs;
             
-            if (Do_In || cache.InputsChanged(inputs))
+            if (Do_In)
             {
                 var state = global::VL.AppServices.CompilationHelper.Restore<CalibrationState>((object)cache.State, context);
                 if (state == null)
