@@ -17,21 +17,7 @@ namespace _VL_Collections_.Collections.Spread
     }
 }
 
-namespace _VL_Collections_.Collections.Mutable.MutableArray
-{
-    public static partial class _Operations_
-    {
-        public static T[] CreateDefault<T>() => System.Array.Empty<T>();
-    }
-}
 
-namespace _CoreLibBasics_.Primitive.Integer32
-{
-    public static partial class _Operations_
-    {
-        public static void OperatorEquals(int Input_In, int Input_2_In, out bool Result_Out) => Result_Out = Input_In == Input_2_In;
-    }
-}
 
 namespace _CoreLibBasics_.Primitive.Float32
 {
@@ -49,15 +35,6 @@ namespace _CoreLibBasics_.Primitive.Float64
     }
 }
 
-namespace _CoreLibBasics_.Primitive.String
-{
-    public static partial class _Operations_
-    {
-        public static void SplitToLines(string Input_In, bool Skip_Empty_In, out global::VL.Lib.Collections.Spread<string> Result_Out)
-            => Result_Out = global::VL.Lib.Collections.Spread.Create((Input_In ?? "").Split(new[] { "\r\n", "\n", "\r" },
-                Skip_Empty_In ? global::System.StringSplitOptions.RemoveEmptyEntries : global::System.StringSplitOptions.None));
-    }
-}
 
 namespace _CoreLibBasics_.Primitive.Float32
 {
@@ -85,9 +62,11 @@ namespace _CoreLibBasics_._3D.Matrix
 {
     public static partial class _Operations_
     {
-        public static global::Stride.Core.Mathematics.Matrix CreateDefault() => Identity;
-
-        static readonly global::Stride.Core.Mathematics.Matrix Identity = new global::Stride.Core.Mathematics.Matrix(1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1);
+        public static global::Stride.Core.Mathematics.Matrix CreateDefault()
+        {
+            Identity(out var identity);
+            return identity;
+        }
 
         /// <summary>The matrix of the first 16 values, row by row (M11, M12, ... M44); missing values are 0.</summary>
         public static void Matrix_Join_Spread(global::VL.Lib.Collections.Spread<float> Input_In, out global::Stride.Core.Mathematics.Matrix Output_Out)
@@ -119,38 +98,5 @@ namespace _VL_Collections_.Collections.Spread
     }
 }
 
-namespace _VL_Collections_.Collections.Sequence
-{
-    public static partial class _Operations_
-    {
-        public static void Count<T>(global::System.Collections.Generic.IEnumerable<T> Input_In, out int Count_Out) => Count_Out = global::System.Linq.Enumerable.Count(Input_In);
-    }
-}
 
-namespace _VL_Collections_.Collections.Mutable.MutableArray
-{
-    public static partial class _Operations_
-    {
-        /// <summary>A new array of the length, holding default values.</summary>
-        public static void Create<T>(global::VL.Core.NodeContext Node_Context, int Length_In, out T[] Output_Out) => Output_Out = new T[global::System.Math.Max(0, Length_In)];
 
-        /// <summary>Writes the item into the array (in place) and hands the array on.</summary>
-        public static void SetItem<T>(T[] Input_In, int Index_In, T Item_In, out T[] Output_Out)
-        {
-            Input_In[Index_In] = Item_In;
-            Output_Out = Input_In;
-        }
-    }
-}
-
-namespace _CoreLibBasics_.Primitive.Int2
-{
-    public static partial class _Operations_
-    {
-        public static void Int2_Split(global::Stride.Core.Mathematics.Int2 Input_In, out int X_Out, out int Y_Out)
-        {
-            X_Out = Input_In.X;
-            Y_Out = Input_In.Y;
-        }
-    }
-}

@@ -23,7 +23,7 @@ namespace _VL_Reactive_.Reactive
             {
                 dueTime = Due_Time_In;
                 period = Period_In;
-                ticks = Observable.Timer(Due_Time_In, Period_In).Publish().RefCount();
+                ticks = global::System.Reactive.Linq.Observable.Timer(Due_Time_In, Period_In).Publish().RefCount();
             }
             Output_Out = ticks;
             return this;
