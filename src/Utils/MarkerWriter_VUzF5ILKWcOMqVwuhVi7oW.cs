@@ -66,7 +66,7 @@ namespace _VL_OpenCV_.OpenCV.Utils
       [Element(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "IvB2kk9CWbnMAzhIGDtyr0", Name = "Update")]
       [ShowCategory(true)]
       [Smell(SymbolSmell.Internal)]
-      public MarkerWriter_VUzF5ILKWcOMqVwuhVi7oW Update(VL.Lib.IO.Path File_Name_In, OpenCvSharp.Aruco.PredefinedDictionaryName Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, [SerializedDefaultValue("False", false)] bool Write_In, out bool Result_Out)
+      public MarkerWriter_VUzF5ILKWcOMqVwuhVi7oW Update(VL.Lib.IO.Path File_Name_In, OpenCvSharp.Aruco.PredefinedDictionaryType Dictionary_In, int Id_In, [SerializedDefaultValue("250", false)] int Side_Pixels_In, [SerializedDefaultValue("1", false)] int Border_Bits_In, [SerializedDefaultValue("False", false)] bool Write_In, out bool Result_Out)
       {
         _CoreLibBasics_.IO.Path._Operations_.ToString(File_Name_In, out string filePath);
         // Side_Pixels_In must be above zero; this one check gates both the file write and the
@@ -92,17 +92,17 @@ namespace _VL_OpenCV_.OpenCV.Utils
         // second reference to that same object, not a copy.
         image = image.Update(out OpenCvSharp.Mat imageMat);
         OpenCvSharp.Mat markerMat = imageMat;
-        bool saved;
-        if (shouldWrite)
-        saved = markerMat.SaveImage(filePath, paramArray);
-        else
-        saved = false;
         var dictionary = OpenCvSharp.Aruco.CvAruco.GetPredefinedDictionary(Dictionary_In);
         // The OutputArray wraps markerMat, so GenerateImageMarker fills that existing Mat in
         // place. For example, side 250 gives a 250x250 image including the border bits.
         OutputArray output = (OutputArray)markerMat;
         if (sizeIsPositive)
         dictionary.GenerateImageMarker(Id_In, Side_Pixels_In, output, Border_Bits_In);
+        bool saved;
+        if (shouldWrite)
+        saved = markerMat.SaveImage(filePath, paramArray);
+        else
+        saved = false;
         // Result_Out reports only the return value of SaveImage for this call. It is false
         // whenever no write was attempted.
         Result_Out = saved;

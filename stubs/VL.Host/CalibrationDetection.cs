@@ -8,17 +8,6 @@ namespace VL.Core.CompilerServices
     }
 }
 
-namespace _VL_Collections_.Collections.Spread
-{
-    public static partial class _Operations_
-    {
-        /// <summary>The spread of the items of the pin group.</summary>
-        public static void Cons<T>(global::VL.Lib.Collections.Spread<T> input, out global::VL.Lib.Collections.Spread<T> output) => output = input;
-    }
-}
-
-
-
 namespace _CoreLibBasics_.Primitive.Float32
 {
     public static partial class _Operations_
@@ -34,7 +23,6 @@ namespace _CoreLibBasics_.Primitive.Float64
         public static void PI(out double Pi_Out) => Pi_Out = global::System.Math.PI;
     }
 }
-
 
 namespace _CoreLibBasics_.Primitive.Float32
 {
@@ -85,18 +73,3 @@ namespace VL.Core
     public static partial class Buffer { }
     public static partial class Stream { }
 }
-
-namespace _VL_Collections_.Collections.Spread
-{
-    public static partial class _Operations_
-    {
-        public static void Count<T>(global::VL.Lib.Collections.Spread<T> Input_In, out int Count_Out) => Count_Out = Input_In?.Count ?? 0;
-
-        /// <summary>The spread with the item appended.</summary>
-        public static void Add<T>(global::VL.Lib.Collections.Spread<T> Input_In, T Item_In, out global::VL.Lib.Collections.Spread<T> Output_Out)
-            => Output_Out = global::VL.Lib.Collections.Spread.Create(global::System.Linq.Enumerable.Append(Input_In ?? global::VL.Lib.Collections.Spread<T>.Empty, Item_In));
-    }
-}
-
-
-

@@ -24,7 +24,7 @@ namespace _CoreLibBasics_.Control
 
         public Changed_A8JGbead2bxNdnPybiEqVS<T> Update(T Value_In, out bool Changed_Out, out bool Unchanged_Out)
         {
-            Changed_Out = first || !global::System.Collections.Generic.EqualityComparer<T>.Default.Equals(Value_In, last);
+            Changed_Out = first || !System.Collections.Generic.EqualityComparer<T>.Default.Equals(Value_In, last);
             Unchanged_Out = !Changed_Out;
             first = false;
             last = Value_In;

@@ -24,7 +24,6 @@ namespace VL.Lib.Collections
         object ICollection.SyncRoot => items;
         void ICollection.CopyTo(Array array, int index) => items.CopyTo(array, index);
 
-        public SpreadBuilder<T> ToBuilder() => new SpreadBuilder<T>(this);
 
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)items).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
@@ -97,6 +96,7 @@ namespace _VL_Collections_.Collections.Sequence
     public static partial class _Operations_
     {
         public static System.Collections.Generic.IEnumerable<T> CreateDefault<T>() => System.Array.Empty<T>();
+        public static void IsEmpty<T>(System.Collections.Generic.IEnumerable<T> Input_In, out bool Result_Out) => Result_Out = !System.Linq.Enumerable.Any(Input_In);
     }
 }
 

@@ -65,7 +65,7 @@ namespace _CoreLibBasics_.Color.RGBA
         /// <summary>Each component clamped to 0..1 and scaled to 0..255, rounded.</summary>
         public static void ToBytes(Color4 Input_In, out byte Red_Out, out byte Green_Out, out byte Blue_Out, out byte Alpha_Out)
         {
-            byte ToByte(float value) => (byte)global::System.Math.Round(global::System.Math.Max(0f, global::System.Math.Min(1f, value)) * 255f);
+            byte ToByte(float value) => (byte)System.Math.Round(System.Math.Max(0f, System.Math.Min(1f, value)) * 255f);
             (Red_Out, Green_Out, Blue_Out, Alpha_Out) = (ToByte(Input_In.R), ToByte(Input_In.G), ToByte(Input_In.B), ToByte(Input_In.A));
         }
     }

@@ -35,9 +35,9 @@ namespace VL.Core
 
         public static NodeContext Create(AppHost appHost) => new NodeContext(null, "", "", false, appHost);
 
-        public NodeContext WithDefinitionId(string documentId, string persistentId) => new NodeContext(Parent, documentId, persistentId, IsImmutable, AppHost);
+        public NodeContext WithDefinitionId(string documentId, string definitionId) => new NodeContext(Parent, documentId, definitionId, IsImmutable, AppHost);
         public NodeContext WithDefinitionId(string patchId) => new NodeContext(Parent, DocumentId, patchId, IsImmutable, AppHost);
-        public NodeContext CreateSubContext(string documentId, string persistentId) => new NodeContext(this, documentId, persistentId, IsImmutable);
+        public NodeContext CreateSubContext(string documentId, string virtualIdentity) => new NodeContext(this, documentId, virtualIdentity, IsImmutable);
         public NodeContext WithIsImmutable(bool isImmutable) => new NodeContext(Parent, DocumentId, PersistentId, isImmutable, AppHost);
 
         public string Path => Parent is null ? PersistentId : Parent.Path + "/" + PersistentId;
@@ -109,6 +109,9 @@ namespace VL.Core
         REGEN = 16384,
         InstanceNeedsContext = 32768,
         HasState = 65536,
+        Create = 131072,
+        CreateDefault = 262144,
+        Managed = 524288,
     }
 
     /// <summary>Base of every patched class: holds its node context and identity.</summary>
@@ -151,7 +154,7 @@ namespace VL.Core.CompilerServices
 {
     [AttributeUsage(AttributeTargets.All)] public sealed class NameAttribute : Attribute { public NameAttribute(string name) { Name = name; } public string Name { get; } }
     [AttributeUsage(AttributeTargets.All)] public sealed class SmellAttribute : Attribute { public SmellAttribute(SymbolSmell smell) { Smell = smell; } public SymbolSmell Smell { get; } }
-    [AttributeUsage(AttributeTargets.All)] public sealed class ShowCategoryAttribute : Attribute { public ShowCategoryAttribute(bool show) { Show = show; } public bool Show { get; } }
+    [AttributeUsage(AttributeTargets.All)] public sealed class ShowCategoryAttribute : Attribute { public ShowCategoryAttribute(bool shown) { Show = shown; } public bool Show { get; } }
     [AttributeUsage(AttributeTargets.All)] public sealed class CreateNewAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class CreateDefaultAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class CategoryAttribute : Attribute { public CategoryAttribute(string category) { Category = category; } public string Category { get; } }
@@ -180,8 +183,8 @@ namespace VL.AppServices.CompilerServices
     [AttributeUsage(AttributeTargets.All)]
     public sealed class SerializedDefaultValueAttribute : Attribute
     {
-        public SerializedDefaultValueAttribute(string value, bool isTypeOf) { Value = value; IsTypeOf = isTypeOf; }
+        public SerializedDefaultValueAttribute(string value, bool isDefaultConstructor = false) { Value = value; IsDefaultConstructor = isDefaultConstructor; }
         public string Value { get; }
-        public bool IsTypeOf { get; }
+        public bool IsDefaultConstructor { get; }
     }
 }

@@ -19,7 +19,7 @@ namespace _CoreLibBasics_.Primitive.IDisposable
 {
     public static partial class _Operations_
     {
-        public static void Dispose(global::System.IDisposable Input_In, out global::System.IDisposable Output_Out)
+        public static void Dispose(System.IDisposable Input_In, out System.IDisposable Output_Out)
         {
             Input_In?.Dispose();
             Output_Out = Input_In;

@@ -1,7 +1,7 @@
-// Stand-in for the host's reactive nodes used by the chessboard corner finders (ReactiveTimer, Where, ForEach
-// (Reactive)), TimeSpan and two-item tuple operations: the host program that loads this library is not available
-// here. Called members only. Each node hands out the same observable from frame to frame while its inputs stay,
-// and applies the delegate of the latest frame.
+// Stand-in for the host's reactive nodes used by the chessboard corner finders (ReactiveTimer, Where) and
+// two-item tuple operations: the host program that loads this library is not available here. Called members only.
+// Each node hands out the same observable from frame to frame while its inputs stay, and applies the delegate of
+// the latest frame.
 using System;
 using System.Reactive.Linq;
 using VL.Core;
@@ -54,67 +54,6 @@ namespace _VL_Reactive_.Reactive
         }
 
         public void Dispose() { }
-    }
-}
-
-namespace VL.Lib.Reactive
-{
-    /// <summary>Maps each notification with the body of the latest frame, threading a state per subscription.</summary>
-    public sealed class ForEach<TState, T, TResult> : IDisposable
-    {
-        IObservable<T> source;
-        IObservable<TResult> output;
-        volatile Func<TState> init;
-        volatile Func<TState, T, Tuple<TState, TResult>> body;
-
-        public IObservable<TResult> Update(IObservable<T> notifications, bool reset, Func<TState> init, Func<TState, T, Tuple<TState, TResult>> body)
-        {
-            this.init = init;
-            this.body = body;
-            if (output is null || reset || !ReferenceEquals(source, notifications))
-            {
-                source = notifications;
-                output = Observable.Defer(() =>
-                {
-                    var state = this.init();
-                    return notifications.Select(v =>
-                    {
-                        var r = this.body(state, v);
-                        state = r.Item1;
-                        return r.Item2;
-                    });
-                });
-            }
-            return output;
-        }
-
-        public void Dispose() { }
-    }
-}
-
-namespace _VL_Reactive_.Reactive.ForEach
-{
-    using global::VL.Lib.Reactive;
-
-    public static partial class _Operations_
-    {
-        public static void Create_H<TState, T, TResult>(NodeContext Node_Context, out ForEach<TState, T, TResult> Output_Out) => Output_Out = new ForEach<TState, T, TResult>();
-
-        public static void Update_H<TState, T, TResult>(ForEach<TState, T, TResult> Input_In, IObservable<T> Messages_In, bool Reset_In,
-            Func<TState> Create_In, Func<TState, T, Tuple<TState, TResult>> Update_In, out ForEach<TState, T, TResult> Output_Out, out IObservable<TResult> Result_Out)
-        {
-            Result_Out = Input_In.Update(Messages_In, Reset_In, Create_In, Update_In);
-            Output_Out = Input_In;
-        }
-    }
-}
-
-namespace _CoreLibBasics_.System.TimeSpan
-{
-    public static partial class _Operations_
-    {
-        public static global::System.TimeSpan CreateDefault() => default;
-        public static void FromMilliseconds(double Value_In, out global::System.TimeSpan Result_Out) => Result_Out = global::System.TimeSpan.FromMilliseconds(Value_In);
     }
 }
 

@@ -51,7 +51,7 @@ namespace _CoreLibBasics_.IO.Path
     public static partial class _Operations_
     {
         /// <summary>Whether a file or a folder is at the path.</summary>
-        public static void Exists(global::VL.Lib.IO.Path Input_In, out bool Result_Out) => Result_Out = global::System.IO.File.Exists(Input_In.ToString()) || global::System.IO.Directory.Exists(Input_In.ToString());
+        public static void Exists(global::VL.Lib.IO.Path Input_In, out bool Result_Out) => Result_Out = System.IO.File.Exists(Input_In.ToString()) || System.IO.Directory.Exists(Input_In.ToString());
     }
 }
 

@@ -91,6 +91,17 @@ namespace VL.OpenCV.Tests
             node.Dispose();
         }
 
+        [Fact]
+        public void FindChessboardCornersLooksAtTheImageOfTheLatestFrame()
+        {
+            var node = FindChessboardCorners_Gb1t9SKXO4YNILwhYTTZs9.Create(Host.Context());
+            var blank = Host.Image(290, 230, 255, 255, 255);
+            Assert.False(Poll(() => { node.Update(blank, new Int2(6, 4), ChessboardFlags.AdaptiveThresh, 5, false, true, out _, out var found); return found; }, 200));
+            var board = Chessboard();
+            Assert.True(Poll(() => { node.Update(board, new Int2(6, 4), ChessboardFlags.AdaptiveThresh, 5, false, true, out _, out var found); return found; }));
+            node.Dispose();
+        }
+
         /// <summary>The test's camera: fx = fy = 500, principal point (320, 240), no distortion, 640 x 480.</summary>
         static readonly double[,] Camera = { { 500, 0, 320 }, { 0, 500, 240 }, { 0, 0, 1 } };
 

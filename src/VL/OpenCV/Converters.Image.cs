@@ -24,11 +24,20 @@ namespace VL.OpenCV
         }
 
         /// <summary>
-        /// Hands the image's pixels to the host as an image of the pixel format, which must fit the Mat's layout. Without
+        /// Hands the image's pixels to the host as an image of the pixel format, which must fit the Mat's layout (channels in
+        /// the format's order). Without
         /// ownership the pixels are copied, so the image stays valid when the input is disposed or drawn on.
         /// </summary>
         public static IImage ToImage(CvImage input, PixelFormat format, bool takeOwnership)
-            => new MatImage(takeOwnership ? input.Mat : input.Mat.Clone(), format);
+        {
+            var mat = takeOwnership ? input.Mat : input.Mat.Clone();
+            // OpenCV's channel order is BGR: a format in RGB order gets its channels swapped.
+            if (format == PixelFormat.R8G8B8)
+                Cv2.CvtColor(mat, mat, ColorConversionCodes.BGR2RGB);
+            else if (format == PixelFormat.R8G8B8A8 || format == PixelFormat.R8G8B8X8)
+                Cv2.CvtColor(mat, mat, ColorConversionCodes.BGRA2RGBA);
+            return new MatImage(mat, format);
+        }
 
         /// <summary>Copies the host image's pixels into the Mat, in OpenCV's channel order (BGR).</summary>
         public static void ToMat(IImage input, Mat destination)
