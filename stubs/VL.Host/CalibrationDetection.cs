@@ -73,3 +73,11 @@ namespace VL.Core
     public static partial class Buffer { }
     public static partial class Stream { }
 }
+
+namespace VL.Lib.Collections
+{
+    public static partial class Spread
+    {
+        public static Spread<T> Empty<T>() => Spread<T>.Empty;
+    }
+}

@@ -1,6 +1,7 @@
 using System.Linq;
 using OpenCvSharp;
 using OpenCvSharp.Aruco;
+using VL.Lib.Collections;
 using VL.OpenCV;
 using Xunit;
 using _VL_OpenCV_.OpenCV.Detection;
@@ -182,6 +183,27 @@ namespace VL.OpenCV.Tests
             node.Update(Face(), new HAARCascadeFile("no_such_cascade.xml"), 2, 3, HaarDetectionTypes.DoCannyPruning, true, out var none);
             Assert.Null(node.Classifier);
             Assert.Empty(none);
+        }
+
+        [Fact]
+        public void EstimatePoseFindsThePoseOfAProjectedMarker()
+        {
+            var camera = Mat.FromPixelData(3, 3, OpenCvSharp.MatType.CV_64FC1, new double[,] { { 500, 0, 320 }, { 0, 500, 240 }, { 0, 0, 1 } });
+            var intrinsics = _VL_OpenCV_.OpenCV.Calibration.Intrinsics_C.Create(Host.Context(), camera, new Mat(1, 5, OpenCvSharp.MatType.CV_64FC1, Scalar.All(0)));
+            var square = new[] { new Point3f(-0.025f, 0.025f, 0), new Point3f(0.025f, 0.025f, 0), new Point3f(0.025f, -0.025f, 0), new Point3f(-0.025f, -0.025f, 0) };
+            Cv2.ProjectPoints(square, new[] { 0.1, 0.2, 0.0 }, new[] { 0.02, -0.01, 0.5 }, new double[,] { { 500, 0, 320 }, { 0, 500, 240 }, { 0, 0, 1 } }, new double[5], out var corners, out _);
+            var marker = corners.Select(c => new Stride.Core.Mathematics.Vector2(c.X, c.Y)).ToSpread();
+            var node = EstimatePose_M1sqpsXR343PvjNwPmVHWL.Create(Host.Context());
+            node.Update(new[] { marker }.ToSpread(), intrinsics, 0.05f, true, out var extrinsics, out var objectPoints);
+            Assert.Single(extrinsics).Split(out var rotation, out var translation);
+            Assert.Equal(new[] { 0.02, -0.01, 0.5 }, Enumerable.Range(0, 3).Select(i => translation.At<double>(i)), (a, b) => System.Math.Abs(a - b) < 1e-4);
+            Assert.Equal(new[] { 0.1, 0.2, 0.0 }, Enumerable.Range(0, 3).Select(i => rotation.At<double>(i)), (a, b) => System.Math.Abs(a - b) < 1e-3);
+            Assert.Equal(4, objectPoints.Mat.Total());
+
+            // Disabled, the output is one placeholder without a pose.
+            node.Update(new[] { marker }.ToSpread(), intrinsics, 0.05f, false, out var none, out _);
+            Assert.Null(Assert.Single(none).Rotation_Vector);
+            node.Dispose();
         }
     }
 }
