@@ -19,3 +19,5 @@ namespace VL.Lib.Collections.TransparentLookup { internal static class Namespace
 namespace VL.Lib.Timing { internal static class NamespaceMarker { } }
 namespace VL.Core.Attributes { internal static class NamespaceMarker { } }
 namespace VL.Core.Serialization { internal static class NamespaceMarker { } }
+namespace VL.Lib.Collections.Dictionary { internal static class NamespaceMarker { } }
+namespace VL.Linq { internal static class NamespaceMarker { } }

@@ -23,11 +23,16 @@ namespace VL.Lib.Reactive
         IDisposable subscription;
         TState state;
         bool hasState;
+        Func<TState> create;
+        Func<TState, TIn, Tuple<TState, TOut>> update;
 
         public IObservable<TOut> Output => output;
 
+        /// <summary>The region of the latest frame runs on the events (it sees that frame's values).</summary>
         public void Update(IObservable<TIn> input, bool reset, Func<TState> create, Func<TState, TIn, Tuple<TState, TOut>> update)
         {
+            lock (gate)
+                (this.create, this.update) = (create, update);
             if (reset)
                 lock (gate)
                     DisposeState();
@@ -41,10 +46,10 @@ namespace VL.Lib.Reactive
                 {
                     if (!hasState)
                     {
-                        state = create();
+                        state = this.create();
                         hasState = true;
                     }
-                    var result = update(state, value);
+                    var result = this.update(state, value);
                     state = result.Item1;
                     output.OnNext(result.Item2);
                 }
