@@ -34,6 +34,17 @@ namespace VL.OpenCV.Tests
             var node = Normalize_Neqzf9oYlR4L664Guhha4K.Create(Host.Context());
             node.Update(Gray(Row(50, 90, 150)), 0, 255, NormTypes.MinMax, VL.OpenCV.MatType.CV_8UC1, true, out var output);
             Assert.Equal(new byte[] { 0, 102, 255 }, Values(output)[0]);
+
+            // At the pin's default Destination Type (Unknown), a float image stays float.
+            var pin = typeof(Normalize_Neqzf9oYlR4L664Guhha4K).GetMethod("Update").GetParameters().Single(p => p.Name == "Destination_Type_In");
+            var byDefault = VL.AppServices.CompilationHelper.Deserialize<VL.OpenCV.MatType>(
+                ((VL.AppServices.CompilerServices.SerializedDefaultValueAttribute)pin.GetCustomAttributes(false).Single()).Value, false);
+            var floats = new Mat(1, 3, OpenCvSharp.MatType.CV_32FC1, new Scalar(2));
+            floats.Set(0, 1, 4f);
+            floats.Set(0, 2, 6f);
+            node.Update(new CvImage(floats), 0, 1, NormTypes.MinMax, byDefault, true, out var normalized);
+            Assert.Equal(OpenCvSharp.MatType.CV_32FC1, normalized.Mat.Type());
+            Assert.Equal(0.5f, normalized.Mat.At<float>(0, 1));
             node.Dispose();
         }
 

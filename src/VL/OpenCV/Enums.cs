@@ -1,8 +1,9 @@
 namespace VL.OpenCV
 {
-    /// <summary>The element types of an image; each value is OpenCV's own type number.</summary>
+    /// <summary>The element types of an image; each value is OpenCV's own type number (Unknown, -1, keeps the source's type).</summary>
     public enum MatType
     {
+        Unknown = -1,
         CV_8UC1 = 0, CV_8UC2 = 8, CV_8UC3 = 16, CV_8UC4 = 24,
         CV_8SC1 = 1, CV_8SC2 = 9, CV_8SC3 = 17, CV_8SC4 = 25,
         CV_16UC1 = 2, CV_16UC2 = 10, CV_16UC3 = 18, CV_16UC4 = 26,
