@@ -386,7 +386,8 @@ namespace _VL_OpenCV_.OpenCV.Source {
             // 25.0.
             double FPS_In_0 = FPS_In;
             video.Fps = FPS_In_0;
-            video.FourCC = FourCC_In;
+            if (FourCC_In?.Length == 4)
+                video.FourCC = FourCC_In;
             // The capture is stored even when it did not open; Update checks IsOpened on every
             // frame, so a failed open only produces empty images.
             this.VideoCatpure = video;

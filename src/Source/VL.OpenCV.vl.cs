@@ -96,7 +96,8 @@ namespace _VL_OpenCV_.OpenCV.Source
                         capture.FrameWidth = width;
                         capture.FrameHeight = height;
                         capture.Fps = fps;
-                        capture.FourCC = FourCC_In;
+                        if (FourCC_In?.Length == 4)
+                            capture.FourCC = FourCC_In;
                         capture.ConvertRgb = Convert_RGB_In;
                         new_video_in = capture;
                     }

@@ -72,7 +72,7 @@ namespace _VL_OpenCV_.OpenCV.Source
             // A FourCC whose length differs from __slot_MeCsuld1xvTPIw0QupuTT9 (4) is ignored and
             // the last accepted code is kept. For example, "MJP" or "MJPEG" leaves the camera on
             // the previous code. Because __Create__ starts FourCC at "", an invalid first value
-            // passes "" on to VideoInInternal.
+            // passes "" on to VideoInInternal, which leaves the capture's codec unset.
             var fourCC = isValidLength ? FourCC_In : previousFourCC;
             int forceUpdate = 0;
             bool disposeOutputs = true;

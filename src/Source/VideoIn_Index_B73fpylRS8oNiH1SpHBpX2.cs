@@ -166,7 +166,7 @@ namespace _VL_OpenCV_.OpenCV.Source {
             global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorEquals(fx, by, out fy);
             string fz;
             // While no valid code has ever arrived, the stored FourCC is the empty string from
-            // creation, so the capture manager then receives "".
+            // creation, so the capture manager then receives "" and leaves the codec unset.
             if (fy) {
                 fz = FourCC_In;
             }

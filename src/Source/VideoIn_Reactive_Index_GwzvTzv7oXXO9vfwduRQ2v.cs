@@ -271,7 +271,7 @@ namespace _VL_OpenCV_.OpenCV.Source
             var __state__ = this;
             __state__.__p_HtsAoFJHHrOQE2DatJe3tj = fx_12;
             // The stored code starts empty. Until a code of the expected length is given, the
-            // capture manager is handed "".
+            // capture manager is handed "", which it does not set on the capture.
             __state__.FourCC = "";
             
             return __state__;

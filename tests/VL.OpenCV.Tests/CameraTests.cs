@@ -41,6 +41,16 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void VideoInBlockingIndexOpensWithAFirstFourCCThatIsNotFourCharacters()
+        {
+            var node = VideoIn_Blocking_Index_Bi2VKV0MdrrNvFwARoLpnV.Create(Host.Context());
+            node.Update(NoDevice, 640, 480, 30, "MJPEG", true, out var image, out _);
+            Assert.Same(CvImage.Damon, image);
+            Assert.Equal("", node.FourCC);
+            ((IDisposable)node).Dispose();
+        }
+
+        [Fact]
         public void VideoInCoreBlockingOpensOnlyWhenEnabledAndGivesItsOwnImageWithoutADevice()
         {
             var node = VideoInCore_Blocking_BTpXj3r9T1DOfAF3ZdzoBl.Create(Host.Context());
@@ -132,6 +142,10 @@ namespace VL.OpenCV.Tests
             node.Update(device, new Int2(64, 48), 30, "MJPG", false, true, true, true, out var blocking, out _);
             Assert.False(node.Index.Looped.FrameLoop.InProgress);
             Assert.Equal(1, blocking.Width);
+
+            // No device (the pin's default) opens nothing and gives the no-frame image too.
+            node.Update(null, new Int2(64, 48), 30, "MJPG", false, true, true, true, out var none, out _);
+            Assert.Equal(new Vec3b(128, 128, 128), Host.Pixel(none, 0, 0));
             node.Dispose();
         }
 

@@ -9,12 +9,12 @@ namespace VL.OpenCV
 
         /// <summary>
         /// How OpenCV opens the device: its index (the N of /dev/videoN) with the video4linux backend. Without a device,
-        /// index -1 with any backend: OpenCV's own pick.
+        /// index -1, which the video4linux backend does not open.
         /// </summary>
         public static void GetDeviceIndexAndBackend(VideoInputDevice device, out int index, out VideoCaptureAPIs api)
         {
             index = device?.Index ?? -1;
-            api = device is null ? VideoCaptureAPIs.ANY : VideoCaptureAPIs.V4L2;
+            api = VideoCaptureAPIs.V4L2;
         }
     }
 }
