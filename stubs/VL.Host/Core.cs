@@ -12,7 +12,7 @@ namespace VL.Core
         uint Identity { get; }
     }
 
-    /// <summary>The place of a node in the patch: definition ids along the path, and whether it is immutable.</summary>
+    /// <summary>The place of a node in the patch: element ids along the path, and whether it is immutable.</summary>
     public sealed class NodeContext
     {
         public static NodeContext CurrentRoot => AppHost.Current?.RootContext ?? Default;
@@ -35,8 +35,9 @@ namespace VL.Core
 
         public static NodeContext Create(AppHost appHost) => new NodeContext(null, "", "", false, appHost);
 
-        public NodeContext WithDefinitionId(string documentId, string definitionId) => new NodeContext(Parent, documentId, definitionId, IsImmutable, AppHost);
-        public NodeContext WithDefinitionId(string patchId) => new NodeContext(Parent, DocumentId, patchId, IsImmutable, AppHost);
+        /// <summary>The node keeps its own place (parent, document and id) when it is given its definition's id.</summary>
+        public NodeContext WithDefinitionId(string documentId, string definitionId) => this;
+        public NodeContext WithDefinitionId(string patchId) => this;
         public NodeContext CreateSubContext(string documentId, string virtualIdentity) => new NodeContext(this, documentId, virtualIdentity, IsImmutable);
         public NodeContext WithIsImmutable(bool isImmutable) => new NodeContext(Parent, DocumentId, PersistentId, isImmutable, AppHost);
 

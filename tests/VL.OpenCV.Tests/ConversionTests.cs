@@ -39,6 +39,18 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void ToImageOfTheDefaultImageFitsItsFormatAndOfNoImageIsNone()
+        {
+            var toImage = SinkToImage.Create(Host.Context());
+            toImage.Update(CvImage.Damon, PixelFormat.B8G8R8A8, out var image);
+            Assert.Equal(PixelFormat.B8G8R8A8, image.Info.Format);
+            using (var data = image.GetData())
+                Assert.Equal(image.Info.Width * 4, data.ScanSize);
+            toImage.Update(null, PixelFormat.B8G8R8A8, out var none);
+            Assert.Null(none);
+        }
+
+        [Fact]
         public void ToImagePassesAGrayImageThroughUnconverted()
         {
             var toImage = SinkToImage.Create(Host.Context());

@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using VL.Core;
 using VL.Lang.PublicAPI;
 using Xunit;
 using _VL_OpenCV_.OpenCV.Sink;
@@ -51,17 +53,34 @@ namespace VL.OpenCV.Tests
             Assert.Equal(Color.FromArgb(0, 0, 0), ScreenPixel(window, left, middle));
             Assert.Equal(blue, ScreenPixel(window, window.ClientSize.Width / 2, middle));
 
-            // Moved by the user: after the throttle the bounds reach the node's Bounds pin.
-            var moved = new Rectangle(40, 50, 320, 240);
-            window.Bounds = moved;
-            PumpUntil(() => ((Solution)SessionNodes.CurrentSolution).PinValues.ContainsValue(moved));
-            Assert.True(((Solution)SessionNodes.CurrentSolution).PinValues.ContainsValue(moved));
-
             // Closed by the user while bound to the document: the document closes, so the window may close.
             Assert.True(window.ControlBox);
             window.Close();
             Assert.True(window.IsDisposed);
             node.Dispose_();
+        }
+
+        [Fact]
+        public void EachRendererWritesTheBoundsTheUserGivesItsWindowToItsOwnBoundsPin()
+        {
+            var contexts = new[] { Host.Context(), Host.Context() };
+            var nodes = contexts.Select(context => Renderer_Vh8Admc1X7JNlT49Zm1ydu.Create(new Rectangle(20, 30, 100, 100), false, context)).ToArray();
+            foreach (var node in nodes)
+                node.Update(Host.Image(2, 2, 255, 0, 0), "Test window", RendererMode.Stretch, true, true, true);
+            var moved = new[] { new Rectangle(40, 50, 300, 220), new Rectangle(400, 60, 200, 150) };
+            nodes[0].Renderer.Bounds = moved[0];
+            nodes[1].Renderer.Bounds = moved[1];
+
+            object PinValue(int i)
+            {
+                var key = (new UniqueId(contexts[i].DocumentId, contexts[i].PersistentId), Renderer_Vh8Admc1X7JNlT49Zm1ydu.BoundsPinName);
+                return ((Solution)SessionNodes.CurrentSolution).PinValues.TryGetValue(key, out var value) ? value : null;
+            }
+            PumpUntil(() => moved[0].Equals(PinValue(0)) && moved[1].Equals(PinValue(1)));
+            Assert.Equal(moved[0], PinValue(0));
+            Assert.Equal(moved[1], PinValue(1));
+            foreach (var node in nodes)
+                node.Dispose_();
         }
     }
 }

@@ -24,18 +24,23 @@ namespace VL.OpenCV
         }
 
         /// <summary>
-        /// Hands the image's pixels to the host as an image of the pixel format, which must fit the Mat's layout (channels in
-        /// the format's order). Without
-        /// ownership the pixels are copied, so the image stays valid when the input is disposed or drawn on.
+        /// Hands the image's pixels to the host as an image of the pixel format, in the format's channel order; a
+        /// three-channel image given a four-channel format gets its alpha channel. Without ownership the pixels are copied,
+        /// so the image stays valid when the input is disposed or drawn on. No image in, no image out.
         /// </summary>
         public static IImage ToImage(CvImage input, PixelFormat format, bool takeOwnership)
         {
+            if (input is null)
+                return null;
             var mat = takeOwnership ? input.Mat : input.Mat.Clone();
+            var threeChannels = mat.Channels() == 3;
             // OpenCV's channel order is BGR: a format in RGB order gets its channels swapped.
             if (format == PixelFormat.R8G8B8)
                 Cv2.CvtColor(mat, mat, ColorConversionCodes.BGR2RGB);
             else if (format == PixelFormat.R8G8B8A8 || format == PixelFormat.R8G8B8X8)
-                Cv2.CvtColor(mat, mat, ColorConversionCodes.BGRA2RGBA);
+                Cv2.CvtColor(mat, mat, threeChannels ? ColorConversionCodes.BGR2RGBA : ColorConversionCodes.BGRA2RGBA);
+            else if (threeChannels && (format == PixelFormat.B8G8R8A8 || format == PixelFormat.B8G8R8X8))
+                Cv2.CvtColor(mat, mat, ColorConversionCodes.BGR2BGRA);
             return new MatImage(mat, format);
         }
 
