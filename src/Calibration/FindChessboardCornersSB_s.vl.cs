@@ -78,12 +78,11 @@ namespace _VL_OpenCV_.OpenCV.Calibration
             out bool Found_Out)
         {
             var context = __GetContext__();
-            // Height and Rows are read before the IsAssigned check, so the image is dereferenced
-            // before the code confirms it is assigned.
-            int height = Image_In.Height;
+            // Height and Rows are taken only from an assigned image; no image counts as 0.
+            int height = Image_In?.Height ?? 0;
             var minHeight = 1;
             Primitive.Integer32._Operations_.OperatorGreater(height, minHeight, out var hasHeight);
-            int rows = Image_In.Rows;
+            int rows = Image_In?.Rows ?? 0;
             var minRows = 1;
             Primitive.Integer32._Operations_.OperatorGreater(rows, minRows, out var hasRows);
             Primitive.Object._Operations_.IsAssigned(Image_In, out var isAssigned, out _);

@@ -66,8 +66,9 @@ namespace _VL_OpenCV_.OpenCV.Detection {
             var classifierCacheArgs = System.ValueTuple.Create(Classifier_File_In);
             var classifierCacheValue = classifierCacheManager.Outputs;
             // The modification counter is always zero here, so only a change of the chosen file
-            // triggers the path lookup below.
-            bool classifierFileChanged = ((classifierCacheModification != 0) || classifierCacheManager.InputsChanged(classifierCacheArgs));
+            // triggers the path lookup below. The file is compared only while enabled, so a file
+            // chosen while disabled counts as changed on the first enabled frame.
+            bool classifierFileChanged = Enabled_In && ((classifierCacheModification != 0) || classifierCacheManager.InputsChanged(classifierCacheArgs));
             if (classifierFileChanged) {
                 if (classifierCacheDispose) {
                     classifierCacheManager.DisposeOutputs();
@@ -98,9 +99,8 @@ namespace _VL_OpenCV_.OpenCV.Detection {
             // that file exists on disk; a missing file keeps the previously loaded classifier,
             // which may be null on first use.
             _CoreLibBasics_.Primitive.Boolean._Operations_.AND(classifierFileChanged, classifierPathExists, out loadClassifier);
-            // Loading is also skipped while disabled, so a file chosen while disabled is not
-            // loaded until it changes again after enabling, because the file-changed flag is true
-            // only on the frame of the change.
+            // Loading is also skipped while disabled; the file is then loaded on the first
+            // enabled frame.
             _CoreLibBasics_.Primitive.Boolean._Operations_.AND(loadClassifier, Enabled_In, out loadClassifier);
             OpenCvSharp.CascadeClassifier newClassifier;
             if (loadClassifier) {

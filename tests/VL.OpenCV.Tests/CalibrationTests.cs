@@ -84,6 +84,16 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void FindChessboardCornersSBWithNoImageFindsNothing()
+        {
+            var node = FindChessboardCornersSB_GWfIq1l78MQNQhcZZceipL.Create(Host.Context());
+            node.Update(null, new Int2(6, 4), ChessboardFlags.Accuracy, true, out var corners, out var found);
+            Assert.False(found);
+            Assert.Empty(corners);
+            node.Dispose();
+        }
+
+        [Fact]
         public void FindChessboardCornersDoesNotFindABoardOfAnotherSize()
         {
             var node = FindChessboardCorners_Gb1t9SKXO4YNILwhYTTZs9.Create(Host.Context());

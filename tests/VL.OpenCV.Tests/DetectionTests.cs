@@ -177,6 +177,19 @@ namespace VL.OpenCV.Tests
         }
 
         [Fact]
+        public void ObjectDetectorPlacedDisabledLoadsItsCascadeOnceEnabled()
+        {
+            var node = ObjectDetector_I6pyZ6KNonAQARk0woQ4xs.Create(Host.Context());
+            var face = Face();
+            var file = new HAARCascadeFile("haarcascade_frontalface_default.xml");
+            node.Update(face, file, 1, 3, HaarDetectionTypes.DoCannyPruning, false, out var disabled);
+            Assert.Empty(disabled);
+            node.Update(face, file, 1, 3, HaarDetectionTypes.DoCannyPruning, true, out var enabled);
+            Assert.Single(enabled);
+            node.Dispose_();
+        }
+
+        [Fact]
         public void ObjectDetectorWithoutACascadeFileDetectsNothing()
         {
             var node = ObjectDetector_I6pyZ6KNonAQARk0woQ4xs.Create(Host.Context());
