@@ -201,7 +201,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                     {
                         // Zeroes the fresh clone so the accumulation below starts from black
                         // rather than from whatever the new buffer holds.
-                        srcMat.SetTo(new Scalar(0d), srcMat);
+                        srcMat.SetTo(new Scalar(0d));
                         background = (srcMat);
                     }
                     else

@@ -52,6 +52,10 @@ namespace VL.OpenCV.Tests
             var input = Host.Image(4, 4, 1, 1, 1);
             node.Update(input, 2, false, out var passed);
             Assert.Same(input, passed);
+
+            var floats = Average_RJ8O2K5BxXpOAMruaDRPSa.Create(Host.Context());
+            floats.Update(new CvImage(new Mat(4, 4, OpenCvSharp.MatType.CV_32FC1, new Scalar(0.5))), 2, true, out var averaged);
+            Assert.Equal(0.25f, averaged.Mat.At<float>(0, 0));
         }
 
         [Fact]
