@@ -140,6 +140,7 @@ namespace _VL_OpenCV_.OpenCV.Filter
                         matcher.Compute(left, right, disparity);
                     }
                 }), ImageL_In, ImageR_In, out CvImage output);
+                matcher.Dispose();
 
                 // In an immutable context the state is copied before the new stage is stored, so a
                 // cached state that other snapshots may still reference is never modified in
