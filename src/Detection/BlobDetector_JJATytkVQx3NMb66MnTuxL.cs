@@ -134,6 +134,7 @@ namespace _VL_OpenCV_.OpenCV.Detection
                     // A null mask makes detection consider the whole image.
                     OpenCvSharp.Mat mask = null;
                     var detectedKeyPoints = ((OpenCvSharp.Feature2D)detector).Detect(inputArray, mask);
+                    detector.Dispose();
                     VL.Lib.Collections.Spread<OpenCvSharp.KeyPoint> keyPoints;
                     _VL_Collections_.Collections.Spread._Operations_.FromSequence<OpenCvSharp.KeyPoint>(detectedKeyPoints, out keyPoints);
 
