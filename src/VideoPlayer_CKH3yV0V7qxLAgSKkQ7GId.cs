@@ -325,16 +325,16 @@ namespace _VL_OpenCV_.OpenCV
                         {
                             state.Reader = reader;
                         }
-                        // The third tuple item tells AsyncLoop that the reader reached its end.
-                        // This becomes loaderFinished and feeds the loop restart on the following
-                        // Update.
+                        // The third tuple item tells AsyncLoop that the reader reached its end,
+                        // so the loop stops and is no longer in progress.
                         return global::System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(state, outputImage, readerFinished);
                     }
-                }, reset, abort, out loader, out var output, out bool loaderFinished);
+                }, reset, abort, out loader, out var output, out bool loaderInProgress);
                 var finishedEdge = __p_N70TO6PfQaHM4dLvv8EWAD;
-                // The toggle edge turns loaderFinished into the value stored in Finished and
-                // reported as Finished_Out. That output is what restart checks on the next call.
-                finishedEdge = finishedEdge.Update(loaderFinished, out _, out bool finished);
+                // The down edge of loaderInProgress (the loop has stopped) is the value stored in
+                // Finished and reported as Finished_Out. That output is what restart checks on the
+                // next call.
+                finishedEdge = finishedEdge.Update(loaderInProgress, out _, out bool finished);
                 frameInfo.Data_(out var frameData);
                 _CoreLibBasics_.Primitive.Tuple__3_Items._Operations_.Tuple_Split<int, float, float>(frameData, out int currentFps, out float currentDuration, out float currentPosition);
                 Output_Out = output;
