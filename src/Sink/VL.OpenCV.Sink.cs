@@ -84,11 +84,11 @@ namespace _VL_OpenCV_.OpenCV.Sink
         public Renderer_Vh8Admc1X7JNlT49Zm1ydu Update(VL.OpenCV.CvImage Input_In, [SerializedDefaultValue("VL.OpenCV Renderer", isDefaultConstructor: false)] string Title_In, [SerializedDefaultValue("AspectRatioScale", isDefaultConstructor: false)] RendererMode Renderer_Mode_In, [SerializedDefaultValue("False", isDefaultConstructor: false)] bool Show_Info_In, [SerializedDefaultValue("True", isDefaultConstructor: false)] bool Show_Cursor_In, [SerializedDefaultValue("True", isDefaultConstructor: false)] bool Enabled_In)
         {
             var nc = this.__GetContext__();
-            var this_Renamed = this.Renderer;
+            var renderer = this.Renderer;
             {
                 // The image is assigned on every call, unlike the settings below, so each new
                 // frame reaches the window.
-                this_Renamed.Image = Input_In;
+                renderer.Image = Input_In;
             }
 
             var __key_NJzhpofEhRYL06srUTDEsk_index = (int)0;
@@ -110,24 +110,24 @@ namespace _VL_OpenCV_.OpenCV.Sink
                     cache.DisposeOutputs();
                 }
                 {
-                    this_Renamed.RendererMode = Renderer_Mode_In;
+                    renderer.RendererMode = Renderer_Mode_In;
                 }
 
                 {
-                    this_Renamed.Title = Title_In;
+                    renderer.Title = Title_In;
                 }
 
                 {
-                    this_Renamed.ShowCursor = Show_Cursor_In;
+                    renderer.ShowCursor = Show_Cursor_In;
                 }
 
                 {
-                    this_Renamed.ShowText = Show_Info_In;
+                    renderer.ShowText = Show_Info_In;
                 }
 
                 {
                     // Applied last, after mode, title, cursor and info are in place.
-                    this_Renamed.Enable(Enabled_In);
+                    renderer.Enable(Enabled_In);
                 }
 
                 __outputs_NJzhpofEhRYL06srUTDEsk = ValueTuple.Create();
@@ -148,19 +148,19 @@ namespace _VL_OpenCV_.OpenCV.Sink
                 }
             }
 
-            var this_Renamed_0000 = this;
+            var result = this;
             // In an immutable context this instance is not changed; a copy carrying the new cache
             // is returned when the cache object changed, otherwise this same instance.
             if (this.__GetContext__().IsImmutable)
             {
                 if (EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<ValueTuple<RendererMode, string, bool, bool, bool>, System.ValueTuple>>.Default.Equals(cache, this.__cache_NJzhpofEhRYL06srUTDEsk))
                 {
-                    this_Renamed_0000 = this;
+                    result = this;
                 }
                 else
                 {
-                    this_Renamed_0000 = new Renderer_Vh8Admc1X7JNlT49Zm1ydu(this);
-                    this_Renamed_0000.__cache_NJzhpofEhRYL06srUTDEsk = cache;
+                    result = new Renderer_Vh8Admc1X7JNlT49Zm1ydu(this);
+                    result.__cache_NJzhpofEhRYL06srUTDEsk = cache;
                 }
             }
             else
@@ -168,7 +168,7 @@ namespace _VL_OpenCV_.OpenCV.Sink
                 this.__cache_NJzhpofEhRYL06srUTDEsk = cache;
             }
 
-            return this_Renamed_0000;
+            return result;
         }
 
         [Smell(SymbolSmell.Managed)]
