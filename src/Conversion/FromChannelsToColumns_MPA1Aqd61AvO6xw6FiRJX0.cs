@@ -160,7 +160,7 @@ namespace _VL_OpenCV_.OpenCV.Conversion
                 var __fori_count = __mat1.Rows;
                 VL.AppServices.CompilerServices.Intrinsics.ImmutableLifetimeManager Loop = __state.Loop ?? new VL.AppServices.CompilerServices.Intrinsics.ImmutableLifetimeManager(default(VL.Lib.Collections.Spread<object>));
                 VL.AppServices.CompilerServices.Intrinsics.ImmutableLifetimeManager.Iterator __loopIteratorState__ = Loop.GetIterator(nodeContext);
-                var __forko1 = VL.Core.Utils.CollectionBuilders.GetBuilder<VL.OpenCV.CvImage>(__state.Output, (int)16);
+                var __forko1 = VL.Core.Utils.CollectionBuilders.GetBuilder<VL.OpenCV.CvImage>(__state.Output, 16);
                 VL.Lib.Collections.Spread<VL.OpenCV.CvImage> Output_Out2;
                 try
                 {
@@ -198,7 +198,7 @@ namespace _VL_OpenCV_.OpenCV.Conversion
                         // The builder is seeded with the previous values so that an unchanged
                         // sequence can commit back to the same spread instance, which keeps the
                         // equality checks below cheap and avoids replacing state.
-                        var __forko2 = VL.Core.Utils.CollectionBuilders.GetBuilder<double>(__mstate1.Values, (int)16);
+                        var __forko2 = VL.Core.Utils.CollectionBuilders.GetBuilder<double>(__mstate1.Values, 16);
                         VL.Lib.Collections.Spread<double> values;
                         try
                         {

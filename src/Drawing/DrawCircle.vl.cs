@@ -22,7 +22,7 @@ namespace _VL_OpenCV_.OpenCV.Drawing
         public static DrawCircle __instanceBeingConstructed__;
 
         [AppCR.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "Ko7VZ1MfxKrL0IpCnyuN7f", Name = "Update")]
-        [ObjCR.ShowCategoryAttribute((bool) true)]
+        [ObjCR.ShowCategoryAttribute(true)]
         [ObjCR.SmellAttribute((VL.Core.SymbolSmell) 8)]
         public DrawCircle Update(VL.OpenCV.CvImage Input_In, Stride.Core.Mathematics.Vector2 Center_In, [AppCR.SerializedDefaultValueAttribute("5", false)] int Radius_In, [AppCR.SerializedDefaultValueAttribute("0, 0.03999996, 1, 1", false)] Stride.Core.Mathematics.Color4 Color_In, [AppCR.SerializedDefaultValueAttribute("2", false)] int Thickness_In, [AppCR.SerializedDefaultValueAttribute("AntiAlias", false)] OpenCvSharp.LineTypes Line_Type_In, [AppCR.SerializedDefaultValueAttribute("True", false)] bool Enabled_In, out VL.OpenCV.CvImage Output_Out)
         {
@@ -190,7 +190,7 @@ namespace _VL_OpenCV_.OpenCV.Drawing
 
         [ObjCR.CreateNewAttribute]
         [AppCR.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "C0SKDykKqRLOzznEEZZiZ8", Name = "Create")]
-        [ObjCR.ShowCategoryAttribute((bool) true)]
+        [ObjCR.ShowCategoryAttribute(true)]
         [ObjCR.SmellAttribute((VL.Core.SymbolSmell) 8)]
         public static DrawCircle Create(VL.Core.NodeContext Node_Context)
         {
@@ -207,7 +207,7 @@ namespace _VL_OpenCV_.OpenCV.Drawing
 
         [ObjCR.CreateDefaultAttribute]
         [AppCR.ElementAttribute(Name = "CreateDefault")]
-        [ObjCR.ShowCategoryAttribute((bool) true)]
+        [ObjCR.ShowCategoryAttribute(true)]
         [ObjCR.SmellAttribute((VL.Core.SymbolSmell) 8)]
         public static DrawCircle CreateDefault()
         {

@@ -114,11 +114,11 @@ namespace _VL_OpenCV_.OpenCV.Drawing
                      clone = clone.Update(mat, out var clonedMat);
                     _VL_OpenCV_.OpenCV.Conversion._Operations_.ToPoint(_block__In.Position_In, out var point);
                     _VL_OpenCV_.OpenCV.Conversion._Operations_.ToScalar(_block__In.Color_In, out var scalar);
-                    const int minThickness = (int) (0);
+                    const int minThickness = 0;
                     // Negative thickness is clamped to 0, so the text is always drawn as strokes.
                     // For example, -3 becomes 0 and 2 stays 2.
                     _CoreLibBasics_.Math.Ranges.Generic._Operations_.Max<int, __AdaptiveImplementations__AwLbD6sm3YSNSEVWaY0WST>( _block__In.Thickness_In, minThickness, out var thickness);
-                    const bool bottomLeftOrigin = (bool) (false);
+                    const bool bottomLeftOrigin = false;
                     // The text is drawn on the clone, so the caller's image stays unchanged. With
                     // bottomLeftOrigin false the point is the bottom-left corner of the text
                     // baseline in normal top-down image coordinates.

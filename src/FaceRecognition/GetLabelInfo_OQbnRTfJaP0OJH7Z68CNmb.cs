@@ -34,8 +34,8 @@ public sealed class GetLabelInfo_OQbnRTfJaP0OJH7Z68CNmb : VL.Core.PatchedObject<
             if (__if_Local_IWPKMQFjPmOOx1hatbBROt == null) {
                 __if_Local_IWPKMQFjPmOOx1hatbBROt = new global::_VL_OpenCV_.OpenCV.FaceRecognition.GetLabelInfo_OQbnRTfJaP0OJH7Z68CNmb.__D8HUppnRQcxO0iABP6xAmI();
             }
-            int cacheIndex_MXlakteF71tL8jXgJkTBthu = (int)(0);
-            bool wasCreated_bGzugumXt64MOgm2RySNuhd = (bool)(false);
+            int cacheIndex_MXlakteF71tL8jXgJkTBthu = 0;
+            bool wasCreated_bGzugumXt64MOgm2RySNuhd = false;
             global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<int>, global::System.ValueTuple<global::System.String>> __cache_IQIpGSi9RU3QYFSAWn4zhX = __if_Local_IWPKMQFjPmOOx1hatbBROt.__cache_IQIpGSi9RU3QYFSAWn4zhX;
             if (__cache_IQIpGSi9RU3QYFSAWn4zhX == null) {
                 // A fresh cache starts with empty text as its output, so the first read before any

@@ -227,7 +227,7 @@ namespace _VL_OpenCV_.OpenCV.FaceRecognition
 		{
 			var __result2__ = __slot_B4qAku8fN56L9dfL8z4eaL;
 			var __result0__ = __result2__;
-			var __result1__ = ((double)(0));
+			var __result1__ = 0d;
 			if (Predict_In)
 			{
 				// FaceRecognizer_In and Predict_Image_In are used without a null check, so both
@@ -244,7 +244,7 @@ namespace _VL_OpenCV_.OpenCV.FaceRecognition
 			// When Predict is off, the label falls back to the slot value and the confidence is
 			// forced to 0, so a stale prediction is never carried over.
 			Label_Out = __result0__;
-			__result1__ = ((double)(0));
+			__result1__ = 0d;
 			_CoreLibBasics_.Primitive.Float64._Operations_.ToFloat32(__result1__, out var __result6__);
 			Confidence_Out = __result6__;
 			return this;

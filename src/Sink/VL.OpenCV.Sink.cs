@@ -91,7 +91,7 @@ namespace _VL_OpenCV_.OpenCV.Sink
                 renderer.Image = Input_In;
             }
 
-            var __key_NJzhpofEhRYL06srUTDEsk_index = (int)0;
+            var __key_NJzhpofEhRYL06srUTDEsk_index = 0;
             var __cache_NJzhpofEhRYL06srUTDEsk_dirty = false;
             var __key_NJzhpofEhRYL06srUTDEsk = (Renderer_Mode_In: Renderer_Mode_In, Title_In: Title_In, Show_Cursor_In: Show_Cursor_In, Show_Info_In: Show_Info_In, Enabled_In: Enabled_In);
             var cache = __cache_NJzhpofEhRYL06srUTDEsk;
