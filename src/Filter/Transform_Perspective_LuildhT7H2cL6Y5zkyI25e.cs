@@ -74,157 +74,157 @@ namespace _VL_OpenCV_.OpenCV.Filter
         public Transform_Perspective_LuildhT7H2cL6Y5zkyI25e Update(CvImage Input_In, Matrix Transform_In, [SerializedDefaultValue("Cubic", false)] InterpolationFlags Flags_In, BorderTypes Border_Mode_In, [SerializedDefaultValue("True", false)] bool Apply_In, out CvImage Output_Out)
         {
             var Node_Context = __GetContext__();
-            var @do = default(bool);
-            var fx = default(bool);
+            var inputIsDamon = default(bool);
+            var inputIsValid = default(bool);
             // Only the second result of IsDamon gates the warp; the first is not used here.
-            _VL_OpenCV_.OpenCV.Utils._Operations_.IsDamon(Input_In, out @do, out fx);
-            Matrix fy = default;
-            _CoreLibBasics_._3D.Matrix._Operations_.Identity(out fy);
-            var fz = default(bool);
+            _VL_OpenCV_.OpenCV.Utils._Operations_.IsDamon(Input_In, out inputIsDamon, out inputIsValid);
+            Matrix identityMatrix = default;
+            _CoreLibBasics_._3D.Matrix._Operations_.Identity(out identityMatrix);
+            var isIdentity = default(bool);
             // Exact matrix equality is used, so a matrix that only approximates identity through
             // rounding still goes through the warp.
-            _CoreLibBasics_._3D.Matrix._Operations_.OperatorEquals(fy, Transform_In, out fz);
-            var ga = default(bool);
-            _CoreLibBasics_.Primitive.Boolean._Operations_.NOT(fz, out ga);
-            var gb = default(bool);
-            _CoreLibBasics_.Primitive.Boolean._Operations_.AND(Apply_In, ga, out gb);
+            _CoreLibBasics_._3D.Matrix._Operations_.OperatorEquals(identityMatrix, Transform_In, out isIdentity);
+            var isNotIdentity = default(bool);
+            _CoreLibBasics_.Primitive.Boolean._Operations_.NOT(isIdentity, out isNotIdentity);
+            var applyWarp = default(bool);
+            _CoreLibBasics_.Primitive.Boolean._Operations_.AND(Apply_In, isNotIdentity, out applyWarp);
             // The warp runs only when Apply is on, the matrix differs from identity and the input
             // check passed; otherwise the input image is passed through as the output.
-            _CoreLibBasics_.Primitive.Boolean._Operations_.AND(gb, fx, out gb);
-            var gc = default(CvImage);
-            var gd = CompilationHelper.Restore<CacheState>(ComponentState,Node_Context);
-            Transform_Perspective_LuildhT7H2cL6Y5zkyI25e ge;
-            if (gb)
+            _CoreLibBasics_.Primitive.Boolean._Operations_.AND(applyWarp, inputIsValid, out applyWarp);
+            var outputImage = default(CvImage);
+            var cacheState = CompilationHelper.Restore<CacheState>(ComponentState,Node_Context);
+            Transform_Perspective_LuildhT7H2cL6Y5zkyI25e result;
+            if (applyWarp)
             {
-                if (gd == null) {
-                   gd = new CacheState();
+                if (cacheState == null) {
+                   cacheState = new CacheState();
                 }
-                var gn = default(int);
-                var gf = false;
-                var gg = gd.cache;
-                if (gg==null)
+                var forceUpdate = default(int);
+                var disposeCachedOutputs = false;
+                var cache = cacheState.cache;
+                if (cache==null)
                 {
                     // A fresh cache starts with a default image as its output, which is what a
                     // first-frame hit would return before any warp has run.
-                    gg = new CacheManager<(bool, Matrix, InterpolationFlags, BorderTypes, CvImage), ValueTuple<CvImage>> (ValueTuple.Create(_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
+                    cache = new CacheManager<(bool, Matrix, InterpolationFlags, BorderTypes, CvImage), ValueTuple<CvImage>> (ValueTuple.Create(_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
                 }
                 // The cache key holds all five inputs, so a change in any of them, including a
                 // different image instance, causes a recompute.
-                var gh = (Apply_In, Transform_In, Flags_In, Border_Mode_In, Input_In);
+                var cacheInputs = (Apply_In, Transform_In, Flags_In, Border_Mode_In, Input_In);
                 // On a cache hit these stored outputs are returned unchanged, so an unchanged
                 // input set gives back the same image object as the previous frame.
-                var gi = gg.Outputs;
-                // The gn and gf flags are fixed at 0 and false here, so recomputation depends on
+                var cachedOutputs = cache.Outputs;
+                // The forceUpdate and disposeCachedOutputs flags are fixed at 0 and false here, so recomputation depends on
                 // InputsChanged alone, and the earlier outputs are not disposed before the new
                 // ones replace them.
-                if ((gn != 0) || (gg.InputsChanged(gh)))
+                if ((forceUpdate != 0) || (cache.InputsChanged(cacheInputs)))
                 {
-                    if (gf)
+                    if (disposeCachedOutputs)
                     {
-                        gg.DisposeOutputs();
+                        cache.DisposeOutputs();
                     }
-                    var gj = CompilationHelper.Restore<FilterState>((object)gg.State,Node_Context);
-                    if (gj == null) {
-                       gj = new FilterState();
-                       var gm = gj.filterInstance;
-                       gm = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(Node_Context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "Fq1fowoa4deDuTRnGZYt0D"));
-                       gj.filterInstance = gm;
+                    var filterState = CompilationHelper.Restore<FilterState>((object)cache.State,Node_Context);
+                    if (filterState == null) {
+                       filterState = new FilterState();
+                       var newFilter = filterState.filterInstance;
+                       newFilter = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(Node_Context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "Fq1fowoa4deDuTRnGZYt0D"));
+                       filterState.filterInstance = newFilter;
                     }
                     Mat WarpedMatrix;
                     // The 4x4 transform is reduced to the 3x3 homography that WarpPerspective
                     // expects; this happens on every recompute, before the filter runs.
                     Transform_Perspective._Operations_.TransformTo3x3Mat(Transform_In, out WarpedMatrix);
-                    var gk = gj.filterInstance;
+                    var filter = filterState.filterInstance;
                     // The app host is captured here because the delegate may run later or on
                     // another thread, and WarpPerspective then needs a current host to be set.
-                    var __fallback___20 = AppHost.Current;
+                    var appHost = AppHost.Current;
                     // An empty Size asks OpenCV to size the output like the source, so the warp
                     // never resizes the image and only moves pixels inside the same frame.
-                    gk = gk.Update(Apply_In, (Arg_1_In_22, Arg_2_In_23) => { using (__fallback___20.MakeCurrentIfNone()) { Cv2.WarpPerspective((InputArray)Arg_1_In_22, (OutputArray)Arg_2_In_23, (InputArray)(WarpedMatrix), new Size(), Flags_In, Border_Mode_In); } }, Input_In, out var gl);
+                    filter = filter.Update(Apply_In, (source, destination) => { using (appHost.MakeCurrentIfNone()) { Cv2.WarpPerspective((InputArray)source, (OutputArray)destination, (InputArray)(WarpedMatrix), new Size(), Flags_In, Border_Mode_In); } }, Input_In, out var warpedImage);
                     // In an immutable context the state objects are copied, never mutated, so
                     // earlier snapshots keep their own filter and cache.
                     if (Node_Context.IsImmutable)
                     {
-                        var gp = default(FilterState);
+                        var updatedFilterState = default(FilterState);
                         // A new FilterState is made only when the filter instance actually
                         // changed; otherwise the old state is reused to avoid allocations.
-                        if (EqualityComparer<Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(gk, gj.filterInstance))
+                        if (EqualityComparer<Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(filter, filterState.filterInstance))
                         {
-                           gp = gj;
+                           updatedFilterState = filterState;
                         }
                         else
                         {
-                           gp = new FilterState(gj);
-                           gp.filterInstance = gk;
+                           updatedFilterState = new FilterState(filterState);
+                           updatedFilterState.filterInstance = filter;
                         }
-                        gj = gp;
+                        filterState = updatedFilterState;
                     }
                     else
                     {
-                        gj.filterInstance = gk;
+                        filterState.filterInstance = filter;
                     }
-                    gi = ValueTuple.Create(gl);
+                    cachedOutputs = ValueTuple.Create(warpedImage);
                     // The new filter state is saved with the cache so the same filter instance is
                     // restored when the next change occurs.
-                    gg = gg.Update(gh, Node_Context.IsImmutable, gf, gj, gi);
+                    cache = cache.Update(cacheInputs, Node_Context.IsImmutable, disposeCachedOutputs, filterState, cachedOutputs);
                 }
                 else
                 {
                     // Even on a hit the cache is told about the inputs, while its stored state and
                     // outputs stay as they were.
-                    gg.Update(gh, Node_Context.IsImmutable, gf);
+                    cache.Update(cacheInputs, Node_Context.IsImmutable, disposeCachedOutputs);
                 }
-                gc = gi.Item1;
+                outputImage = cachedOutputs.Item1;
                 if (Node_Context.IsImmutable)
                 {
-                    var gq = default(CacheState);
+                    var updatedCacheState = default(CacheState);
                     // As with the filter state, CacheState is copied only when the cache manager
                     // instance changed.
-                    if (EqualityComparer<CacheManager<(bool, Matrix, InterpolationFlags, BorderTypes, CvImage), ValueTuple<CvImage>>>.Default.Equals(gg, gd.cache))
+                    if (EqualityComparer<CacheManager<(bool, Matrix, InterpolationFlags, BorderTypes, CvImage), ValueTuple<CvImage>>>.Default.Equals(cache, cacheState.cache))
                     {
-                       gq = gd;
+                       updatedCacheState = cacheState;
                     }
                     else
                     {
-                       gq = new CacheState(gd);
-                       gq.cache = gg;
+                       updatedCacheState = new CacheState(cacheState);
+                       updatedCacheState.cache = cache;
                     }
-                    gd = gq;
+                    cacheState = updatedCacheState;
                 }
                 else
                 {
-                    gd.cache = gg;
+                    cacheState.cache = cache;
                 }
             }
             else
             {
                 // Bypass keeps the cache state as it was, so toggling Apply back on can still hit
                 // the previously cached result.
-                gc = Input_In;
+                outputImage = Input_In;
             }
-            Output_Out = gc;
-            ge = this;
+            Output_Out = outputImage;
+            result = this;
             // A new node instance is returned only when the component state changed; callers must
             // use the returned instance rather than this one.
             if (Node_Context.IsImmutable)
             {
-                var gr = default(Transform_Perspective_LuildhT7H2cL6Y5zkyI25e);
-                if (EqualityComparer<object>.Default.Equals(gd, ComponentState))
+                var updatedInstance = default(Transform_Perspective_LuildhT7H2cL6Y5zkyI25e);
+                if (EqualityComparer<object>.Default.Equals(cacheState, ComponentState))
                 {
-                   gr = ge;
+                   updatedInstance = result;
                 }
                 else
                 {
-                   gr = new Transform_Perspective_LuildhT7H2cL6Y5zkyI25e(this);
-                   gr.ComponentState = gd;
+                   updatedInstance = new Transform_Perspective_LuildhT7H2cL6Y5zkyI25e(this);
+                   updatedInstance.ComponentState = cacheState;
                 }
-                ge = gr;
+                result = updatedInstance;
             }
             else
             {
-                ComponentState = gd;
+                ComponentState = cacheState;
             }
-            return ge;
+            return result;
         }
         
         [SmellAttribute(SymbolSmell.Internal)]
@@ -290,17 +290,17 @@ namespace _VL_OpenCV_.OpenCV.Filter
             var @this = this;
             if (__GetContext__().IsImmutable)
             {
-                var by = default(Transform_Perspective_LuildhT7H2cL6Y5zkyI25e);
+                var updatedInstance = default(Transform_Perspective_LuildhT7H2cL6Y5zkyI25e);
                 if (EqualityComparer<object>.Default.Equals(ComponentState, this.ComponentState))
                 {
-                   by = @this;
+                   updatedInstance = @this;
                 }
                 else
                 {
-                   by = new Transform_Perspective_LuildhT7H2cL6Y5zkyI25e(this);
-                   by.ComponentState = ComponentState;
+                   updatedInstance = new Transform_Perspective_LuildhT7H2cL6Y5zkyI25e(this);
+                   updatedInstance.ComponentState = ComponentState;
                 }
-                @this = by;
+                @this = updatedInstance;
             }
             else
             {
