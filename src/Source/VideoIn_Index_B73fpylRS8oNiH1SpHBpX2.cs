@@ -153,170 +153,170 @@ namespace _VL_OpenCV_.OpenCV.Source {
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId="AwLbD6sm3YSNSEVWaY0WST", PersistentId="JYty1UUazVwLOKqEudPOFb", Name=@"Update")]
         public VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 Update(int Video_Input_Device_Index_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"640", false)] int Width_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"480", false)] int Height_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"30", false)] int FPS_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"MJPG", false)] string FourCC_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"True", false)] bool Enabled_In, out VL.OpenCV.CvImage Image_Out, out string Supported_Formats_Out) {
-            VL.Core.AppHost __fallback___15;
-            VL.Core.NodeContext nc_10 = this.__GetContext__();
+            VL.Core.AppHost appHost;
+            VL.Core.NodeContext nodeContext = this.__GetContext__();
             // A FourCC is accepted only if its length equals this slot value, 4. "MJPG" has length
             // 4 and replaces the stored code; "MJP" or "MJPEG" keep the previously accepted code
             // instead.
-            int by = __slot_CWVmUp6TNRSPPyePGGHVPi;
-            string @do = this.FourCC;
-            int fx;
-            global::_CoreLibBasics_.Primitive.String._Operations_.Length(FourCC_In, out fx);
-            bool fy;
-            global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorEquals(fx, by, out fy);
-            string fz;
+            int expectedFourCCLength = __slot_CWVmUp6TNRSPPyePGGHVPi;
+            string storedFourCC = this.FourCC;
+            int inputFourCCLength;
+            global::_CoreLibBasics_.Primitive.String._Operations_.Length(FourCC_In, out inputFourCCLength);
+            bool hasExpectedLength;
+            global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorEquals(inputFourCCLength, expectedFourCCLength, out hasExpectedLength);
+            string acceptedFourCC;
             // While no valid code has ever arrived, the stored FourCC is the empty string from
             // creation, so the capture manager then receives "" and leaves the codec unset.
-            if (fy) {
-                fz = FourCC_In;
+            if (hasExpectedLength) {
+                acceptedFourCC = FourCC_In;
             }
             else {
-                fz = @do;
+                acceptedFourCC = storedFourCC;
             }
             // This captured copy is what the loop's step delegate reads, rather than the field, so
             // the delegate sees the code chosen in this call.
-            string __auto_6 = fz;
-            System.IObservable<VL.OpenCV.CvImage> ga;
+            string capturedFourCC = acceptedFourCC;
+            System.IObservable<VL.OpenCV.CvImage> frames;
             // The loop holder is stored as a plain object and restored each call; it stays null
             // until the node is first enabled.
-            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0 gb = VL.AppServices.CompilationHelper.Restore<VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0>(this.__if_TfVO1GGAyCcMcPxCs0b55m, nc_10);
+            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0 loopHolder = VL.AppServices.CompilationHelper.Restore<VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0>(this.__if_TfVO1GGAyCcMcPxCs0b55m, nodeContext);
             // When disabled, the loop holder is neither created nor disposed. It is written back
             // unchanged below, so re-enabling reuses the same loop.
             if (Enabled_In) {
-                bool gg;
-                bool gh;
-                global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> gi;
+                bool startLoop;
+                bool stopLoop;
+                global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> loop;
                 // The AsyncLoop is created lazily, only on the first enabled call, so a node that
                 // starts disabled never opens a loop.
                 // The loop is started when it is made (it never started with constant false).
-                gg = gb == null;
-                if (gg) {
-                    gb = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0();
-                    global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> gk = gb.__p_L0gQ3zMqeMbNygz1dBUWv6;
-                    global::_VL_Reactive_.Reactive.AsyncLoop._Operations_.Create_H<object, VL.OpenCV.CvImage>(nc_10.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "L0qM9iGolUgIzuh1yAWBs6"), out gk);
-                    gb.__p_L0gQ3zMqeMbNygz1dBUWv6 = gk;
+                startLoop = loopHolder == null;
+                if (startLoop) {
+                    loopHolder = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0();
+                    global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> newLoop = loopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6;
+                    global::_VL_Reactive_.Reactive.AsyncLoop._Operations_.Create_H<object, VL.OpenCV.CvImage>(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "L0qM9iGolUgIzuh1yAWBs6"), out newLoop);
+                    loopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6 = newLoop;
                 }
-                gi = gb.__p_L0gQ3zMqeMbNygz1dBUWv6;
-                gh = false;
-                __fallback___15 = VL.Core.AppHost.Current;
+                loop = loopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6;
+                stopLoop = false;
+                appHost = VL.Core.AppHost.Current;
                 // The loop runs its init and step delegates off the calling thread, so the app
                 // host captured here is made current inside each delegate when that thread has
                 // none; without it, node code in the loop would run without a host.
-                global::_VL_Reactive_.Reactive.AsyncLoop._Operations_.Update_H<object, VL.OpenCV.CvImage>(gi, new System.Func<object>(() => {
+                global::_VL_Reactive_.Reactive.AsyncLoop._Operations_.Update_H<object, VL.OpenCV.CvImage>(loop, new System.Func<object>(() => {
                     // The init delegate builds the per-loop state, a fresh VideoCaptureManager
                     // under its own sub-context, so the capture device is owned by the loop and
                     // not by this node.
-                    using (global::VL.Core.AppHost.Frame frame_15_15 = __fallback___15.MakeCurrentIfNone()) {
-                        VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV gl = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV();
-                        VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub gm = gl.__p_Nz8057MrUG4P14241Oa1A7;
-                        gm = VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub.Create(nc_10.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "Nz6080DoKO6C99165Ib3E2"));
-                        gl.__p_Nz8057MrUG4P14241Oa1A7 = gm;
-                        return gl;
+                    using (global::VL.Core.AppHost.Frame hostFrame = appHost.MakeCurrentIfNone()) {
+                        VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV loopState = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV();
+                        VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub captureManager = loopState.__p_Nz8057MrUG4P14241Oa1A7;
+                        captureManager = VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub.Create(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "Nz6080DoKO6C99165Ib3E2"));
+                        loopState.__p_Nz8057MrUG4P14241Oa1A7 = captureManager;
+                        return loopState;
                     }
                 }
-                ), new System.Func<object, System.Threading.CancellationToken, System.Tuple<object, VL.OpenCV.CvImage, bool>>((object @__5, System.Threading.CancellationToken @__6) => {
+                ), new System.Func<object, System.Threading.CancellationToken, System.Tuple<object, VL.OpenCV.CvImage, bool>>((object stateObject, System.Threading.CancellationToken cancellationToken) => {
                     // The step delegate runs once per loop iteration and gets the state returned
                     // by the init delegate or the previous step. It closes over this call's
                     // inputs, so changes to the device index, size, FPS or FourCC reach the
                     // capture manager through the delegates handed in on each Update.
-                    using (global::VL.Core.AppHost.Frame frame_15_16 = __fallback___15.MakeCurrentIfNone()) {
-                        VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV gn = VL.AppServices.CompilationHelper.Restore<VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV>(@__5, nc_10);
-                        VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub go = gn.__p_Nz8057MrUG4P14241Oa1A7;
-                        go = go.Update(Video_Input_Device_Index_In, Width_In, Height_In, FPS_In, __auto_6, out VL.OpenCV.CvImage gp);
+                    using (global::VL.Core.AppHost.Frame hostFrame = appHost.MakeCurrentIfNone()) {
+                        VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV loopState = VL.AppServices.CompilationHelper.Restore<VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV>(stateObject, nodeContext);
+                        VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub captureManager = loopState.__p_Nz8057MrUG4P14241Oa1A7;
+                        captureManager = captureManager.Update(Video_Input_Device_Index_In, Width_In, Height_In, FPS_In, capturedFourCC, out VL.OpenCV.CvImage frame);
                         // In an immutable context the state holder is copied before being written,
                         // unless the manager came back as the same instance, so a state object
                         // seen by earlier readers is never changed.
                         if (this.__GetContext__().IsImmutable) {
-                            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV gq;
-                            gq = ((System.Collections.Generic.EqualityComparer<VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub>.Default.Equals(go, gn.__p_Nz8057MrUG4P14241Oa1A7)) ? (gn) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV(gn)));
-                            gq.__p_Nz8057MrUG4P14241Oa1A7 = go;
-                            gn = gq;
+                            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV updatedLoopState;
+                            updatedLoopState = ((System.Collections.Generic.EqualityComparer<VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub>.Default.Equals(captureManager, loopState.__p_Nz8057MrUG4P14241Oa1A7)) ? (loopState) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__B44TbZXVvCiOpYQIVq51UV(loopState)));
+                            updatedLoopState.__p_Nz8057MrUG4P14241Oa1A7 = captureManager;
+                            loopState = updatedLoopState;
                         }
                         else {
-                            gn.__p_Nz8057MrUG4P14241Oa1A7 = go;
+                            loopState.__p_Nz8057MrUG4P14241Oa1A7 = captureManager;
                         }
                         // The third tuple item is always false here, the same constant on every
                         // iteration.
-                        return System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(gn, gp, false);
+                        return System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(loopState, frame, false);
                     }
                 }
-                ), gg, gh, out gi, out System.IObservable<VL.OpenCV.CvImage> @__2, out bool @__4);
-                ga = @__2;
+                ), startLoop, stopLoop, out loop, out System.IObservable<VL.OpenCV.CvImage> loopFrames, out bool loopInProgress);
+                frames = loopFrames;
                 // Same copy-on-write rule as in the step delegate: the holder is copied only if
                 // the loop instance changed.
                 if (this.__GetContext__().IsImmutable) {
-                    VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0 gr;
-                    gr = ((System.Collections.Generic.EqualityComparer<global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage>>.Default.Equals(gi, gb.__p_L0gQ3zMqeMbNygz1dBUWv6)) ? (gb) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0(gb)));
-                    gr.__p_L0gQ3zMqeMbNygz1dBUWv6 = gi;
-                    gb = gr;
+                    VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0 updatedLoopHolder;
+                    updatedLoopHolder = ((System.Collections.Generic.EqualityComparer<global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage>>.Default.Equals(loop, loopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6)) ? (loopHolder) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0(loopHolder)));
+                    updatedLoopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6 = loop;
+                    loopHolder = updatedLoopHolder;
                 }
                 else {
-                    gb.__p_L0gQ3zMqeMbNygz1dBUWv6 = gi;
+                    loopHolder.__p_L0gQ3zMqeMbNygz1dBUWv6 = loop;
                 }
             }
             else {
                 // With the loop off, an empty default observable feeds the hold node in place of
                 // the loop's frames.
-                ga = global::_VL_Reactive_.Reactive.Observable._Operations_.CreateDefault<VL.OpenCV.CvImage>();
+                frames = global::_VL_Reactive_.Reactive.Observable._Operations_.CreateDefault<VL.OpenCV.CvImage>();
             }
-            VL.OpenCV.HoldLatestCopy gs = this.__p_NHmWNjE22g9NLbSAFwcblA;
-            int gt = 0;
-            bool gu = false;
+            VL.OpenCV.HoldLatestCopy holdLatestCopy = this.__p_NHmWNjE22g9NLbSAFwcblA;
+            int holdTimeout = 0;
+            bool resetHold = false;
             // The frame stream from either branch goes through HoldLatestCopy, and its result is
             // the image output.
-            VL.OpenCV.CvImage gv = ((global::VL.Lib.Reactive.HoldLatestCopy<VL.OpenCV.CvImage, VL.OpenCV.CvImage>)(gs)).Update(ga, gt, gu, out int gw, out int gx);
-            gs = gs;
-            _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU gy = this.__p_VwKpEEytXJHLnkULAPkMy6;
+            VL.OpenCV.CvImage latestImage = ((global::VL.Lib.Reactive.HoldLatestCopy<VL.OpenCV.CvImage, VL.OpenCV.CvImage>)(holdLatestCopy)).Update(frames, holdTimeout, resetHold, out int swaps, out int drops);
+            holdLatestCopy = holdLatestCopy;
+            _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU supportedFormatsNode = this.__p_VwKpEEytXJHLnkULAPkMy6;
             // Supported formats are queried by device index on every call, whether or not capture
             // is enabled.
-            gy = gy.Update(Video_Input_Device_Index_In, out string gz);
-            Image_Out = gv;
-            Supported_Formats_Out = gz;
-            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 ha;
+            supportedFormatsNode = supportedFormatsNode.Update(Video_Input_Device_Index_In, out string supportedFormats);
+            Image_Out = latestImage;
+            Supported_Formats_Out = supportedFormats;
+            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 result;
             // In an immutable context a new node is returned if any state field changed, and this
             // instance is left unchanged; in a mutable context the fields are overwritten in place
             // and this is returned.
             if (this.__GetContext__().IsImmutable) {
-                VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 @__1;
-                @__1 = ((((!(fz != this.FourCC) 
-                            && System.Collections.Generic.EqualityComparer<object>.Default.Equals(gb, this.__if_TfVO1GGAyCcMcPxCs0b55m) 
-                            && System.Collections.Generic.EqualityComparer<global::VL.OpenCV.HoldLatestCopy>.Default.Equals(gs, this.__p_NHmWNjE22g9NLbSAFwcblA) 
-                            && System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(gy, this.__p_VwKpEEytXJHLnkULAPkMy6)))) ? (this) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2(this)));
-                @__1.FourCC = fz;
-                @__1.__if_TfVO1GGAyCcMcPxCs0b55m = gb;
-                @__1.__p_NHmWNjE22g9NLbSAFwcblA = gs;
-                @__1.__p_VwKpEEytXJHLnkULAPkMy6 = gy;
-                ha = @__1;
+                VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 updatedInstance;
+                updatedInstance = ((((!(acceptedFourCC != this.FourCC) 
+                            && System.Collections.Generic.EqualityComparer<object>.Default.Equals(loopHolder, this.__if_TfVO1GGAyCcMcPxCs0b55m) 
+                            && System.Collections.Generic.EqualityComparer<global::VL.OpenCV.HoldLatestCopy>.Default.Equals(holdLatestCopy, this.__p_NHmWNjE22g9NLbSAFwcblA) 
+                            && System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(supportedFormatsNode, this.__p_VwKpEEytXJHLnkULAPkMy6)))) ? (this) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2(this)));
+                updatedInstance.FourCC = acceptedFourCC;
+                updatedInstance.__if_TfVO1GGAyCcMcPxCs0b55m = loopHolder;
+                updatedInstance.__p_NHmWNjE22g9NLbSAFwcblA = holdLatestCopy;
+                updatedInstance.__p_VwKpEEytXJHLnkULAPkMy6 = supportedFormatsNode;
+                result = updatedInstance;
             }
             else {
-                this.FourCC = fz;
-                this.__if_TfVO1GGAyCcMcPxCs0b55m = gb;
-                this.__p_NHmWNjE22g9NLbSAFwcblA = gs;
-                this.__p_VwKpEEytXJHLnkULAPkMy6 = gy;
-                ha = this;
+                this.FourCC = acceptedFourCC;
+                this.__if_TfVO1GGAyCcMcPxCs0b55m = loopHolder;
+                this.__p_NHmWNjE22g9NLbSAFwcblA = holdLatestCopy;
+                this.__p_VwKpEEytXJHLnkULAPkMy6 = supportedFormatsNode;
+                result = this;
             }
-            return ha;
+            return result;
         }
         
         [VL.Core.CompilerServices.SmellAttribute((VL.Core.SymbolSmell)12)]
         public VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 __Create__(VL.Core.NodeContext Node_Context) {
-            VL.Core.NodeContext fx = Node_Context;
+            VL.Core.NodeContext nodeContext = Node_Context;
             // Throws rather than overflowing the stack if node creation nests too deeply.
             System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-            global::VL.OpenCV.HoldLatestCopy @as = this.__p_NHmWNjE22g9NLbSAFwcblA;
-            VL.Core.NodeContext fy = fx.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "NHkCBrO13g2UIiCEBbcsbQ");
+            global::VL.OpenCV.HoldLatestCopy holdLatestCopy = this.__p_NHmWNjE22g9NLbSAFwcblA;
+            VL.Core.NodeContext holdContext = nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "NHkCBrO13g2UIiCEBbcsbQ");
             // The hold node starts from a default image, so the image output has a value before
             // any frame is captured.
-            VL.OpenCV.CvImage by = _VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault();
-            _VL_OpenCV_.OpenCV.Utils.HoldLatestCopy._Operations_.Create_H(fy, by, out @as);
-            _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU @do = this.__p_VwKpEEytXJHLnkULAPkMy6;
-            @do = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.Create(fx.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "VwVyKDudOVILaqSFUYfKt3"));
-            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 fz = this;
-            fz.__p_NHmWNjE22g9NLbSAFwcblA = @as;
-            fz.__p_VwKpEEytXJHLnkULAPkMy6 = @do;
+            VL.OpenCV.CvImage initialImage = _VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault();
+            _VL_OpenCV_.OpenCV.Utils.HoldLatestCopy._Operations_.Create_H(holdContext, initialImage, out holdLatestCopy);
+            _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU supportedFormatsNode = this.__p_VwKpEEytXJHLnkULAPkMy6;
+            supportedFormatsNode = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.Create(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "VwVyKDudOVILaqSFUYfKt3"));
+            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 instance = this;
+            instance.__p_NHmWNjE22g9NLbSAFwcblA = holdLatestCopy;
+            instance.__p_VwKpEEytXJHLnkULAPkMy6 = supportedFormatsNode;
             // Starts empty so the first 4-character FourCC input is taken as soon as it arrives.
-            fz.FourCC = "";
-            return fz;
+            instance.FourCC = "";
+            return instance;
         }
         
         [VL.Core.CompilerServices.SmellAttribute((VL.Core.SymbolSmell)12)]
@@ -343,16 +343,16 @@ namespace _VL_OpenCV_.OpenCV.Source {
         /// </summary>
         [VL.Core.CompilerServices.SmellAttribute((VL.Core.SymbolSmell)12)]
         public VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 __CreateDefault__() {
-            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 fx = this;
-            fx.FourCC = "";
-            fx.__p_NHmWNjE22g9NLbSAFwcblA = null;
-            fx.__p_VwKpEEytXJHLnkULAPkMy6 = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.CreateDefault();
-            return fx;
+            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 instance = this;
+            instance.FourCC = "";
+            instance.__p_NHmWNjE22g9NLbSAFwcblA = null;
+            instance.__p_VwKpEEytXJHLnkULAPkMy6 = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.CreateDefault();
+            return instance;
         }
         
         void System.IDisposable.Dispose() {
             // Makes the node's app host current for disposal when the disposing thread has none.
-            using (global::VL.Core.AppHost.Frame frame_15_10 = ((VL.Core.AppHost)(this.__GetAppHost__())).MakeCurrentIfNone()) {
+            using (global::VL.Core.AppHost.Frame hostFrame = ((VL.Core.AppHost)(this.__GetAppHost__())).MakeCurrentIfNone()) {
                 Dispose_();
             }
         }
@@ -368,27 +368,27 @@ namespace _VL_OpenCV_.OpenCV.Source {
         /// Applies the same copy-on-write rule as Update.
         /// </summary>
         internal VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 __WITH__(string FourCC, object __if_TfVO1GGAyCcMcPxCs0b55m, global::VL.OpenCV.HoldLatestCopy __p_NHmWNjE22g9NLbSAFwcblA, _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU __p_VwKpEEytXJHLnkULAPkMy6) {
-            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 ha;
+            VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 result;
             if (this.__GetContext__().IsImmutable) {
-                VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 @__1;
-                @__1 = ((((!(FourCC != this.FourCC) 
+                VideoIn_Index_B73fpylRS8oNiH1SpHBpX2 updatedInstance;
+                updatedInstance = ((((!(FourCC != this.FourCC) 
                             && System.Collections.Generic.EqualityComparer<object>.Default.Equals(__if_TfVO1GGAyCcMcPxCs0b55m, this.__if_TfVO1GGAyCcMcPxCs0b55m) 
                             && System.Collections.Generic.EqualityComparer<global::VL.OpenCV.HoldLatestCopy>.Default.Equals(__p_NHmWNjE22g9NLbSAFwcblA, this.__p_NHmWNjE22g9NLbSAFwcblA) 
                             && System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(__p_VwKpEEytXJHLnkULAPkMy6, this.__p_VwKpEEytXJHLnkULAPkMy6)))) ? (this) : (new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2(this)));
-                @__1.FourCC = FourCC;
-                @__1.__if_TfVO1GGAyCcMcPxCs0b55m = __if_TfVO1GGAyCcMcPxCs0b55m;
-                @__1.__p_NHmWNjE22g9NLbSAFwcblA = __p_NHmWNjE22g9NLbSAFwcblA;
-                @__1.__p_VwKpEEytXJHLnkULAPkMy6 = __p_VwKpEEytXJHLnkULAPkMy6;
-                ha = @__1;
+                updatedInstance.FourCC = FourCC;
+                updatedInstance.__if_TfVO1GGAyCcMcPxCs0b55m = __if_TfVO1GGAyCcMcPxCs0b55m;
+                updatedInstance.__p_NHmWNjE22g9NLbSAFwcblA = __p_NHmWNjE22g9NLbSAFwcblA;
+                updatedInstance.__p_VwKpEEytXJHLnkULAPkMy6 = __p_VwKpEEytXJHLnkULAPkMy6;
+                result = updatedInstance;
             }
             else {
                 this.FourCC = FourCC;
                 this.__if_TfVO1GGAyCcMcPxCs0b55m = __if_TfVO1GGAyCcMcPxCs0b55m;
                 this.__p_NHmWNjE22g9NLbSAFwcblA = __p_NHmWNjE22g9NLbSAFwcblA;
                 this.__p_VwKpEEytXJHLnkULAPkMy6 = __p_VwKpEEytXJHLnkULAPkMy6;
-                ha = this;
+                result = this;
             }
-            return ha;
+            return result;
         }
         
         protected override object __ReadProperty__(string key) {
