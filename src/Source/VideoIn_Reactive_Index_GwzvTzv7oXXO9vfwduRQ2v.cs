@@ -73,46 +73,46 @@ namespace _VL_OpenCV_.OpenCV.Source
             
             // The expected code length is read from a static slot that starts at 4. Changing that
             // static changes the acceptance rule for every instance of this node.
-            var __auto_14 = __slot_EukrBfeQ7hfLiBoQpr5fha;
-            var __auto_15 = FourCC;
+            var expectedFourCCLength = __slot_EukrBfeQ7hfLiBoQpr5fha;
+            var storedFourCC = FourCC;
             // The formats helper is updated on every call, even when the node is disabled, so
             // Supported_Formats_Out keeps reporting the formats of the selected device index.
-            var fx_1 = __p_HtsAoFJHHrOQE2DatJe3tj;
-            string __p_HtsAoFJHHrOQE2DatJe3tj_out_20;
-            fx_1 = fx_1.Update(Video_Input_Device_In, out __p_HtsAoFJHHrOQE2DatJe3tj_out_20);
+            var supportedFormatsNode = __p_HtsAoFJHHrOQE2DatJe3tj;
+            string queriedFormats;
+            supportedFormatsNode = supportedFormatsNode.Update(Video_Input_Device_In, out queriedFormats);
             
-            var __auto_7 = __p_HtsAoFJHHrOQE2DatJe3tj_out_20;
+            var supportedFormats = queriedFormats;
             
             
-            int fx_3;
+            int inputFourCCLength;
             // FourCC_In is accepted only when its length equals the slot value (4). Any other
             // length, such as "" or "MJPEG", falls back to the last accepted code in FourCC. On
             // the first frame that stored code is "", so a bad first input leaves the codec empty
             // until a four-character code arrives.
-            _CoreLibBasics_.Primitive.String._Operations_.Length(FourCC_In, out fx_3);
+            _CoreLibBasics_.Primitive.String._Operations_.Length(FourCC_In, out inputFourCCLength);
             
-            bool fx_4;
+            bool hasExpectedLength;
             // The comparison is on character count only, so any four characters pass this check,
             // whatever they are.
-            _CoreLibBasics_.Primitive.Integer32._Operations_.OperatorEquals(fx_3, __auto_14, out fx_4);
+            _CoreLibBasics_.Primitive.Integer32._Operations_.OperatorEquals(inputFourCCLength, expectedFourCCLength, out hasExpectedLength);
             
-            string fx_0;
-            if (fx_4)
+            string acceptedFourCC;
+            if (hasExpectedLength)
             {
-              fx_0 = FourCC_In;
+              acceptedFourCC = FourCC_In;
             }
             else
             {
-              fx_0 = __auto_15;
+              acceptedFourCC = storedFourCC;
             }
-            // __auto_8 is captured by the loop body lambda below, so the capture manager always
+            // capturedFourCC is captured by the loop body lambda below, so the capture manager always
             // receives the filtered code and never the raw input.
-            var __auto_8 = fx_0;
+            var capturedFourCC = acceptedFourCC;
             
             
-            global::System.IObservable<VL.OpenCV.CvImage> Image_Out_out_21;
-            var i_0 = global::VL.AppServices.CompilationHelper.Restore<__NwB5MlAEyTiNo6uMjk4FDY>(__if_CJpWjO69SmWLErkLiuZUQi, context);
-            VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v __flowcontinuation___3;
+            global::System.IObservable<VL.OpenCV.CvImage> frames;
+            var loopHolder = global::VL.AppServices.CompilationHelper.Restore<__NwB5MlAEyTiNo6uMjk4FDY>(__if_CJpWjO69SmWLErkLiuZUQi, context);
+            VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v result;
             // When enabled, the async loop is created lazily on the first enabled frame and is
             // then kept in __if_CJpWjO69SmWLErkLiuZUQi, so later enabled frames reuse the same
             // loop.
@@ -121,155 +121,155 @@ namespace _VL_OpenCV_.OpenCV.Source
                 // A null restore means either the first enabled frame or a state whose loop holder
                 // was never stored. Only in that case is a new AsyncLoop created.
                 // The loop is started when it is made (it never started with constant false).
-                var __start__ = i_0 == null;
-                if (__start__)
+                var startLoop = loopHolder == null;
+                if (startLoop)
                 {
-                    i_0 = new __NwB5MlAEyTiNo6uMjk4FDY();
-                    VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> __p_KZgxZyr9T8vMlGFM0wvbyu_out_22 = i_0.__p_KZgxZyr9T8vMlGFM0wvbyu;
+                    loopHolder = new __NwB5MlAEyTiNo6uMjk4FDY();
+                    VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> newLoop = loopHolder.__p_KZgxZyr9T8vMlGFM0wvbyu;
                     
-                    _VL_Reactive_.Reactive.AsyncLoop._Operations_.Create_H(context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "KZxdSbz9V3yHrBWU0yrura"), out __p_KZgxZyr9T8vMlGFM0wvbyu_out_22);
+                    _VL_Reactive_.Reactive.AsyncLoop._Operations_.Create_H(context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "KZxdSbz9V3yHrBWU0yrura"), out newLoop);
                     
-                    i_0.__p_KZgxZyr9T8vMlGFM0wvbyu = __p_KZgxZyr9T8vMlGFM0wvbyu_out_22;
+                    loopHolder.__p_KZgxZyr9T8vMlGFM0wvbyu = newLoop;
                     
                 }
-                var __auto_16 = i_0.__p_KZgxZyr9T8vMlGFM0wvbyu;
+                var loop = loopHolder.__p_KZgxZyr9T8vMlGFM0wvbyu;
                 
                 // The current app host is captured here on the calling thread. Both loop callbacks
                 // may run on another thread, and MakeCurrentIfNone installs this host there only
                 // when that thread has none.
-                var __fallback___17 = VL.Core.AppHost.Current;
-                _VL_Reactive_.Reactive.AsyncLoop._Operations_.Update_H(__auto_16, () =>
+                var appHost = VL.Core.AppHost.Current;
+                _VL_Reactive_.Reactive.AsyncLoop._Operations_.Update_H(loop, () =>
                 {
                     // This is the loop's state factory. It builds a fresh capture manager under
                     // its own sub-context, so each (re)start of the loop gets a new manager rather
                     // than sharing one.
-                    using(var __ = __fallback___17.MakeCurrentIfNone())
+                    using(var __ = appHost.MakeCurrentIfNone())
                     {
-                        var fx_5 = new __AwzMwkg61oOOdjBPjgsAcv();
-                        var fx_6 = fx_5.__p_EZx8N4YLZGMLTXhHCr0dgV;
+                        var loopState = new __AwzMwkg61oOOdjBPjgsAcv();
+                        var captureManager = loopState.__p_EZx8N4YLZGMLTXhHCr0dgV;
                         
-                        fx_6 = VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub.Create(context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "EZq3K2QLVRVHMZgUAz4cwX"));
+                        captureManager = VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub.Create(context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "EZq3K2QLVRVHMZgUAz4cwX"));
                         
-                        fx_5.__p_EZx8N4YLZGMLTXhHCr0dgV = fx_6;
+                        loopState.__p_EZx8N4YLZGMLTXhHCr0dgV = captureManager;
                         
-                        return (object)fx_5;
+                        return (object)loopState;
                     }
                     
-                }, (object s_20, global::System.Threading.CancellationToken Input_1_In_21) =>
+                }, (object stateObject, global::System.Threading.CancellationToken cancellationToken) =>
                 {
                     // This is the loop's step function. It is called with the state object
                     // returned by the factory or by the previous step, plus a cancellation token
                     // that this body does not consult.
-                    using(var __ = __fallback___17.MakeCurrentIfNone())
+                    using(var __ = appHost.MakeCurrentIfNone())
                     {
-                        var fx_7 = global::VL.AppServices.CompilationHelper.Restore<__AwzMwkg61oOOdjBPjgsAcv>(s_20, context);
-                        var fx_8 = fx_7.__p_EZx8N4YLZGMLTXhHCr0dgV;
-                        VL.OpenCV.CvImage __p_WbevTx236XHN0gcZuI7sCl_out_22;
+                        var loopState = global::VL.AppServices.CompilationHelper.Restore<__AwzMwkg61oOOdjBPjgsAcv>(stateObject, context);
+                        var captureManager = loopState.__p_EZx8N4YLZGMLTXhHCr0dgV;
+                        VL.OpenCV.CvImage frame;
                         // Device index, size, frame rate and the filtered codec are passed again
                         // on every step. The manager receives current values each iteration rather
                         // than only at creation.
-                        fx_8 = fx_8.Update(Video_Input_Device_In, Width_In, Height_In, FPS_In, __auto_8, out __p_WbevTx236XHN0gcZuI7sCl_out_22);
+                        captureManager = captureManager.Update(Video_Input_Device_In, Width_In, Height_In, FPS_In, capturedFourCC, out frame);
                         
                         // In immutable contexts the holder is copied only when the manager
                         // instance changed, so an unchanged step returns the same state object. In
                         // mutable contexts it is updated in place.
                         if (__GetContext__().IsImmutable)
                         {
-                            VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__AwzMwkg61oOOdjBPjgsAcv fx_9;
-                            if (global::System.Collections.Generic.EqualityComparer<VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub>.Default.Equals(fx_8, fx_7.__p_EZx8N4YLZGMLTXhHCr0dgV))
-                              fx_9 = fx_7;
+                            VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__AwzMwkg61oOOdjBPjgsAcv updatedLoopState;
+                            if (global::System.Collections.Generic.EqualityComparer<VideoCaptureManager_Index_HIys2goUIwqOdGUYdcKIub>.Default.Equals(captureManager, loopState.__p_EZx8N4YLZGMLTXhHCr0dgV))
+                              updatedLoopState = loopState;
                             else
-                              fx_9 = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__AwzMwkg61oOOdjBPjgsAcv(fx_7)
+                              updatedLoopState = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__AwzMwkg61oOOdjBPjgsAcv(loopState)
                                 {
-                                    __p_EZx8N4YLZGMLTXhHCr0dgV = fx_8,
+                                    __p_EZx8N4YLZGMLTXhHCr0dgV = captureManager,
                                 };
                             
-                            fx_7 = fx_9;
+                            loopState = updatedLoopState;
                         }
                         else
                         {
-                            fx_7.__p_EZx8N4YLZGMLTXhHCr0dgV = fx_8;
+                            loopState.__p_EZx8N4YLZGMLTXhHCr0dgV = captureManager;
                         }
                         
                         
                         // The third tuple item is always false here, so this body itself never
                         // asks the loop to stop. The produced image is the second item.
-                        return global::System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(fx_7, __p_WbevTx236XHN0gcZuI7sCl_out_22, false);
+                        return global::System.Tuple.Create<object, VL.OpenCV.CvImage, bool>(loopState, frame, false);
                     }
                     
-                }, __start__, false, out __auto_16, out Image_Out_out_21, out bool __loop_)
+                }, startLoop, false, out loop, out frames, out bool loopInProgress)
                 
                 ;
                 // This uses the same copy-on-change rule for the loop holder. The holder is
                 // replaced only if Update_H handed back a different AsyncLoop instance.
                 if (__GetContext__().IsImmutable)
                 {
-                    VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__NwB5MlAEyTiNo6uMjk4FDY fx_10;
-                    if (global::System.Collections.Generic.EqualityComparer<VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage>>.Default.Equals(__auto_16, i_0.__p_KZgxZyr9T8vMlGFM0wvbyu))
-                      fx_10 = i_0;
+                    VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__NwB5MlAEyTiNo6uMjk4FDY updatedLoopHolder;
+                    if (global::System.Collections.Generic.EqualityComparer<VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage>>.Default.Equals(loop, loopHolder.__p_KZgxZyr9T8vMlGFM0wvbyu))
+                      updatedLoopHolder = loopHolder;
                     else
-                      fx_10 = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__NwB5MlAEyTiNo6uMjk4FDY(i_0)
+                      updatedLoopHolder = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v.__NwB5MlAEyTiNo6uMjk4FDY(loopHolder)
                         {
-                            __p_KZgxZyr9T8vMlGFM0wvbyu = __auto_16,
+                            __p_KZgxZyr9T8vMlGFM0wvbyu = loop,
                         };
                     
-                    i_0 = fx_10;
+                    loopHolder = updatedLoopHolder;
                 }
                 else
                 {
-                    i_0.__p_KZgxZyr9T8vMlGFM0wvbyu = __auto_16;
+                    loopHolder.__p_KZgxZyr9T8vMlGFM0wvbyu = loop;
                 }
             }
             else
             {
                 // When disabled, a default observable is returned instead. The existing loop
-                // holder in i_0 is neither disposed nor cleared here, so it is still present when
+                // holder in loopHolder is neither disposed nor cleared here, so it is still present when
                 // the node is enabled again.
-                Image_Out_out_21 = _VL_Reactive_.Reactive.Observable._Operations_.CreateDefault<VL.OpenCV.CvImage>();
+                frames = _VL_Reactive_.Reactive.Observable._Operations_.CreateDefault<VL.OpenCV.CvImage>();
             }
             
-            Image_Out = Image_Out_out_21;
-            Supported_Formats_Out = __auto_7;
+            Image_Out = frames;
+            Supported_Formats_Out = supportedFormats;
             
             if (__GetContext__().IsImmutable)
             {
-                VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v fx_11;
+                VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v updatedInstance;
                 // The instance is kept only when the formats helper, the stored code and the loop
                 // holder are all unchanged. A changed FourCC alone is enough to produce a new
                 // instance.
-                if (global::System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(fx_1, __p_HtsAoFJHHrOQE2DatJe3tj) && !(fx_0 != FourCC) && global::System.Collections.Generic.EqualityComparer<object>.Default.Equals(i_0, __if_CJpWjO69SmWLErkLiuZUQi))
-                  fx_11 = __flowcontinuation___3 = this;
+                if (global::System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(supportedFormatsNode, __p_HtsAoFJHHrOQE2DatJe3tj) && !(acceptedFourCC != FourCC) && global::System.Collections.Generic.EqualityComparer<object>.Default.Equals(loopHolder, __if_CJpWjO69SmWLErkLiuZUQi))
+                  updatedInstance = result = this;
                 else
-                  fx_11 = __flowcontinuation___3 = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v(this)
+                  updatedInstance = result = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v(this)
                     {
-                        __p_HtsAoFJHHrOQE2DatJe3tj = fx_1,
-                        FourCC = fx_0,
-                        __if_CJpWjO69SmWLErkLiuZUQi = i_0,
+                        __p_HtsAoFJHHrOQE2DatJe3tj = supportedFormatsNode,
+                        FourCC = acceptedFourCC,
+                        __if_CJpWjO69SmWLErkLiuZUQi = loopHolder,
                     };
                 
             }
             else
             {
-                __p_HtsAoFJHHrOQE2DatJe3tj = fx_1;
+                __p_HtsAoFJHHrOQE2DatJe3tj = supportedFormatsNode;
                 // The accepted code is persisted here. This is what makes the fallback on the next
                 // frame use the last valid value.
-                FourCC = fx_0;
-                __if_CJpWjO69SmWLErkLiuZUQi = i_0;
-                __flowcontinuation___3 = this;
+                FourCC = acceptedFourCC;
+                __if_CJpWjO69SmWLErkLiuZUQi = loopHolder;
+                result = this;
             }
             
-            return __flowcontinuation___3;
+            return result;
         }
         [VL.Core.CompilerServices.Smell(global::VL.Core.SymbolSmell.Registry | global::VL.Core.SymbolSmell.Obsolete)]
         public VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v __Create__(VL.Core.NodeContext Node_Context)
         {
-            var nc_12 = Node_Context;
+            var nodeContext = Node_Context;
             System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-            var fx_12 = __p_HtsAoFJHHrOQE2DatJe3tj;
-            fx_12 = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.Create(nc_12.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "HtnZuNABRvPCB4HrgKm4dc"));
+            var supportedFormatsNode = __p_HtsAoFJHHrOQE2DatJe3tj;
+            supportedFormatsNode = _VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU.Create(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "HtnZuNABRvPCB4HrgKm4dc"));
             
             var __state__ = this;
-            __state__.__p_HtsAoFJHHrOQE2DatJe3tj = fx_12;
+            __state__.__p_HtsAoFJHHrOQE2DatJe3tj = supportedFormatsNode;
             // The stored code starts empty. Until a code of the expected length is given, the
             // capture manager is handed "", which it does not set on the capture.
             __state__.FourCC = "";
@@ -351,13 +351,13 @@ namespace _VL_OpenCV_.OpenCV.Source
             
             if (__GetContext__().IsImmutable)
             {
-                VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v fx_13;
+                VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v updatedInstance;
                 // This follows the same rule as in Update. A new instance is made only when some
                 // field actually differs, otherwise this instance is returned.
                 if (!(FourCC != this.FourCC) && global::System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Utils.SupportedVideoFormats_Index_K7rAIhPOhF0OidrucZjBYU>.Default.Equals(__p_HtsAoFJHHrOQE2DatJe3tj, this.__p_HtsAoFJHHrOQE2DatJe3tj) && global::System.Collections.Generic.EqualityComparer<object>.Default.Equals(__if_CJpWjO69SmWLErkLiuZUQi, this.__if_CJpWjO69SmWLErkLiuZUQi))
-                  fx_13 = __state__ = this;
+                  updatedInstance = __state__ = this;
                 else
-                  fx_13 = __state__ = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v(this)
+                  updatedInstance = __state__ = new VideoIn_Reactive_Index_GwzvTzv7oXXO9vfwduRQ2v(this)
                     {
                         FourCC = FourCC,
                         __p_HtsAoFJHHrOQE2DatJe3tj = __p_HtsAoFJHHrOQE2DatJe3tj,
