@@ -188,7 +188,7 @@ namespace _VL_OpenCV_.OpenCV.Source {
                 global::VL.Lib.Reactive.AsyncLoop<object, VL.OpenCV.CvImage> loop;
                 // The AsyncLoop is created lazily, only on the first enabled call, so a node that
                 // starts disabled never opens a loop.
-                // The loop is started when it is made (it never started with constant false).
+                // The loop is started when it is made.
                 startLoop = loopHolder == null;
                 if (startLoop) {
                     loopHolder = new VideoIn_Index_B73fpylRS8oNiH1SpHBpX2.__V3yLQURB1BtL5IO1VXNjP0();

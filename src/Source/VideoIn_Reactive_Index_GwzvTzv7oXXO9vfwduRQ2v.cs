@@ -120,7 +120,7 @@ namespace _VL_OpenCV_.OpenCV.Source
             {
                 // A null restore means either the first enabled frame or a state whose loop holder
                 // was never stored. Only in that case is a new AsyncLoop created.
-                // The loop is started when it is made (it never started with constant false).
+                // The loop is started when it is made.
                 var startLoop = loopHolder == null;
                 if (startLoop)
                 {
