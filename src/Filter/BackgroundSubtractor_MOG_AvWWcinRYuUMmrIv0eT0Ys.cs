@@ -86,118 +86,118 @@ namespace _VL_OpenCV_.OpenCV.Filter
         public global::_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys Update(global::VL.OpenCV.CvImage Input_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("200", false)]System.Int32 History_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("0.7", false)]System.Single Background_Ratio_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("5", false)]System.Int32 N_Mixtures_In, System.Single Noise_Sigma_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)]System.Boolean Apply_In, out global::VL.OpenCV.CvImage Output_Out)
         {
             var @this = this;
-            var __node_context__ = __GetContext__();
+            var nodeContext = __GetContext__();
             VL.Core.AppHost appHost;
-            int __state__ = default;
-            bool __fragment_is_disposable__ = false;
-            var __cache__1 = @this.__cache_E0ZpeTze8e5MP3F2wvnliy;
-            if (__cache__1 == null)
-                __cache__1 = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>(global::System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorMOG>(null));
+            int forceUpdate = default;
+            bool disposeCachedOutputs = false;
+            var settingsCache = @this.__cache_E0ZpeTze8e5MP3F2wvnliy;
+            if (settingsCache == null)
+                settingsCache = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>(global::System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorMOG>(null));
             // The cache key orders History, N_Mixtures, Background_Ratio, Noise_Sigma, which
             // differs from the parameter order of Update. The tuple field types (int, int, float,
             // float) must stay aligned with this order.
-            var __inputs__1 = (History_In, N_Mixtures_In, Background_Ratio_In, Noise_Sigma_In);
-            var __outputs__1 = __cache__1.Outputs;
+            var settings = (History_In, N_Mixtures_In, Background_Ratio_In, Noise_Sigma_In);
+            var modelOutputs = settingsCache.Outputs;
             // A change to any of the four tuning values builds a new BackgroundSubtractorMOG and
             // discards the learned background. Unchanged values reuse the same model, so it keeps
             // learning across frames.
-            if (__state__ != 0 || __cache__1.InputsChanged(__inputs__1))
+            if (forceUpdate != 0 || settingsCache.InputsChanged(settings))
             {
-                if (__fragment_is_disposable__)
-                    __cache__1.DisposeOutputs();
-                double l = Background_Ratio_In;
-                double r = Noise_Sigma_In;
+                if (disposeCachedOutputs)
+                    settingsCache.DisposeOutputs();
+                double backgroundRatio = Background_Ratio_In;
+                double noiseSigma = Noise_Sigma_In;
                 // The ratio and sigma arrive as float and are widened to double because
                 // BackgroundSubtractorMOG.Create takes double for both. For example, a ratio of
                 // 0.7f widens to about 0.699999988, not exactly 0.7.
-                __outputs__1 = global::System.ValueTuple.Create(OpenCvSharp.BackgroundSubtractorMOG.Create(History_In, N_Mixtures_In, l, r));
-                __cache__1 = __cache__1.Update(__inputs__1, __node_context__.IsImmutable, __fragment_is_disposable__, null, __outputs__1);
+                modelOutputs = global::System.ValueTuple.Create(OpenCvSharp.BackgroundSubtractorMOG.Create(History_In, N_Mixtures_In, backgroundRatio, noiseSigma));
+                settingsCache = settingsCache.Update(settings, nodeContext.IsImmutable, disposeCachedOutputs, null, modelOutputs);
             }
             else
             {
-                __cache__1.Update(__inputs__1, __node_context__.IsImmutable, __fragment_is_disposable__);
+                settingsCache.Update(settings, nodeContext.IsImmutable, disposeCachedOutputs);
             }
             // This is the model used by the delegate below. Because the delegate captures it, a
             // model rebuilt by the first cache is used from that call on.
-            var __auto_11 = __outputs__1.Item1;
-            __state__ = default;
-            __fragment_is_disposable__ = false;
-            var __cache__2 = @this.__cache_IjvIq0mJY5GOP9PptdjaBY;
-            if (__cache__2 == null)
-                __cache__2 = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>(global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>(_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
+            var model = modelOutputs.Item1;
+            forceUpdate = default;
+            disposeCachedOutputs = false;
+            var maskCache = @this.__cache_IjvIq0mJY5GOP9PptdjaBY;
+            if (maskCache == null)
+                maskCache = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>(global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>(_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
             // This second cache is keyed on Apply and the input image, so the model is applied
             // only when one of them differs from the previous call. When the same image arrives
             // again, the cached mask comes back unchanged and the model does not learn from it.
-            var __inputs__2 = (Apply_In, Input_In);
-            var __outputs__2 = __cache__2.Outputs;
-            if (__state__ != 0 || __cache__2.InputsChanged(__inputs__2))
+            var maskInputs = (Apply_In, Input_In);
+            var maskOutputs = maskCache.Outputs;
+            if (forceUpdate != 0 || maskCache.InputsChanged(maskInputs))
             {
-                if (__fragment_is_disposable__)
-                    __cache__2.DisposeOutputs();
+                if (disposeCachedOutputs)
+                    maskCache.DisposeOutputs();
                 // The Filter instance is kept in the state of the second cache, so it outlives a
                 // single call. It is created lazily here the first time the cache has no state.
-                var __state__1 = VL.AppServices.CompilationHelper.Restore<_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState>(__cache__2.State, __node_context__);
-                if (__state__1 == null)
+                var filterState = VL.AppServices.CompilationHelper.Restore<_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState>(maskCache.State, nodeContext);
+                if (filterState == null)
                 {
-                    __state__1 = new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState();
-                    var __single2 = __state__1.Filter;
-                    __single2 = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(__node_context__.CreateSubContext(documentId: "AwLbD6sm3YSNSEVWaY0WST", virtualIdentity: "OhwEBn0iyYjPZdzDE2DjYJ"));
-                    __state__1.Filter = __single2;
+                    filterState = new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState();
+                    var newFilter = filterState.Filter;
+                    newFilter = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(nodeContext.CreateSubContext(documentId: "AwLbD6sm3YSNSEVWaY0WST", virtualIdentity: "OhwEBn0iyYjPZdzDE2DjYJ"));
+                    filterState.Filter = newFilter;
                 }
-                var __single1 = __state__1.Filter;
+                var filter = filterState.Filter;
                 appHost = VL.Core.AppHost.Current;
                 // The delegate is run by the Filter, possibly on a thread where no app host is
                 // current. It captures the host from this call and makes it current only if none
                 // is set.
-                global::System.Action<OpenCvSharp.InputArray, OpenCvSharp.OutputArray> av_2 = delegate (OpenCvSharp.InputArray Arg_1_In_24, OpenCvSharp.OutputArray Arg_2_In_25)
+                global::System.Action<OpenCvSharp.InputArray, OpenCvSharp.OutputArray> applyModel = delegate (OpenCvSharp.InputArray source, OpenCvSharp.OutputArray destination)
                 {
                     using var frame = appHost.MakeCurrentIfNone();
                     // A negative learning rate makes OpenCV choose the rate automatically from the
                     // history length, so the model adapts at its own rate on every applied frame.
                     double learningRate = -1D;
-                    __auto_11.Apply(Arg_1_In_24, Arg_2_In_25, learningRate);
+                    model.Apply(source, destination, learningRate);
                 };
                 // The Filter receives Apply, so switching processing off is handled there. The
                 // mask it returns becomes the cached output.
-                __single1 = __single1.Update(Apply_In, av_2, Input_In, out var __auto_25);
+                filter = filter.Update(Apply_In, applyModel, Input_In, out var mask);
                 // In an immutable context the state is copied rather than mutated when the Filter
                 // changed, so older snapshots keep their own Filter reference.
                 if (__GetContext__().IsImmutable)
                 {
-                    var __value__ = (!global::System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(__single1, __state__1.Filter)) ? new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState(__state__1) : __state__1;
-                    __value__.Filter = __single1;
-                    __state__1 = __value__;
+                    var updatedFilterState = (!global::System.Collections.Generic.EqualityComparer<_VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(filter, filterState.Filter)) ? new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys.FilterState(filterState) : filterState;
+                    updatedFilterState.Filter = filter;
+                    filterState = updatedFilterState;
                 }
                 else
                 {
-                    __state__1.Filter = __single1;
+                    filterState.Filter = filter;
                 }
-                __outputs__2 = global::System.ValueTuple.Create(__auto_25);
-                __cache__2 = __cache__2.Update(__inputs__2, __node_context__.IsImmutable, __fragment_is_disposable__, __state__1, __outputs__2);
+                maskOutputs = global::System.ValueTuple.Create(mask);
+                maskCache = maskCache.Update(maskInputs, nodeContext.IsImmutable, disposeCachedOutputs, filterState, maskOutputs);
             }
             else
             {
-                __cache__2.Update(__inputs__2, __node_context__.IsImmutable, __fragment_is_disposable__);
+                maskCache.Update(maskInputs, nodeContext.IsImmutable, disposeCachedOutputs);
             }
-            var __auto_20 = __outputs__2.Item1;
-            Output_Out = __auto_20;
-            var @__inline__ = @this;
+            var outputMask = maskOutputs.Item1;
+            Output_Out = outputMask;
+            var result = @this;
             // In an immutable context a new node is returned only when either cache instance
             // changed. Otherwise the same node is returned, so callers can compare by reference to
             // detect change.
             if (__GetContext__().IsImmutable)
             {
-                var __value__ = (System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>>.Default.Equals(__cache__1, @this.__cache_E0ZpeTze8e5MP3F2wvnliy) && System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(__cache__2, @this.__cache_IjvIq0mJY5GOP9PptdjaBY)) ? @this : new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys(@this);
-                __value__.__cache_E0ZpeTze8e5MP3F2wvnliy = __cache__1;
-                __value__.__cache_IjvIq0mJY5GOP9PptdjaBY = __cache__2;
-                @__inline__ = __value__;
+                var updatedNode = (System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>>.Default.Equals(settingsCache, @this.__cache_E0ZpeTze8e5MP3F2wvnliy) && System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(maskCache, @this.__cache_IjvIq0mJY5GOP9PptdjaBY)) ? @this : new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys(@this);
+                updatedNode.__cache_E0ZpeTze8e5MP3F2wvnliy = settingsCache;
+                updatedNode.__cache_IjvIq0mJY5GOP9PptdjaBY = maskCache;
+                result = updatedNode;
             }
             else
             {
-                __cache_E0ZpeTze8e5MP3F2wvnliy = __cache__1;
-                __cache_IjvIq0mJY5GOP9PptdjaBY = __cache__2;
+                __cache_E0ZpeTze8e5MP3F2wvnliy = settingsCache;
+                __cache_IjvIq0mJY5GOP9PptdjaBY = maskCache;
             }
-            return @__inline__;
+            return result;
         }
 
 
@@ -282,10 +282,10 @@ namespace _VL_OpenCV_.OpenCV.Filter
             var @this = this;
             if (__GetContext__().IsImmutable)
             {
-                var __value__ = (System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>>.Default.Equals(__cache_E0ZpeTze8e5MP3F2wvnliy, this.__cache_E0ZpeTze8e5MP3F2wvnliy) && System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(__cache_IjvIq0mJY5GOP9PptdjaBY, this.__cache_IjvIq0mJY5GOP9PptdjaBY)) ? @this : new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys(this);
-                __value__.__cache_E0ZpeTze8e5MP3F2wvnliy = __cache_E0ZpeTze8e5MP3F2wvnliy;
-                __value__.__cache_IjvIq0mJY5GOP9PptdjaBY = __cache_IjvIq0mJY5GOP9PptdjaBY;
-                @this = __value__;
+                var updatedNode = (System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int, int, float, float), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorMOG>>>.Default.Equals(__cache_E0ZpeTze8e5MP3F2wvnliy, this.__cache_E0ZpeTze8e5MP3F2wvnliy) && System.Collections.Generic.EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<(bool, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>>.Default.Equals(__cache_IjvIq0mJY5GOP9PptdjaBY, this.__cache_IjvIq0mJY5GOP9PptdjaBY)) ? @this : new _VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_MOG_AvWWcinRYuUMmrIv0eT0Ys(this);
+                updatedNode.__cache_E0ZpeTze8e5MP3F2wvnliy = __cache_E0ZpeTze8e5MP3F2wvnliy;
+                updatedNode.__cache_IjvIq0mJY5GOP9PptdjaBY = __cache_IjvIq0mJY5GOP9PptdjaBY;
+                @this = updatedNode;
             }
             else
             {
