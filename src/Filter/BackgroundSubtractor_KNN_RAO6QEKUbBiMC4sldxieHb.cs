@@ -87,89 +87,89 @@ namespace _VL_OpenCV_.OpenCV.Filter
         [global::VL.Core.CompilerServices.ShowCategoryAttribute(true)]
         public global::_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb Update(global::VL.OpenCV.CvImage Input_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("500", false)] global::System.Int32 History_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("400", false)] Single Threshold_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] global::System.Boolean Detect_Shadows_In, [global::VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] global::System.Boolean Apply_In, out global::VL.OpenCV.CvImage Output_Out)
         {
-            var global_15_os11_Node_Context = base.__GetContext__();
-            int @__hashRequired_global_15_os11 = 0;
-            bool @__mutableFallback_global_15_os11 = default(bool);
-            var __cache_global_15_os11 = this.__cache_OYou68E3jduOvfKaXpP4F1;
-            if (__cache_global_15_os11 == null)
+            var settingsNodeContext = base.__GetContext__();
+            int forceSettingsUpdate = 0;
+            bool disposeSettingsOutputs = default(bool);
+            var settingsCache = this.__cache_OYou68E3jduOvfKaXpP4F1;
+            if (settingsCache == null)
             {
                 // Until the settings are first seen, the cached subtractor is null. The check
                 // above always runs on the first call, so it is replaced before use.
-                __cache_global_15_os11 = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Int32, Single, global::System.Boolean), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorKNN>>(global::System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorKNN>((global::OpenCvSharp.BackgroundSubtractorKNN)null));
+                settingsCache = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Int32, Single, global::System.Boolean), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorKNN>>(global::System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorKNN>((global::OpenCvSharp.BackgroundSubtractorKNN)null));
             }
 
-            var __cacheTuple_global_15_os11 = (History_In, Threshold_In, Detect_Shadows_In);
-            var __outputs_global_15_os11 = __cache_global_15_os11.Outputs;
+            var settings = (History_In, Threshold_In, Detect_Shadows_In);
+            var subtractorOutputs = settingsCache.Outputs;
             // A new subtractor is created only when History, Threshold or Detect Shadows differs
             // from the last call. Changing any of them discards everything learned so far, so the
             // mask starts again from an empty background.
-            if (@__hashRequired_global_15_os11 != 0 || __cache_global_15_os11.InputsChanged(__cacheTuple_global_15_os11))
+            if (forceSettingsUpdate != 0 || settingsCache.InputsChanged(settings))
             {
-                if (@__mutableFallback_global_15_os11)
+                if (disposeSettingsOutputs)
                 {
-                    __cache_global_15_os11.DisposeOutputs();
+                    settingsCache.DisposeOutputs();
                 }
                 
                 // OpenCvSharp takes the distance threshold as a double. A float value such as 400
                 // widens to 400.0 with no loss.
                 var threshold = (Double)(Threshold_In);
-                // The previous subtractor is not disposed here, because the fallback flag is
+                // The previous subtractor is not disposed here, because the disposeSettingsOutputs flag is
                 // false.
-                __outputs_global_15_os11 = 
+                subtractorOutputs = 
                     global::System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorKNN>(global::OpenCvSharp.BackgroundSubtractorKNN.Create(History_In, threshold, Detect_Shadows_In));
-                __cache_global_15_os11 = __cache_global_15_os11.Update(__cacheTuple_global_15_os11, global_15_os11_Node_Context.IsImmutable, @__mutableFallback_global_15_os11, null, __outputs_global_15_os11);
+                settingsCache = settingsCache.Update(settings, settingsNodeContext.IsImmutable, disposeSettingsOutputs, null, subtractorOutputs);
             }
             else
             {
-                __cache_global_15_os11.Update(__cacheTuple_global_15_os11, global_15_os11_Node_Context.IsImmutable, @__mutableFallback_global_15_os11);
+                settingsCache.Update(settings, settingsNodeContext.IsImmutable, disposeSettingsOutputs);
             }
               
-            var __auto_10 = 
-                (__outputs_global_15_os11).Item1;
+            var subtractor = 
+                (subtractorOutputs).Item1;
                     
-            var global_48_os309_Node_Context = base.__GetContext__();
-            int @__hashRequired_global_48_os309 = 0;
-            bool @__mutableFallback_global_48_os309 = default(bool);
-            var __cache_global_48_os309 = this.__cache_QuosRFu8P7jNlfHQXjI6PC;
-            if (__cache_global_48_os309 == null)
+            var maskNodeContext = base.__GetContext__();
+            int forceMaskUpdate = 0;
+            bool disposeMaskOutputs = default(bool);
+            var maskCache = this.__cache_QuosRFu8P7jNlfHQXjI6PC;
+            if (maskCache == null)
             {
                 // The first cached mask is a default image, so Output is never null even before
                 // any apply has run.
-                __cache_global_48_os309 = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Boolean, global::OpenCvSharp.BackgroundSubtractorKNN, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>(global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>((global::VL.OpenCV.CvImage)global::_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
+                maskCache = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Boolean, global::OpenCvSharp.BackgroundSubtractorKNN, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>>(global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>((global::VL.OpenCV.CvImage)global::_VL_OpenCV_.OpenCV.Utils.CvImage._Operations_.CreateDefault()));
             }
 
             // The apply step reruns only when Apply, the subtractor or the input image differs
             // from the last call. Feeding the same image object again yields the cached mask and
             // does not advance the model.
-            var __cacheTuple_global_48_os309 = (Apply_In, __auto_10, Input_In);
-            var __outputs_global_48_os309 = __cache_global_48_os309.Outputs;
-            if (@__hashRequired_global_48_os309 != 0 || __cache_global_48_os309.InputsChanged(__cacheTuple_global_48_os309))
+            var maskInputs = (Apply_In, subtractor, Input_In);
+            var maskOutputs = maskCache.Outputs;
+            if (forceMaskUpdate != 0 || maskCache.InputsChanged(maskInputs))
             {
-                if (@__mutableFallback_global_48_os309)
+                if (disposeMaskOutputs)
                 {
-                    __cache_global_48_os309.DisposeOutputs();
+                    maskCache.DisposeOutputs();
                 }
                 
                 // The inner filter node is kept in the cache state, so it survives across frames
                 // and is created only once, lazily, on the first change.
-                var __state_global_48_os309 = VL.AppServices.CompilationHelper.Restore<UpdateState>((object)__cache_global_48_os309.State, global_48_os309_Node_Context);
-                if (__state_global_48_os309 == null)
+                var filterState = VL.AppServices.CompilationHelper.Restore<UpdateState>((object)maskCache.State, maskNodeContext);
+                if (filterState == null)
                 {
-                    __state_global_48_os309 = new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb.UpdateState();
-                    var __initialValue_global_48_os309 = __state_global_48_os309.FilterInstance;
+                    filterState = new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb.UpdateState();
+                    var newFilter = filterState.FilterInstance;
                     // The filter gets its own sub-context, so its identity stays stable between
                     // calls.
-                    __initialValue_global_48_os309 = 
-                        global::_VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(global_48_os309_Node_Context.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "EpYqd0slXKkWGjN7bFA2mK"));
-                    __state_global_48_os309.FilterInstance = __initialValue_global_48_os309;
+                    newFilter = 
+                        global::_VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(maskNodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "EpYqd0slXKkWGjN7bFA2mK"));
+                    filterState.FilterInstance = newFilter;
                 }
-                var __value_global_48_os309 = __state_global_48_os309.FilterInstance;
-                var __fallback___21 = global::VL.Core.AppHost.Current;
-                __value_global_48_os309 = __value_global_48_os309.Update(Apply_In, (Arg_1_In_23, Arg_2_In_24) =>
+                var filter = filterState.FilterInstance;
+                var appHost = global::VL.Core.AppHost.Current;
+                filter = filter.Update(Apply_In, (source, destination) =>
                 {
                     // The callback may run where no app host is current. The host captured at the
                     // call is made current for the duration of the apply and restored afterwards.
-                    using (var _frame_fallback___21 = __fallback___21.MakeCurrentIfNone())
+                    using (var frame = appHost.MakeCurrentIfNone())
                     {
                         // A negative learning rate makes OpenCV pick the update rate itself from
                         // the history length. It does not mean "don't learn". Use 0 to freeze the
@@ -177,38 +177,38 @@ namespace _VL_OpenCV_.OpenCV.Filter
                         double learningRate = -1d;
                         // Writes the foreground mask into the second image, using the subtractor
                         // chosen by the current settings.
-                        __auto_10.Apply(Arg_1_In_23, Arg_2_In_24, learningRate);
+                        subtractor.Apply(source, destination, learningRate);
                     }
                 }
                 , 
-                    Input_In, out var __output_global_48_os309);
+                    Input_In, out var mask);
                 // In an immutable context the state object is copied only if the filter instance
                 // changed, so earlier snapshots stay untouched. Otherwise the state is updated in
                 // place.
                 if (base.__GetContext__().IsImmutable)
                 {
-                    __state_global_48_os309 = object.Equals(__value_global_48_os309, __state_global_48_os309.FilterInstance) ? __state_global_48_os309 : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb.UpdateState(__state_global_48_os309) { FilterInstance = __value_global_48_os309 };
+                    filterState = object.Equals(filter, filterState.FilterInstance) ? filterState : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb.UpdateState(filterState) { FilterInstance = filter };
                 }
                 else
                 {
-                    __state_global_48_os309.FilterInstance = __value_global_48_os309;
+                    filterState.FilterInstance = filter;
                 }
-                __outputs_global_48_os309 = 
-                    global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>(__output_global_48_os309);
-                __cache_global_48_os309 = __cache_global_48_os309.Update(__cacheTuple_global_48_os309, global_48_os309_Node_Context.IsImmutable, @__mutableFallback_global_48_os309, __state_global_48_os309, __outputs_global_48_os309);
+                maskOutputs = 
+                    global::System.ValueTuple.Create<global::VL.OpenCV.CvImage>(mask);
+                maskCache = maskCache.Update(maskInputs, maskNodeContext.IsImmutable, disposeMaskOutputs, filterState, maskOutputs);
             }
             else
             {
-                __cache_global_48_os309.Update(__cacheTuple_global_48_os309, global_48_os309_Node_Context.IsImmutable, @__mutableFallback_global_48_os309);
+                maskCache.Update(maskInputs, maskNodeContext.IsImmutable, disposeMaskOutputs);
             }
               
             Output_Out = 
-                (__outputs_global_48_os309).Item1;
-            var __local___10 = this;
+                (maskOutputs).Item1;
+            var self = this;
             // In an immutable context a new node is returned only when a cache object changed, and
             // this one is returned otherwise. In a mutable context the fields are overwritten and
             // this instance is returned.
-            return base.__GetContext__().IsImmutable ? (object.Equals(__cache_global_15_os11, this.__cache_OYou68E3jduOvfKaXpP4F1) && object.Equals(__cache_global_48_os309, this.__cache_QuosRFu8P7jNlfHQXjI6PC) ? __local___10 : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb(this) { __cache_OYou68E3jduOvfKaXpP4F1 = __cache_global_15_os11, __cache_QuosRFu8P7jNlfHQXjI6PC = __cache_global_48_os309 }) : this._with_OYou68E3jduOvfKaXpP4F1QuosRFu8P7jNlfHQXjI6PC(__cache_global_15_os11, __cache_global_48_os309);
+            return base.__GetContext__().IsImmutable ? (object.Equals(settingsCache, this.__cache_OYou68E3jduOvfKaXpP4F1) && object.Equals(maskCache, this.__cache_QuosRFu8P7jNlfHQXjI6PC) ? self : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb(this) { __cache_OYou68E3jduOvfKaXpP4F1 = settingsCache, __cache_QuosRFu8P7jNlfHQXjI6PC = maskCache }) : this._with_OYou68E3jduOvfKaXpP4F1QuosRFu8P7jNlfHQXjI6PC(settingsCache, maskCache);
         }
         
         [global::VL.Core.CompilerServices.SmellAttribute((global::VL.Core.SymbolSmell)8)]
@@ -217,21 +217,21 @@ namespace _VL_OpenCV_.OpenCV.Filter
             // Throws InsufficientExecutionStackException on very deep nesting, instead of crashing
             // with a stack overflow.
             System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-            var __local___10 = this;
+            var self = this;
             // Both caches start empty. The first Update then builds the subtractor and the filter
             // state.
             this.__cache_OYou68E3jduOvfKaXpP4F1 = null;
             this.__cache_QuosRFu8P7jNlfHQXjI6PC = null;
-            return __local___10;
+            return self;
         }
         
         [global::VL.Core.CompilerServices.SmellAttribute((global::VL.Core.SymbolSmell)8)]
         public global::_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb __CreateDefault__()
         {
-            var __local___10 = this;
+            var self = this;
             this.__cache_OYou68E3jduOvfKaXpP4F1 = null;
             this.__cache_QuosRFu8P7jNlfHQXjI6PC = null;
-            return __local___10;
+            return self;
         }
         
          
@@ -279,10 +279,10 @@ namespace _VL_OpenCV_.OpenCV.Filter
         
         internal global::_VL_OpenCV_.OpenCV.Filter.BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb __WITH__(global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Int32, Single, global::System.Boolean), global::System.ValueTuple<global::OpenCvSharp.BackgroundSubtractorKNN>> __cache_OYou68E3jduOvfKaXpP4F1, global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(global::System.Boolean, global::OpenCvSharp.BackgroundSubtractorKNN, global::VL.OpenCV.CvImage), global::System.ValueTuple<global::VL.OpenCV.CvImage>> __cache_QuosRFu8P7jNlfHQXjI6PC)
         {
-            var __local___10 = this;
+            var self = this;
             // Same rule as the end of Update: a new node in an immutable context only when a cache
             // differs, otherwise the fields are set in place.
-            return base.__GetContext__().IsImmutable ? (object.Equals(__cache_OYou68E3jduOvfKaXpP4F1, this.__cache_OYou68E3jduOvfKaXpP4F1) && object.Equals(__cache_QuosRFu8P7jNlfHQXjI6PC, this.__cache_QuosRFu8P7jNlfHQXjI6PC) ? __local___10 : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb(this) { __cache_OYou68E3jduOvfKaXpP4F1 = __cache_OYou68E3jduOvfKaXpP4F1, __cache_QuosRFu8P7jNlfHQXjI6PC = __cache_QuosRFu8P7jNlfHQXjI6PC }) : this._with_OYou68E3jduOvfKaXpP4F1QuosRFu8P7jNlfHQXjI6PC(__cache_OYou68E3jduOvfKaXpP4F1, __cache_QuosRFu8P7jNlfHQXjI6PC);
+            return base.__GetContext__().IsImmutable ? (object.Equals(__cache_OYou68E3jduOvfKaXpP4F1, this.__cache_OYou68E3jduOvfKaXpP4F1) && object.Equals(__cache_QuosRFu8P7jNlfHQXjI6PC, this.__cache_QuosRFu8P7jNlfHQXjI6PC) ? self : new BackgroundSubtractor_KNN_RAO6QEKUbBiMC4sldxieHb(this) { __cache_OYou68E3jduOvfKaXpP4F1 = __cache_OYou68E3jduOvfKaXpP4F1, __cache_QuosRFu8P7jNlfHQXjI6PC = __cache_QuosRFu8P7jNlfHQXjI6PC }) : this._with_OYou68E3jduOvfKaXpP4F1QuosRFu8P7jNlfHQXjI6PC(__cache_OYou68E3jduOvfKaXpP4F1, __cache_QuosRFu8P7jNlfHQXjI6PC);
         }
         
          
