@@ -59,46 +59,46 @@ namespace _VL_OpenCV_.OpenCV.Filter
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "AwLbD6sm3YSNSEVWaY0WST", PersistentId = "SGopDOoBWk7OwdLOEp0Fd7", Name = "Update")]
         public BackgroundSubtractor_GMG_Dw2sY4uSBMEOzfvJrAbVnw Update(global::VL.OpenCV.CvImage Input_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"120")]global::System.Int32 Initialization_Frames_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"0.8")]global::System.Single Decision_Threshold_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute(@"True")]global::System.Boolean Apply_In, out global::VL.OpenCV.CvImage Output_Out)
         {
-            var __self__ = this;
-            var c = __self__.__GetContext__();
+            var self = this;
+            var nodeContext = self.__GetContext__();
             // Both flags stay at their defaults throughout this method, so each rebuild depends
             // only on InputsChanged and DisposeOutputs is never reached from here.
-            var __hasChanged__ = default(int);
-            var __disposing__ = default(bool);
-            var __cache_JubphT2GNCNNiN0hDR5sIk__ = __self__.__cache_JubphT2GNCNNiN0hDR5sIk;
-            if (__cache_JubphT2GNCNNiN0hDR5sIk__ is null)
+            var forceUpdate = default(int);
+            var disposeCachedOutputs = default(bool);
+            var settingsCache = self.__cache_JubphT2GNCNNiN0hDR5sIk;
+            if (settingsCache is null)
             {
-                __cache_JubphT2GNCNNiN0hDR5sIk__ = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<(
+                settingsCache = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<(
                     System.Int32 Initialization_Frames_In,
                     System.Single Decision_Threshold_In), System.ValueTuple<
                     global::OpenCvSharp.BackgroundSubtractorGMG>>(System.ValueTuple.Create<global::OpenCvSharp.BackgroundSubtractorGMG>(null));
             }
-            var cacheIn0_ = (Initialization_Frames_In, Decision_Threshold_In);
-            var cacheOuts1_ = __cache_JubphT2GNCNNiN0hDR5sIk__.Outputs;
+            var settings = (Initialization_Frames_In, Decision_Threshold_In);
+            var subtractorOutputs = settingsCache.Outputs;
             // The subtractor is rebuilt only when Initialization Frames or Decision Threshold
             // change. Any change to either yields a fresh instance whose learned background starts
             // over, and the initialization-frame count begins again.
-            if (__hasChanged__ != 0 || __cache_JubphT2GNCNNiN0hDR5sIk__.InputsChanged(cacheIn0_))
+            if (forceUpdate != 0 || settingsCache.InputsChanged(settings))
             {
-                if (__disposing__)
+                if (disposeCachedOutputs)
                 {
-                    __cache_JubphT2GNCNNiN0hDR5sIk__.DisposeOutputs();
+                    settingsCache.DisposeOutputs();
                 }
                 // The Decision Threshold input is what goes in as the second argument of
-                // BackgroundSubtractorGMG.Create, despite the local's name.
-                var _t_Learning_Rate__11 = Decision_Threshold_In;
-                cacheOuts1_ = System.ValueTuple.Create(global::OpenCvSharp.BackgroundSubtractorGMG.Create(Initialization_Frames_In, _t_Learning_Rate__11));
-                __cache_JubphT2GNCNNiN0hDR5sIk__ = __cache_JubphT2GNCNNiN0hDR5sIk__.Update(cacheIn0_, c.IsImmutable, __disposing__, null, cacheOuts1_);
+                // BackgroundSubtractorGMG.Create.
+                var decisionThreshold = Decision_Threshold_In;
+                subtractorOutputs = System.ValueTuple.Create(global::OpenCvSharp.BackgroundSubtractorGMG.Create(Initialization_Frames_In, decisionThreshold));
+                settingsCache = settingsCache.Update(settings, nodeContext.IsImmutable, disposeCachedOutputs, null, subtractorOutputs);
             }
             else
             {
-                __cache_JubphT2GNCNNiN0hDR5sIk__.Update(cacheIn0_, c.IsImmutable, __disposing__);
+                settingsCache.Update(settings, nodeContext.IsImmutable, disposeCachedOutputs);
             }
-            var _t_background_subtractor__10 = cacheOuts1_.Item1;
-            var __cache_FCLBF3wHSBgLawYW1vmI2x__ = __self__.__cache_FCLBF3wHSBgLawYW1vmI2x;
-            if (__cache_FCLBF3wHSBgLawYW1vmI2x__ is null)
+            var subtractor = subtractorOutputs.Item1;
+            var maskCache = self.__cache_FCLBF3wHSBgLawYW1vmI2x;
+            if (maskCache is null)
             {
-                __cache_FCLBF3wHSBgLawYW1vmI2x__ = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<(
+                maskCache = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<(
                     System.Boolean Apply_In,
                     OpenCvSharp.BackgroundSubtractorGMG BackgroundSubtractor_In,
                     global::VL.OpenCV.CvImage Input_In), System.ValueTuple<global::VL.OpenCV.CvImage>>(System.ValueTuple.Create(global::_VL_OpenCV_
@@ -106,90 +106,90 @@ namespace _VL_OpenCV_.OpenCV.Filter
             }
             // The subtractor is part of this key so that a rebuilt subtractor forces the filter
             // step to run again, even when Apply and Input are unchanged.
-            var cacheIn2_ = (Apply_In, _t_background_subtractor__10, Input_In);
-            var cacheOuts3_ = __cache_FCLBF3wHSBgLawYW1vmI2x__.Outputs;
+            var maskInputs = (Apply_In, subtractor, Input_In);
+            var maskOutputs = maskCache.Outputs;
             // The filter runs only when Apply, the subtractor or Input changes. Feeding the same
             // image again returns the cached output without updating the background model.
-            if (__hasChanged__ != 0 || __cache_FCLBF3wHSBgLawYW1vmI2x__.InputsChanged(cacheIn2_))
+            if (forceUpdate != 0 || maskCache.InputsChanged(maskInputs))
             {
-                if (__disposing__)
+                if (disposeCachedOutputs)
                 {
-                    __cache_FCLBF3wHSBgLawYW1vmI2x__.DisposeOutputs();
+                    maskCache.DisposeOutputs();
                 }
                 // Filter state is kept across calls. A filter instance is created only when no
                 // stored state exists, and after that the same one is reused.
-                var __f__4 = VL.AppServices.CompilationHelper.Restore<FilterState>(__cache_FCLBF3wHSBgLawYW1vmI2x__.State, c);
-                if (__f__4 is null)
+                var filterState = VL.AppServices.CompilationHelper.Restore<FilterState>(maskCache.State, nodeContext);
+                if (filterState is null)
                 {
-                    __f__4 = new FilterState();
-                    var createdFilter = __f__4.FilterInstance;
-                    createdFilter = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(c.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "AD6eQNgosfzRfe9O2rBzQw"));
-                    __f__4.FilterInstance = createdFilter;
+                    filterState = new FilterState();
+                    var createdFilter = filterState.FilterInstance;
+                    createdFilter = _VL_OpenCV_.OpenCV.Filter.Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh.Create(nodeContext.CreateSubContext("AwLbD6sm3YSNSEVWaY0WST", "AD6eQNgosfzRfe9O2rBzQw"));
+                    filterState.FilterInstance = createdFilter;
                 }
-                var filterInstance = __f__4.FilterInstance;
+                var filterInstance = filterState.FilterInstance;
                 // The host is captured now because the callback may be invoked where no host is
                 // current. MakeCurrentIfNone installs it only for the duration of the call.
-                var __fallback___21 = AppHost.Current;
+                var appHost = AppHost.Current;
                 // This callback is what the filter invokes to turn an input image into the
                 // foreground mask.
-                Action<global::OpenCvSharp.InputArray, global::OpenCvSharp.OutputArray> __fallback__22 = (Arg_1_In__23, Arg_2_In__24) =>
+                Action<global::OpenCvSharp.InputArray, global::OpenCvSharp.OutputArray> applySubtractor = (source, destination) =>
                 {
-                    using (__fallback___21.MakeCurrentIfNone())
+                    using (appHost.MakeCurrentIfNone())
                     {
                         // In OpenCV a negative learning rate lets the subtractor pick its own
                         // rate, so each frame is learned from automatically.
-                        var _t_learningRate__28 = -1;
-                        _t_background_subtractor__10.Apply(Arg_1_In__23, Arg_2_In__24, _t_learningRate__28);
+                        var learningRate = -1;
+                        subtractor.Apply(source, destination, learningRate);
                     }
                 };
-                filterInstance = filterInstance.Update(Apply_In, __fallback__22, Input_In, out
-                global::VL.OpenCV.CvImage _t_Output_55);
+                filterInstance = filterInstance.Update(Apply_In, applySubtractor, Input_In, out
+                global::VL.OpenCV.CvImage mask);
                 // In an immutable context the state object is never changed in place. A copy is
                 // made only when the filter instance differs, so unchanged state keeps its
                 // identity.
-                if (__self__.__GetContext__().IsImmutable)
+                if (self.__GetContext__().IsImmutable)
                 {
-                    __f__4 = EqualityComparer<Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(filterInstance, __f__4.FilterInstance) ? __f__4 : new
-                    FilterState(__f__4)
+                    filterState = EqualityComparer<Filter__1MG1_JJXmsHNHwwoN7MWTF43BAh>.Default.Equals(filterInstance, filterState.FilterInstance) ? filterState : new
+                    FilterState(filterState)
                     {
                         FilterInstance = filterInstance
                     };
                 }
                 else
                 {
-                    __f__4.FilterInstance = filterInstance;
+                    filterState.FilterInstance = filterInstance;
                 }
-                cacheOuts3_ = System.ValueTuple.Create(_t_Output_55);
-                __cache_FCLBF3wHSBgLawYW1vmI2x__ = __cache_FCLBF3wHSBgLawYW1vmI2x__.Update(cacheIn2_, c.IsImmutable, __disposing__, __f__4, cacheOuts3_);
+                maskOutputs = System.ValueTuple.Create(mask);
+                maskCache = maskCache.Update(maskInputs, nodeContext.IsImmutable, disposeCachedOutputs, filterState, maskOutputs);
             }
             else
             {
-                __cache_FCLBF3wHSBgLawYW1vmI2x__.Update(cacheIn2_, c.IsImmutable, __disposing__);
+                maskCache.Update(maskInputs, nodeContext.IsImmutable, disposeCachedOutputs);
             }
             // When nothing changed, this is the previous frame's output taken from the cache.
-            Output_Out = cacheOuts3_.Item1;
-            var instance = __self__;
+            Output_Out = maskOutputs.Item1;
+            var instance = self;
             // In an immutable context a new node object is returned only if either cache was
             // replaced. Otherwise the caller gets this same instance back, and equal identity
             // signals that nothing changed.
-            if (__self__.__GetContext__().IsImmutable)
+            if (self.__GetContext__().IsImmutable)
             {
                 instance = EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.CacheManager<System.ValueTuple<
                     System.Int32, System.Single>, System.ValueTuple<OpenCvSharp.BackgroundSubtractorGMG>>>
-                    .Default.Equals(__cache_JubphT2GNCNNiN0hDR5sIk__, __self__.__cache_JubphT2GNCNNiN0hDR5sIk) && EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.
+                    .Default.Equals(settingsCache, self.__cache_JubphT2GNCNNiN0hDR5sIk) && EqualityComparer<VL.AppServices.CompilerServices.Intrinsics.
                     CacheManager<(System.Boolean Apply_In, OpenCvSharp.BackgroundSubtractorGMG BackgroundSubtractor_In, global::VL.OpenCV.CvImage Input_In), System.ValueTuple<global::VL.OpenCV.
-                    CvImage>>>.Default.Equals(__cache_FCLBF3wHSBgLawYW1vmI2x__, __self__.__cache_FCLBF3wHSBgLawYW1vmI2x) ? __self__ : new
-                    BackgroundSubtractor_GMG_Dw2sY4uSBMEOzfvJrAbVnw(__self__)
+                    CvImage>>>.Default.Equals(maskCache, self.__cache_FCLBF3wHSBgLawYW1vmI2x) ? self : new
+                    BackgroundSubtractor_GMG_Dw2sY4uSBMEOzfvJrAbVnw(self)
                     {
-                        __cache_JubphT2GNCNNiN0hDR5sIk = __cache_JubphT2GNCNNiN0hDR5sIk__,
-                        __cache_FCLBF3wHSBgLawYW1vmI2x = __cache_FCLBF3wHSBgLawYW1vmI2x__
+                        __cache_JubphT2GNCNNiN0hDR5sIk = settingsCache,
+                        __cache_FCLBF3wHSBgLawYW1vmI2x = maskCache
                     };
             }
             else
             {
                 // In a mutable context the node updates itself and returns itself.
-                __self__.__cache_JubphT2GNCNNiN0hDR5sIk = __cache_JubphT2GNCNNiN0hDR5sIk__;
-                __self__.__cache_FCLBF3wHSBgLawYW1vmI2x = __cache_FCLBF3wHSBgLawYW1vmI2x__;
+                self.__cache_JubphT2GNCNNiN0hDR5sIk = settingsCache;
+                self.__cache_FCLBF3wHSBgLawYW1vmI2x = maskCache;
             }
             return instance;
         }
@@ -199,20 +199,20 @@ namespace _VL_OpenCV_.OpenCV.Filter
         {
             // This guards against stack overflow when nested nodes are created deeply.
             global::System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-            var __self__ = this;
+            var self = this;
             // Both caches start empty and are built lazily on the first Update.
-            __self__.__cache_JubphT2GNCNNiN0hDR5sIk = default;
-            __self__.__cache_FCLBF3wHSBgLawYW1vmI2x = default;
-            return __self__;
+            self.__cache_JubphT2GNCNNiN0hDR5sIk = default;
+            self.__cache_FCLBF3wHSBgLawYW1vmI2x = default;
+            return self;
         }
 
         [VL.Core.CompilerServices.SmellAttribute(((VL.Core.SymbolSmell)(8)))]
         public BackgroundSubtractor_GMG_Dw2sY4uSBMEOzfvJrAbVnw __CreateDefault__()
         {
-            var __self__ = this;
-            __self__.__cache_JubphT2GNCNNiN0hDR5sIk = default;
-            __self__.__cache_FCLBF3wHSBgLawYW1vmI2x = default;
-            return __self__;
+            var self = this;
+            self.__cache_JubphT2GNCNNiN0hDR5sIk = default;
+            self.__cache_FCLBF3wHSBgLawYW1vmI2x = default;
+            return self;
         }
 
         public void Dispose()
