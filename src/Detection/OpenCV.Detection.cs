@@ -155,10 +155,14 @@ namespace _VL_OpenCV_.OpenCV.Detection
 	            }
 	            // Every output layer is asked for, so each Mat is filled (YOLOv3 has three).
 	            yolo.Forward(outputs, outputNames);
+	            blob.Dispose();
 
 	            result = outputs;
 	            // These outputs are stored as the cache for reuse on the next frame, and they are
-	            // also what Result exposes, so both share the same Mats.
+	            // also what Result exposes, so both share the same Mats. The last frame's Mats are
+	            // released as they are replaced.
+	            foreach (Mat previous in cache.Items)
+	                previous.Dispose();
 	            cache.Items = outputs;
 	            ImageDetectCache = cache;
 	        }
@@ -447,8 +451,7 @@ namespace _VL_OpenCV_.OpenCV.Detection
 	    public static Encodings LabelsEncoding = _CoreLibBasics_.Text.Encodings._Operations_.CreateDefault();
 
 	    /// <summary>
-	    /// This holds the output Mats between Detect calls. Its Dispose does nothing, so the Mats
-	    /// are not released here.
+	    /// This holds the output Mats between Detect calls; its Dispose releases them.
 	    /// </summary>
 	    [Serializable]
 	    private sealed class DetectCache : IDisposable
@@ -467,6 +470,8 @@ namespace _VL_OpenCV_.OpenCV.Detection
 
 	        void IDisposable.Dispose()
 	        {
+	            foreach (Mat item in Items)
+	                item.Dispose();
 	        }
 	    }
 

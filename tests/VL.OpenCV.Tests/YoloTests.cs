@@ -68,6 +68,13 @@ namespace VL.OpenCV.Tests
             Assert.Equal(new[] { new RectangleF(-16, -16, 64, 64), new RectangleF(16, -16, 64, 64), new RectangleF(-16, 16, 64, 64) }, rectangles[0]);
             Assert.Equal(Objectness(255), confidences[0][0], 3);
             Assert.Equal(Objectness(128), confidences[0][1], 3);
+
+            // The next frame's outputs replace the last ones, which are released; disposing the detector releases the rest.
+            var firstOutputs = node.Yolo.Result;
+            node.Update(Quadrants(255, 128, 128, 0), cfg, weights, labels, false, false, 0.5f, true, out _, out _, out _, out _);
+            Assert.All(firstOutputs, output => Assert.True(output.IsDisposed));
+            node.Yolo.Dispose();
+            Assert.All(node.Yolo.Result, output => Assert.True(output.IsDisposed));
             node.Dispose();
         }
 
